@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "PIP Games/Flightsettings_Cataloge")]
+public class FlightSettings_Catalog : ScriptableObject
+{
+
+}

@@ -1,0 +1,17 @@
+/*
+ * Serializable list of S_Hex tiles; the constructor keeps the caller's list reference, so later
+ * changes to that list show in Hex.
+ */
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+[System.Serializable]
+public class Grid{
+    public List<S_Hex> Hex;
+
+    public Grid(List<S_Hex> _Hex){
+        List<S_Hex> hexes = new List<S_Hex>();
+        hexes = _Hex;
+        Hex = hexes;
+    }
+}

@@ -1,0 +1,47 @@
+using SA.Common.Pattern;
+using System;
+using UnityEngine;
+
+public class Notification_Control : MonoBehaviour {
+
+    public LevelData_Catalogus levelCat;
+    public int _minimumSecondBeforeNotification = 3600;
+
+    private void OnApplicationQuit()
+    {
+        SetupNextNotification();
+    }
+
+    private void OnApplicationFocus(bool focus)
+    {
+        if (focus)
+            Singleton<UM_NotificationController>.Instance.CancelAllLocalNotifications();
+        else
+            SetupNextNotification();
+    }
+
+    void SetupNextNotification()
+    {
+        TimeSpan earliest = TimeSpan.MinValue;
+
+        for (int i = 0; i < levelCat.GetLevelDataList().Count; i++)
+        {
+            TimeSpan tempTime = levelCat.GetLevelDataList()[i].LevelQuestCatalogs[0].TimeBeforeActive();
+
+            if (tempTime.TotalSeconds > earliest.TotalSeconds)
+            {
+                earliest = tempTime;
+            }
+        }
+
+        int seconds = (int)Math.Max(Math.Min(earliest.TotalSeconds, int.MaxValue), int.MinValue);
+
+        if (seconds < _minimumSecondBeforeNotification)
+            seconds = _minimumSecondBeforeNotification;
+
+        int notificationID = 0;
+
+        if (Singleton<UM_NotificationController>.Instance)
+            notificationID = Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("Still Here!", "A robot need your help!", seconds);
+    }
+}

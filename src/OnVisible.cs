@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class OnVisible : MonoBehaviour
+{
+
+    void OnBecameInvisible()
+    {
+        enabled = false;
+    }
+    void OnBecameVisible()
+    {
+        enabled = true;
+    }
+}
