@@ -1,0 +1,83 @@
+// Stand-in for UnityEngine.Application and Screen: the phone is an Android device; the save folder
+// comes from the PERSISTENT_DATA_PATH environment variable.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum SystemLanguage { English = 10, Dutch = 6, Unknown = 43 }
+
+	public static class Application
+	{
+		public static RuntimePlatform platform => RuntimePlatform.Android;
+		public static bool isEditor => false;
+		public static bool isMobilePlatform => true;
+		public static bool isPlaying => true;
+		public static bool isFocused { get; internal set; } = true;
+		public static string version => "1.0";
+		public static string productName => "Game";
+		public static string identifier => "com.game";
+		public static SystemLanguage systemLanguage => SystemLanguage.English;
+		public static int targetFrameRate { get; set; } = -1;
+		public static bool runInBackground { get; set; }
+		/// <summary>Set once Quit has been called; example/ ends its loop on it.</summary>
+		public static bool QuitRequested { get; internal set; }
+		public static event Action quitting;
+
+		public static string persistentDataPath
+		{
+			get
+			{
+				string p = Environment.GetEnvironmentVariable("PERSISTENT_DATA_PATH");
+				if (string.IsNullOrEmpty(p)) p = Path.Combine(Path.GetTempPath(), "game-save");
+				Directory.CreateDirectory(p);
+				return p;
+			}
+		}
+		public static string dataPath => AppContext.BaseDirectory;
+		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+		public static string temporaryCachePath => Path.GetTempPath();
+
+		public static void Quit()
+		{
+			if (QuitRequested) return;
+			QuitRequested = true;
+			EngineLoop.SendToAll("OnApplicationQuit");
+			quitting?.Invoke();
+		}
+		public static void OpenURL(string url) => Debug.Log("[Application] OpenURL " + url);
+		public static void CaptureScreenshot(string filename) => Debug.Log("[Application] CaptureScreenshot " + filename);
+
+		internal static void Reset() { QuitRequested = false; isFocused = true; targetFrameRate = -1; }
+	}
+
+	public struct Resolution
+	{
+		public int width, height, refreshRate;
+		public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
+	}
+
+	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+
+	public static class Screen
+	{
+		public static int width { get; private set; } = 1920;
+		public static int height { get; private set; } = 1080;
+		public static bool fullScreen { get; set; } = true;
+		public static float dpi => 320f;
+		public static int sleepTimeout { get; set; }
+		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+		public static Resolution currentResolution { get; private set; } = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
+		public static Resolution[] resolutions => new[] { currentResolution };
+		public static void SetResolution(int w, int h, bool full)
+		{
+			width = w; height = h; fullScreen = full;
+			currentResolution = new Resolution { width = w, height = h, refreshRate = 60 };
+		}
+		public static void SetResolution(int w, int h, bool full, int refreshRate) => SetResolution(w, h, full);
+		internal static void Reset() => SetResolution(1920, 1080, true);
+	}
+
+	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+}
