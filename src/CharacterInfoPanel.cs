@@ -5,7 +5,6 @@
  * on and off, so OpenInfoBar depends on Start having run. CloseMenu slides the bar out and clears
  * MenuActive.
  */
-using PippiRuntimeBridge;
 using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 using System;
 using System.Collections.Generic;
-using Velsavio.Utility;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Analytics;

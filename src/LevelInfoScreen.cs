@@ -285,7 +285,7 @@ public class LevelInfoScreen : MonoBehaviour {
 
     public void ShowLeaderboard() {
         string s = "Time: Level " + (active_LevelData.Level + 1);
-        Singleton<UM_GameServiceManager>.Instance.ShowLeaderBoardUI(s);
+        SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ShowLeaderBoardUI(s);
     }
 
     private void SaveLevelData() {

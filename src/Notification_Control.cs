@@ -15,7 +15,7 @@ public class Notification_Control : MonoBehaviour {
     private void OnApplicationFocus(bool focus)
     {
         if (focus)
-            Singleton<UM_NotificationController>.Instance.CancelAllLocalNotifications();
+            SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.CancelAllLocalNotifications();
         else
             SetupNextNotification();
     }
@@ -41,7 +41,7 @@ public class Notification_Control : MonoBehaviour {
 
         int notificationID = 0;
 
-        if (Singleton<UM_NotificationController>.Instance)
-            notificationID = Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("Still Here!", "A robot need your help!", seconds);
+        if (SA.Common.Pattern.Singleton<UM_NotificationController>.Instance)
+            notificationID = SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.ScheduleLocalNotification("Still Here!", "A robot need your help!", seconds);
     }
 }

@@ -5,7 +5,7 @@ using SA.Common.Pattern;
 using UnityEngine;
 using UnityEngine.Advertisements;
 
-public class SocialManager : Singleton<SocialManager>
+public class SocialManager : Ferr.Singleton<SocialManager>
 {
     public delegate void AdvertisementFinished();
     public event AdvertisementFinished OnAdvertisementFinished;
