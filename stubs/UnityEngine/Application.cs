@@ -47,7 +47,7 @@ namespace UnityEngine
 			quitting?.Invoke();
 		}
 		public static void OpenURL(string url) => Debug.Log("[Application] OpenURL " + url);
-		public static void CaptureScreenshot(string filename) => Debug.Log("[Application] CaptureScreenshot " + filename);
+		public static void CaptureScreenshot(string filename, int superSize = 0) => Debug.Log("[Application] CaptureScreenshot " + filename);
 
 		internal static void Reset() { QuitRequested = false; isFocused = true; targetFrameRate = -1; }
 	}

@@ -217,9 +217,29 @@ namespace UnityEngine
 
 	public struct Matrix4x4
 	{
+		// row-major: m[row * 4 + col]; a default matrix acts as identity
+		float[] m;
+		float[] M => m ?? (m = new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 });
+		public float this[int row, int col] { get => M[row * 4 + col]; set => M[row * 4 + col] = value; }
 		public static Matrix4x4 identity => new Matrix4x4();
-		public Vector3 MultiplyPoint3x4(Vector3 p) => p;
-		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4();
+		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+		{
+			var r = new Matrix4x4();
+			Vector3 x = q * new Vector3(s.x, 0, 0), y = q * new Vector3(0, s.y, 0), z = q * new Vector3(0, 0, s.z);
+			for (int i = 0; i < 3; i++) { r[i, 0] = x[i]; r[i, 1] = y[i]; r[i, 2] = z[i]; r[i, 3] = pos[i]; }
+			return r;
+		}
+		public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
+		{
+			var r = new Matrix4x4();
+			for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) { float v = 0; for (int k = 0; k < 4; k++) v += a[i, k] * b[k, j]; r[i, j] = v; }
+			return r;
+		}
+		public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(
+			this[0, 0] * p.x + this[0, 1] * p.y + this[0, 2] * p.z + this[0, 3],
+			this[1, 0] * p.x + this[1, 1] * p.y + this[1, 2] * p.z + this[1, 3],
+			this[2, 0] * p.x + this[2, 1] * p.y + this[2, 2] * p.z + this[2, 3]);
+		public Vector3 MultiplyPoint(Vector3 p) => MultiplyPoint3x4(p);
 	}
 
 	public struct Color

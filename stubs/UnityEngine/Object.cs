@@ -41,6 +41,7 @@ namespace UnityEngine
 			if (t <= 0f) EngineLoop.QueueDestroy(obj);
 			else EngineLoop.QueueDestroyAfter(obj, t);
 		}
+		[Obsolete] public static void DestroyObject(Object obj) => Destroy(obj);
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) EngineLoop.DestroyNow(obj); }
 		public static void DestroyImmediate(Object obj, bool allowAssets) => DestroyImmediate(obj);
 		public static void DontDestroyOnLoad(Object target)
