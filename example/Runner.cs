@@ -25,6 +25,7 @@ namespace Example
 			EngineLoop.Reset();
 			SceneManager.Builder = Scenes.Build;
 			Prefabs.Register();
+			Data.Load();
 			SceneManager.LoadScene(scene);
 			EngineLoop.Step();
 			EngineLoop.Step();

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace Example
 {
-	public static class Scenes
+	public static partial class Scenes
 	{
 		public static void Build(string name)
 		{
@@ -27,8 +27,29 @@ namespace Example
 		}
 	}
 
-	public static class Prefabs
+	/// <summary>The prefabs the scripts instantiate or load: kept under an inactive holder, so they
+	/// never run themselves, and registered by name (and with Resources where the scripts load them).</summary>
+	public static partial class Prefabs
 	{
-		public static void Register() { }
+		public static readonly System.Collections.Generic.Dictionary<string, GameObject> ByName = new System.Collections.Generic.Dictionary<string, GameObject>();
+		static Transform holder;
+
+		public static void Register()
+		{
+			ByName.Clear();
+			holder = new GameObject("[Prefabs]").transform;
+			holder.gameObject.SetActive(false);
+			Object.DontDestroyOnLoad(holder.gameObject);
+			Add("PilotModel");
+		}
+
+		/// <summary>A new prefab: an object under the inactive holder, registered by name.</summary>
+		public static GameObject Add(string name, bool resource = false)
+		{
+			GameObject go = Example.Build.Obj(name, holder);
+			ByName[name] = go;
+			if (resource) Resources.Register(name, go);
+			return go;
+		}
 	}
 }

@@ -20,22 +20,12 @@ namespace UnityEngine.UI
 			if (es != null) es.SetSelectedGameObject(gameObject);
 		}
 
-		/// <summary>For example/: whether a tap would reach this control now.</summary>
-		public bool IsTappable()
-		{
-			if (!isActiveAndEnabled || !m_Interactable) return false;
-			foreach (CanvasGroup g in GetComponentsInParent<CanvasGroup>())
-			{
-				if (!g.enabled) continue;
-				if (!g.interactable || !g.blocksRaycasts) return false;
-				if (g.ignoreParentGroups) break;
-			}
-			return true;
-		}
 		/// <summary>For example/: taps the control as a person would; returns whether it reached it.</summary>
 		public bool Tap()
 		{
-			if (!IsTappable()) return false;
+			if (!isActiveAndEnabled || !m_Interactable) return false;
+			foreach (CanvasGroup g in GetComponentsInParent<CanvasGroup>())
+				if (g.enabled && (!g.interactable || !g.blocksRaycasts)) return false;
 			OnTap();
 			return true;
 		}
@@ -56,7 +46,6 @@ namespace UnityEngine.UI
 		bool m_IsOn;
 		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
 		public bool isOn { get => m_IsOn; set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); } }
-		public void SetIsOnWithoutNotify(bool value) => m_IsOn = value;
 		protected override void OnTap() => isOn = !isOn;
 	}
 
@@ -65,20 +54,19 @@ namespace UnityEngine.UI
 		[Serializable] public class SliderEvent : UnityEvent<float> { }
 		float m_Value, m_Min, m_Max = 1;
 		public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-		public float minValue { get => m_Min; set { m_Min = value; Set(m_Value, true); } }
-		public float maxValue { get => m_Max; set { m_Max = value; Set(m_Value, true); } }
-		public bool wholeNumbers { get; set; }
+		public float minValue { get => m_Min; set { m_Min = value; this.value = m_Value; } }
+		public float maxValue { get => m_Max; set { m_Max = value; this.value = m_Value; } }
 		public RectTransform fillRect { get; set; }
-		public float value { get => m_Value; set => Set(value, true); }
-		public float normalizedValue { get => m_Max == m_Min ? 0 : (m_Value - m_Min) / (m_Max - m_Min); set => value = Mathf.Lerp(m_Min, m_Max, value); }
-		public void SetValueWithoutNotify(float v) => Set(v, false);
-		void Set(float v, bool notify)
+		public float value
 		{
-			v = Mathf.Clamp(v, m_Min, m_Max);
-			if (wholeNumbers) v = Mathf.Round(v);
-			if (v == m_Value) return;
-			m_Value = v;
-			if (notify) onValueChanged.Invoke(v);
+			get => m_Value;
+			set
+			{
+				value = Mathf.Clamp(value, m_Min, m_Max);
+				if (value == m_Value) return;
+				m_Value = value;
+				onValueChanged.Invoke(value);
+			}
 		}
 	}
 }

@@ -9,15 +9,13 @@ using System.IO.Compression;
 namespace UnityEngine
 {
 	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
 	public class Texture : Object
 	{
 		internal int m_Width, m_Height;
-		public int width { get => m_Width; set => m_Width = value; }
-		public int height { get => m_Height; set => m_Height = value; }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+		public int width => m_Width;
+		public int height => m_Height;
 	}
 
 	public class Texture2D : Texture
@@ -31,8 +29,6 @@ namespace UnityEngine
 		}
 		public Color GetPixel(int x, int y) => m_Pixels[Math.Clamp(y, 0, m_Height - 1) * m_Width + Math.Clamp(x, 0, m_Width - 1)];
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) m_Pixels[y * m_Width + x] = c; }
-		public Color[] GetPixels() => (Color[])m_Pixels.Clone();
-		public void SetPixels(Color[] colors) => Array.Copy(colors, m_Pixels, Math.Min(colors.Length, m_Pixels.Length));
 		public void Apply() { }
 		/// <summary>Copies from the screen, which this stand-in keeps opaque black.</summary>
 		public void ReadPixels(Rect source, int destX, int destY)
@@ -90,7 +86,6 @@ namespace UnityEngine
 		public Rect rect { get; private set; }
 		public Vector2 pivot { get; private set; }
 		public float pixelsPerUnit { get; private set; } = 100;
-		public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100) =>
 			new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture?.name ?? "" };
@@ -113,15 +108,10 @@ namespace UnityEngine
 			shader = source.shader; name = source.name;
 			foreach (var kv in source.m_Values) m_Values[kv.Key] = kv.Value;
 		}
-		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-		public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-		public bool HasProperty(string n) => m_Values.ContainsKey(n);
 		public void SetFloat(string n, float v) => m_Values[n] = v;
 		public float GetFloat(string n) => m_Values.TryGetValue(n, out var v) && v is float f ? f : 0;
 		public void SetColor(string n, Color v) => m_Values[n] = v;
 		public Color GetColor(string n) => m_Values.TryGetValue(n, out var v) && v is Color c ? c : Color.white;
-		public void SetTexture(string n, Texture v) => m_Values[n] = v;
-		public Texture GetTexture(string n) => m_Values.TryGetValue(n, out var v) ? v as Texture : null;
 	}
 
 	public sealed class Font : Object
@@ -135,13 +125,8 @@ namespace UnityEngine
 		public Vector3[] normals { get; set; } = new Vector3[0];
 		public Vector2[] uv { get; set; } = new Vector2[0];
 		public int[] triangles { get; set; } = new int[0];
-		public Color[] colors { get; set; } = new Color[0];
 		public BoneWeight[] boneWeights { get; set; } = new BoneWeight[0];
 		public Matrix4x4[] bindposes { get; set; } = new Matrix4x4[0];
-		public Bounds bounds { get; set; }
-		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; triangles = new int[0]; colors = new Color[0]; }
-		public void RecalculateNormals() { }
-		public void RecalculateBounds() { }
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true)
 		{
 			var v = new List<Vector3>(); var n = new List<Vector3>(); var u = new List<Vector2>(); var t = new List<int>();
@@ -166,7 +151,6 @@ namespace UnityEngine
 	{
 		public Mesh mesh { get; set; }
 		public Matrix4x4 transform { get; set; }
-		public int subMeshIndex { get; set; }
 	}
 
 	public sealed class MeshFilter : Component
@@ -184,8 +168,6 @@ namespace UnityEngine
 		public int sortingOrder { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
 		public int sortingLayerID { get; set; }
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
-		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 		public Material sharedMaterial { get => m_Material; set { m_Material = value; m_Instanced = false; } }
 		/// <summary>This renderer's own copy of its material, made on first use as Unity does.</summary>
 		public Material material
@@ -197,28 +179,12 @@ namespace UnityEngine
 			}
 			set { m_Material = value; m_Instanced = true; }
 		}
-		public Material[] materials { get => new[] { material }; set => material = value.Length > 0 ? value[0] : null; }
-		public Material[] sharedMaterials { get => new[] { m_Material }; set => sharedMaterial = value.Length > 0 ? value[0] : null; }
 	}
-
-	public enum SpriteDrawMode { Simple, Sliced, Tiled }
 
 	public sealed class SpriteRenderer : Renderer
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
-		public SpriteDrawMode drawMode { get; set; }
-		public Vector2 size { get; set; } = Vector2.one;
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 s = sprite == null ? Vector3.zero : Vector3.Scale(sprite.bounds.size, transform.lossyScale);
-				return new Bounds(transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
-			}
-		}
 	}
 
 	public sealed class MeshRenderer : Renderer { }
@@ -228,28 +194,11 @@ namespace UnityEngine
 		public Transform[] bones { get; set; } = new Transform[0];
 	}
 
-	public sealed class LineRenderer : Renderer
-	{
-		Vector3[] m_Positions = new Vector3[0];
-		public int positionCount { get => m_Positions.Length; set => Array.Resize(ref m_Positions, value); }
-		public bool useWorldSpace { get; set; } = true;
-		public float startWidth { get; set; } = 1;
-		public float endWidth { get; set; } = 1;
-		public Color startColor { get; set; } = Color.white;
-		public Color endColor { get; set; } = Color.white;
-		public void SetPosition(int index, Vector3 p) => m_Positions[index] = p;
-		public Vector3 GetPosition(int index) => m_Positions[index];
-		public void SetPositions(Vector3[] p) => m_Positions = (Vector3[])p.Clone();
-	}
+	public sealed class LineRenderer : Renderer { }
 
 	public sealed class TrailRenderer : Renderer
 	{
-		public float time { get; set; } = 5;
-		public bool emitting { get; set; } = true;
-		public float startWidth { get; set; } = 1;
-		public float endWidth { get; set; } = 1;
-		public int ClearCount { get; private set; }
-		public void Clear() => ClearCount++;
+		public void Clear() { }
 	}
 
 	[RequireComponent(typeof(MeshRenderer))]
@@ -267,7 +216,6 @@ namespace UnityEngine
 		public float alpha { get; set; } = 1;
 		public bool interactable { get; set; } = true;
 		public bool blocksRaycasts { get; set; } = true;
-		public bool ignoreParentGroups { get; set; }
 	}
 
 	public static class RenderSettings
