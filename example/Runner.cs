@@ -42,19 +42,78 @@ namespace Example
 			{
 				case "look": return Look();
 				case "tap": return Tap(arg) ? "tapped " + arg : "nothing to tap named " + arg;
-				case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return "";
+				case "wait": Wait(Number(arg, 1)); return "";
+				case "touch": Hold(0, Side(arg)); return "";
+				case "hold": Hold(Number(arg.Split(' ')[0], 1), Side(arg)); return "";
+				case "swipe": Swipe(arg.Contains("left") ? -1 : 1); return "";
+				case "key": return Key(arg) ? "" : "no key named " + arg;
 				case "quit": Shutdown(); return "bye";
-				default: return "commands: look, tap NAME, touch, hold SECONDS, swipe DIRECTION, key NAME, wait SECONDS, quit";
+				default: return "commands: look, tap NAME, touch [left|right|both], hold SECONDS [left|right|both], swipe left|right, key NAME, wait SECONDS, quit";
 			}
 		}
 
 		public static void Wait(float seconds) => EngineLoop.Run(seconds);
 
-		/// <summary>Taps the active button (or tappable object) with this name, then runs one frame.</summary>
+		static float Number(string s, float fallback) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : fallback;
+		static string Side(string arg) => arg.Contains("left") ? "left" : arg.Contains("both") ? "both" : "right";
+
+		static Touch[] Touches(string side, TouchPhase phase)
+		{
+			Vector2 left = new Vector2(Screen.width * 0.1f, Screen.height * 0.5f), right = new Vector2(Screen.width * 0.9f, Screen.height * 0.5f);
+			if (side == "both") return new[] { Input.MakeTouch(0, left, phase), Input.MakeTouch(1, right, phase) };
+			return new[] { Input.MakeTouch(0, side == "left" ? left : right, phase) };
+		}
+
+		/// <summary>Touches the screen on one side (or both), holds for the time, and lets go.</summary>
+		public static void Hold(float seconds, string side = "right")
+		{
+			Input.SetTouches(Touches(side, TouchPhase.Began));
+			EngineLoop.Step();
+			if (seconds > 0) Wait(seconds);
+			Input.SetTouches(Touches(side, TouchPhase.Ended));
+			EngineLoop.Step();
+		}
+
+		/// <summary>A quick horizontal swipe across the middle of the screen.</summary>
+		public static void Swipe(int direction)
+		{
+			Vector2 from = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+			Input.SetTouches(Input.MakeTouch(0, from, TouchPhase.Began));
+			EngineLoop.Step();
+			for (int i = 1; i <= 3; i++)
+			{
+				Touch t = Input.MakeTouch(0, from + new Vector2(direction * Screen.width * 0.1f * i, 0), i < 3 ? TouchPhase.Moved : TouchPhase.Ended);
+				Input.SetTouches(t);
+				EngineLoop.Step();
+			}
+		}
+
+		public static bool Key(string name)
+		{
+			if (!Enum.TryParse(name, true, out KeyCode key)) return false;
+			Input.PressKey(key);
+			EngineLoop.Step();
+			Input.ReleaseKey(key);
+			EngineLoop.Step();
+			return true;
+		}
+
+		/// <summary>Taps the active button with this name or, failing that, the active object with this
+		/// name (through EasyTouch, at its place on screen), then runs one frame.</summary>
 		public static bool Tap(string name)
 		{
 			Button button = Find<Button>(name);
 			bool done = button != null && button.Tap();
+			if (button == null)
+			{
+				GameObject go = GameObject.Find(name);
+				if (go != null)
+				{
+					Vector3 screen = Camera.main != null ? Camera.main.WorldToScreenPoint(go.transform.position) : Vector3.zero;
+					HedgehogTeam.EasyTouch.EasyTouch.RaiseSimpleTap(screen, go);
+					done = true;
+				}
+			}
 			EngineLoop.Step();
 			return done;
 		}

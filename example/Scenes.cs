@@ -12,8 +12,13 @@ namespace Example
 			switch (name)
 			{
 				case "CharacterSelect": Hub(); break;
-				default: Debug.LogError("example: no scene named " + name); break;
+				case "Loader": Loader(); break;
+				case "StartScene": Town(); break;
+				case "Runner_levels": RunnerLevels(); break;
+				case "Runner": Endless(); break;
+				default: Level(name); break;
 			}
+			AfterBuild(name);
 		}
 
 		/// <summary>The root of a scene's screen-space UI; `look` lists its open children as panels.</summary>
@@ -25,6 +30,22 @@ namespace Example
 			Transform canvas = Canvas();
 			Example.Build.Add<Currency>("Wallet", canvas);
 		}
+
+		// Built in the files of their areas (Hub.cs, Runner scenes, Town.cs).
+		static partial void BuildLoader();
+		static partial void BuildTown();
+		static partial void BuildRunnerLevels();
+		static partial void BuildEndless();
+		static partial void BuildLevel(string name);
+		/// <summary>Adds a level's props and hazards (called by BuildLevel).</summary>
+		static partial void BuildProps(string name, Transform levelRoot);
+		/// <summary>Adds what every scene holds beside its own objects (audio, services, visual helpers).</summary>
+		static partial void AfterBuild(string name);
+		static void Loader() => BuildLoader();
+		static void Town() => BuildTown();
+		static void RunnerLevels() => BuildRunnerLevels();
+		static void Endless() => BuildEndless();
+		static void Level(string name) => BuildLevel(name);
 	}
 
 	/// <summary>The prefabs the scripts instantiate or load: kept under an inactive holder, so they
@@ -41,7 +62,15 @@ namespace Example
 			holder.gameObject.SetActive(false);
 			Object.DontDestroyOnLoad(holder.gameObject);
 			Add("PilotModel");
+			RegisterHub();
+			RegisterRunner();
+			RegisterTown();
 		}
+
+		// In the files of their areas.
+		static partial void RegisterHub();
+		static partial void RegisterRunner();
+		static partial void RegisterTown();
 
 		/// <summary>A new prefab: an object under the inactive holder, registered by name.</summary>
 		public static GameObject Add(string name, bool resource = false)

@@ -18,7 +18,7 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
-		readonly List<UnityAction> m_Calls = new List<UnityAction>();
+		[NonSerialized] readonly List<UnityAction> m_Calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) => m_Calls.Add(call);
 		public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
 		public void RemoveAllListeners() => m_Calls.Clear();
@@ -29,7 +29,7 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent<T0> : UnityEventBase
 	{
-		readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
+		[NonSerialized] readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) => m_Calls.Add(call);
 		public void RemoveListener(UnityAction<T0> call) => m_Calls.Remove(call);
 		public void RemoveAllListeners() => m_Calls.Clear();
@@ -39,7 +39,7 @@ namespace UnityEngine.Events
 	[Serializable]
 	public class UnityEvent<T0, T1> : UnityEventBase
 	{
-		readonly List<UnityAction<T0, T1>> m_Calls = new List<UnityAction<T0, T1>>();
+		[NonSerialized] readonly List<UnityAction<T0, T1>> m_Calls = new List<UnityAction<T0, T1>>();
 		public void AddListener(UnityAction<T0, T1> call) => m_Calls.Add(call);
 		public void RemoveListener(UnityAction<T0, T1> call) => m_Calls.Remove(call);
 		public void RemoveAllListeners() => m_Calls.Clear();

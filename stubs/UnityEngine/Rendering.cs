@@ -220,6 +220,7 @@ namespace UnityEngine
 
 	public static class RenderSettings
 	{
+		static RenderSettings() => EngineLoop.OnReset(() => { ambientLight = ambientSkyColor = default; skybox = null; });
 		public static Color ambientLight { get; set; }
 		public static Color ambientSkyColor { get; set; }
 		public static Material skybox { get; set; }

@@ -95,7 +95,7 @@ namespace UnityEngine
 				object copy = Activator.CreateInstance(t, true);
 				for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
 					foreach (FieldInfo fi in bt.GetFields(Flags))
-						if (!fi.IsStatic && !fi.IsLiteral) fi.SetValue(copy, CloneValue(fi.GetValue(v), map, depth + 1));
+						if (!fi.IsStatic && !fi.IsLiteral && !fi.IsNotSerialized) fi.SetValue(copy, CloneValue(fi.GetValue(v), map, depth + 1));
 				return copy;
 			}
 			return v;
