@@ -102,7 +102,7 @@ namespace Example
 		/// name (through EasyTouch, at its place on screen), then runs one frame.</summary>
 		public static bool Tap(string name)
 		{
-			Button button = Find<Button>(name);
+			Selectable button = Find<Selectable>(name);
 			bool done = button != null && button.Tap();
 			if (button == null)
 			{
@@ -150,7 +150,13 @@ namespace Example
 				if (t.IsGenericTypeDefinition) continue;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				try { t.TypeInitializer?.Invoke(null, null); } catch (TargetInvocationException) { }
+				if (t.TypeInitializer == null) continue;
+				// ConstructorInfo.Invoke does not run a type initializer again once it has run; a call does.
+				var rerun = new System.Reflection.Emit.DynamicMethod("cctor", null, null, t.Module, true);
+				System.Reflection.Emit.ILGenerator il = rerun.GetILGenerator();
+				il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+				il.Emit(System.Reflection.Emit.OpCodes.Ret);
+				try { rerun.Invoke(null, null); } catch (TargetInvocationException) { }
 			}
 		}
 	}

@@ -25,12 +25,6 @@ namespace Example
 		public const string CanvasName = "Canvas";
 		public static Transform Canvas() => Example.Build.Obj(CanvasName, null, true).transform;
 
-		static void Hub()
-		{
-			Transform canvas = Canvas();
-			Example.Build.Add<Currency>("Wallet", canvas);
-		}
-
 		// Built in the files of their areas (Hub.cs, Runner scenes, Town.cs).
 		static partial void BuildLoader();
 		static partial void BuildTown();
@@ -65,12 +59,14 @@ namespace Example
 			RegisterHub();
 			RegisterRunner();
 			RegisterTown();
+			RegisterServices();
 		}
 
 		// In the files of their areas.
 		static partial void RegisterHub();
 		static partial void RegisterRunner();
 		static partial void RegisterTown();
+		static partial void RegisterServices();
 
 		/// <summary>A new prefab: an object under the inactive holder, registered by name.</summary>
 		public static GameObject Add(string name, bool resource = false)

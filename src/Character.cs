@@ -2,7 +2,8 @@
  * A town pilot: its catalogue ID and PipData record, and the routine (behaviour tree) it runs.
  * Each frame the running routine acts; routines walk the pilot towards destination at speed and
  * set its sitting, sleeping and hidden state. SelectCharacter (a tap, through HexGridInteraction)
- * wakes it and selects it through the CharacterTown it belongs to, taking that one's id and name.
+ * wakes it and selects it through the CharacterTown it belongs to, taking that one's id and name,
+ * and opens the info bar (CharacterInfoPanel) on it.
  */
 using UnityEngine;
 
@@ -46,6 +47,7 @@ public class Character : MonoBehaviour {
 			ID = town.id;
 			pipData.name = town.characterInfo.CharacterName;
 			town.SelectCharacter();
+			FindObjectOfType<CharacterInfoPanel>().OpenInfoBar(town);
 		}
 	}
 }

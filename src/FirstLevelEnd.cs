@@ -36,6 +36,7 @@ public class FirstLevelEnd : MonoBehaviour
             {
                 GameManager.gameManager.localCharacter.SetFlightState(FlightControlled.Flight_States.flightFinished);
                 _exitTriggered = true;
+                SaveFirstRun();
             }
         }
     }

@@ -224,7 +224,7 @@ public class FlightControlled : MonoBehaviour
         RB2d = GetComponentInChildren<Rigidbody2D>();
         flightAnimations = GetComponentInChildren<FlightAnimations>();
 
-        characterSpecial = GetComponent<ISpecial>();
+        characterSpecial = GetComponentInChildren<ISpecial>();
 
     	
         characterAudioSource = GetComponent<AudioSource>();

@@ -72,6 +72,7 @@ public class Globals : MonoBehaviour
         }
 
         if (PersistantData.isFirstPlay) {
+            SaveLoad.SaveAddedSoftCurrency(150);
             Singleton<Currency>.Instance.AddSoftCurrency(150);
             SaveFirstRun();
         }

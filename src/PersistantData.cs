@@ -63,6 +63,8 @@ public class PersistantData : MonoBehaviour
 
     void Awake()
     {
+        // The first Awake of a run (settings still null) reads the saved first-play flag.
+        if (settings == null) { SaveLoad.IsFirstRun(); isFirstPlay = SaveLoad.FirstTimeRun; }
         // Any Settings assigned before this Awake are replaced by the defaults.
         settings = new Settings();
         OriginalResolution = Screen.currentResolution;

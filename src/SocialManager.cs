@@ -55,7 +55,7 @@ public class SocialManager : Ferr.Singleton<SocialManager>
     //SOCIAL
     public void SocialConnect()
     {
-        if(SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.CONNECTED || (SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ConnectionSate != UM_ConnectionState.CONNECTED && TriedtoConnect == false))
+        if(SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.CONNECTED || (SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ConnectionSate != UM_ConnectionState.CONNECTED && TriedtoConnect == true))
         {
             return;
         }

@@ -1,8 +1,8 @@
 /*
  * Turns town areas on as levels are finished. Awake hides every part, then at once shows the parts
  * up to the saved unlocked level and loads any CharacterUnlocker on them. One second after Start,
- * parts for newly unlocked levels are shown and the new level is saved as the unlocked one, so
- * each part appears this way only once per unlock.
+ * parts for newly unlocked levels are shown (their CharacterUnlocker loaded too) and the new level
+ * is saved as the unlocked one, so each part appears this way only once per unlock.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -86,8 +86,8 @@ public class TownGameManager : MonoBehaviour {
     
     void UnlockNew()
     {
-        // Example: saved 1 and new 3 give a diff of 2, which shows parts 2 and 3. These parts are
-        // only activated, and their CharacterUnlocker is not loaded here.
+        // Example: saved 1 and new 3 give a diff of 2, which shows parts 2 and 3 and loads their
+        // CharacterUnlocker.
         int diff = newUnlockedLevel - unlockedLevel;
 
         if(diff > 0)
@@ -105,6 +105,7 @@ public class TownGameManager : MonoBehaviour {
     void UnlockItem(GameObject go)
     {
         go.SetActive(true);
+        if(go.GetComponent<CharacterUnlocker>()) go.GetComponent<CharacterUnlocker>().LoadCharacter();
     }
     /* End Level comunication
      */

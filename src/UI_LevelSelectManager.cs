@@ -59,7 +59,7 @@ public class UI_LevelSelectManager : MonoBehaviour
                         StartGame();
                         break;
                     case UI_LevelButton.LevelButtonState.Locked_Available:
-                        this.StartGame();
+                        this.UnlockNewLevel();
                         print("Selected for a second time! :: UNLOCK");
                         break;
                     case UI_LevelButton.LevelButtonState.Locked_Unavailable:
@@ -304,8 +304,8 @@ public class UI_LevelSelectManager : MonoBehaviour
         Singleton<SocialManager>.Instance.OnAdvertisementFinished -= UnlockNewLevel_Step2;
         ui_unlockPanel.ClosePanel();
 
-        SaveLoad.SaveFinishedLevel(lastFinishedLevel);
         lastFinishedLevel++;
+        SaveLoad.SaveFinishedLevel(lastFinishedLevel);
         SetLevelText();
 
         if (activeLevel != -1)

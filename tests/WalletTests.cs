@@ -1,4 +1,4 @@
-// H3 (wallet) and S1 (saved across runs).
+// H3 (wallet, Buy More opens the Shop) and S1 (saved across runs).
 using Xunit;
 
 public class WalletTests : Play
@@ -21,6 +21,8 @@ public class WalletTests : Play
 		wallet.AddHardCurrency(10);
 		Assert.Contains("text softCurrency_display: 60", Look());
 		Assert.Contains("text hardCurrency_display: 13", Look());
+		Do("tap BuyMore");
+		Assert.Contains("Shop", Look().Split('\n')[1]);
 
 		Start();
 		Do("wait 1.5");

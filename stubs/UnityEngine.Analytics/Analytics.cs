@@ -10,6 +10,7 @@ namespace UnityEngine.Analytics
 	{
 		/// <summary>Every event sent so far, in order (for example/ and the tests).</summary>
 		public static readonly List<(string name, IDictionary<string, object> data)> Sent = new List<(string, IDictionary<string, object>)>();
+		static Analytics() => EngineLoop.OnReset(Sent.Clear);
 
 		public static AnalyticsResult CustomEvent(string customEventName) => CustomEvent(customEventName, new Dictionary<string, object>());
 		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)

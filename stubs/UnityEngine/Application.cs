@@ -73,7 +73,6 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool full)
 		{
 			width = w; height = h; fullScreen = full;
-			currentResolution = new Resolution { width = w, height = h, refreshRate = 60 };
 		}
 		public static void SetResolution(int w, int h, bool full, int refreshRate) => SetResolution(w, h, full);
 		internal static void Reset() => SetResolution(1920, 1080, true);

@@ -67,8 +67,8 @@ namespace UnityEngine
 		public Collider2D otherCollider { get; internal set; }
 		public Rigidbody2D rigidbody => collider.attachedRigidbody;
 		public Rigidbody2D otherRigidbody => otherCollider.attachedRigidbody;
-		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
+		public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
+		public Transform transform => gameObject.transform;
 		public Vector2 relativeVelocity { get; internal set; }
 		public int contactCount => 1;
 		public ContactPoint2D[] contacts => new[] { m_Contact };

@@ -1,0 +1,101 @@
+// R8: the level props and hazards and the endless run, through example/'s scenes: the pilot takes
+// off with a touch and is then put onto each prop (the tested shortcut for flying there).
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class PropsTests : Play
+{
+	static FlightControlled Pilot => GameManager.gameManager.localCharacter;
+	static Transform Prop(string name) => GameObject.Find(name).transform;
+
+	/// <summary>Starts the runner scene (a level of data/, or the endless run) and takes off.</summary>
+	public static void Fly(string scene, int level = -1)
+	{
+		Start();
+		PersistantData.isFirstPlay = false;
+		PersistantData.LevelToPlay = level;
+		SceneManager.LoadScene(scene);
+		Do("wait 4");
+		Do("hold 0.3");
+	}
+
+	public static void Put(Vector3 at, float seconds)
+	{
+		Pilot.transform.position = at;
+		Pilot.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+		Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
+	}
+
+	public static void OnTo(string prop, float seconds = 0.2f) => Put(Prop(prop).position, seconds);
+
+	[Fact]
+	public void PadBubblesPillarCaveQuadChaserAndTimeWarpMoveForThePilot()
+	{
+		Fly("Runner_levels", 0);
+		Put(Prop("BouncePad").position + Vector3.up, 0.1f);
+		Assert.True(Pilot.GetComponent<Rigidbody2D>().velocity.y > 10);
+		OnTo("GroundBubble", 1.5f);
+		Assert.Equal(GP_GroundBubble.States.Air, Prop("GroundBubble").GetComponent<GP_GroundBubble>()._currentState);
+		Assert.Equal(68f, Prop("GroundBubble").position.y, 1);
+		OnTo("ToxicBubble", 1.5f);
+		GP_ToxicBubble toxic = Prop("ToxicBubble").GetComponent<GP_ToxicBubble>();
+		Assert.Equal(GP_ToxicBubble.States.Exploded, toxic._currentState);
+		Assert.Equal(100, toxic.ParticlesToExplode.particleCount);
+		OnTo("FallingPillar", 3.5f);
+		Assert.Equal(325f, Prop("PillarToFall").localEulerAngles.z, 1);
+		OnTo("CaveOpen", 1.5f);
+		Assert.Equal(8f, Prop("CaveOpen").Find("Pillar_Top").localPosition.y, 1);
+		OnTo("CaveClose", 1.5f);
+		Assert.Equal(2f, Prop("CaveClose").Find("Pillar_Top").localPosition.y, 1);
+		OnTo("TimeWarp", 0.1f);
+		Assert.True(Time.timeScale < 1);
+		Do("wait 3");
+		Assert.Equal(1f, Time.timeScale);
+
+		Vector3 quad = Prop("MovingQuad").position, chaser = Prop("Chaser").position;
+		Put(quad + Vector3.left * 2.5f, 0.05f);
+		Put(quad + Vector3.right * 1.5f, 0.05f);
+		Assert.NotEqual(0.5f, Prop("Quad0").GetComponent<MeshFilter>().mesh.vertices[1].x);
+		Put(chaser + Vector3.left * 2, 0.3f);
+		Assert.True(Prop("Chaser").position.x > chaser.x + 0.5f);
+		Assert.InRange(Prop("SplineWalker").position.x, 243.1f, 245.9f);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void SwitchOpensTheDoorAndStartsTheHazardsAndTheOtherTriggersAnswer()
+	{
+		Fly("Runner_levels", 0);
+		OnTo("Switch", 2.5f);
+		Assert.False(Prop("Door").Find("DoorCollider").gameObject.activeSelf);
+		Assert.True(Object.FindObjectsOfType<DeactivateSelf>().Length >= 2);
+		OnTo("Gate", 0.1f);
+		Assert.NotEqual(60f, Prop("GateObject").position.y);
+		OnTo("StormTrigger");
+		Assert.True(GameManager.gameManager.thunderStorm.IsStormy);
+		OnTo("Secret");
+		Assert.Contains("Secrets!", Look());
+		OnTo("ParticleTrigger");
+		Assert.Equal(100, Prop("ParticleTrigger").GetComponent<ParticleSystem>().particleCount);
+		OnTo("CoverTrigger", 0.4f);
+		Assert.True(Prop("Cover").GetComponent<SpriteRenderer>().color.a < 0.9f);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void EndlessTrackIsLaidAndDropsItsRocksAsThePilotGoes()
+	{
+		Fly("Runner");
+		Assert.Equal(new[] { 0f, 20f, 40f }, Object.FindObjectsOfType<PoolObject>().Select(p => p.transform.position.x).OrderBy(x => x));
+		Do("hold 5");
+		Transform rock = Object.FindObjectOfType<FallingRock>().transform;
+		Assert.Equal(45f, rock.position.x, 1);
+		Assert.True(Prop("WorldLooper").Cast<Transform>().All(hill => hill.localPosition.x > 15));
+		Put(rock.position + Vector3.up * 3.5f, 0.1f);
+		Assert.True(Time.timeScale < 1);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+}
