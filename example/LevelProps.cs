@@ -118,15 +118,16 @@ namespace Example
 
 		/// <summary>The level's quest robot on the ground past the obstacle, its finish trigger and
 		/// objectives (the pilot lands beside them), and the toxic goo it rules.</summary>
-		static void BuildRobot(string name, Transform levelRoot)
+		static void BuildRobot(string name, Transform levelRoot, LevelData level = null)
 		{
-			LevelData level = Data.Levels.GetLevelDataList().FirstOrDefault(l => l.SceneName == name);
+			level = level ?? Data.Levels.GetLevelDataList().Append(Data.Levels._tutorialLevel).FirstOrDefault(l => l.SceneName == name);
 			if (level == null || level.LevelQuestCatalogs.Length == 0) return;
 			EnvironmentToxicManager toxic = Example.Build.Fill(Example.Build.Obj("ToxicManager", levelRoot).AddComponent<EnvironmentToxicManager>());
 			toxic.toxicEffects = new[] { Example.Build.Obj("ToxicFog", toxic.transform) };
 
 			Pip_QuestGiver robot = Zone<Pip_QuestGiver>("Robot", levelRoot, 90, 1, 6, 6);
 			robot.questCatalog = level.LevelQuestCatalogs[0];
+			robot.IsTutorialRobot = level == Data.Levels._tutorialLevel;
 			robot._toxicManager = toxic;
 			robot.Quest_FinishTrigger = Zone<Pip_QuestTrigger>("FinishTrigger", robot.transform, 0, 0, 6, 6);
 			robot.Quest_FinishTrigger.type = TriggerType.Stay;
@@ -151,6 +152,7 @@ namespace Example
 			LevelData endless = ScriptableObject.CreateInstance<LevelData>();
 			endless.Area = 2; endless.Name = "Endless"; endless.SceneName = "Runner";
 			Example.Build.Obj("SpawnPoint").AddComponent<SpawnPoint>().CurrentLevelData = endless;
+			BuildRobot("Runner", Example.Build.Obj("Level").transform, Data.Levels.GetLevelData(0));
 
 			GameObject sensor = At("EnableTrigger", Camera.main.transform, 20);
 			sensor.tag = "EnableTrigger";
