@@ -118,8 +118,11 @@ namespace Example
 			return done;
 		}
 
+		/// <summary>The active component on an object of this name, or at this end of a path ("Quest1/AbortButton").</summary>
 		public static T Find<T>(string name) where T : Component =>
-			Object.FindObjectsOfType<T>().FirstOrDefault(c => c.name == name && c.gameObject.activeInHierarchy);
+			Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy && (c.name == name || PathOf(c.transform).EndsWith("/" + name)));
+
+		static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
 		public static string Look()
 		{

@@ -124,6 +124,16 @@ namespace Example
 			Tap("Home", ui.PausePanel.transform, gm.BackToTown);
 			B.Fill(ui.CurrencyPanel.AddComponent<Currency>());
 
+			// The in-game quest overview: its toggle opens the active quest's bar, whose Abort cancels it.
+			var quests = HubKit.New<UI_QuestOverview>("QuestPanel", canvas);
+			quests.QuestPanel = (RectTransform)quests.transform;
+			quests.ui_animation = gm.uiAnimation;
+			quests.ui_questbar1 = B.Add<UI_QuestStatusBar>("Quest1", quests.transform);
+			quests.ui_questbar2 = B.Add<UI_QuestStatusBar>("Quest2", quests.transform);
+			quests.ui_questbar3 = B.Add<UI_QuestStatusBar>("Quest3", quests.transform);
+			quests.PanelButton = HubKit.Button("QuestToggle", canvas).gameObject;
+			quests.PanelButton.GetComponent<Button>().onClick.AddListener(quests.ActivatePanelButton);
+			B.Fill(quests);
 			ui.ui_questInformation = B.Add<UI_QuestInformation>("QuestInformation", canvas);
 			ui.ui_questInformation.ui_questInformationsbar = B.Add<UI_QuestInformationBar>("QuestBar", ui.ui_questInformation.transform);
 			UI_StageClear clear = ui.ui_StageClear = B.Add<UI_StageClear>("StageClear", canvas);

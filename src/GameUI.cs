@@ -155,7 +155,7 @@ public class GameUI : MonoBehaviour {
                 blur.DisableBlur();
 
                 filledEndScreen = false;
-                if(!Pip_QuestController.Instance._QuestOwner.IsTutorialRobot) {
+                if(Pip_QuestController.Instance._QuestOwner == null || !Pip_QuestController.Instance._QuestOwner.IsTutorialRobot) {
                     CurrencyPanel.SetActive(true);
                     GamePanel.SetActive(true);
                 }

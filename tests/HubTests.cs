@@ -164,6 +164,23 @@ public class HubTests : Play
 	}
 
 	[Fact]
+	public void TheActiveQuestIsAbortedFromTheQuestOverview()
+	{
+		Start();
+		Yellow.save = new QuestCatalogSave { LastFinishedQuest = 0, TimeFinished = System.DateTime.Now.AddHours(-1) };
+		Yellow.SaveData();
+		PropsTests.Fly("Runner_levels", 0);
+		PipQuest quest = GameManager.gameManager.pip_questController.ActiveQuest;
+		Assert.Equal(QuestProgress.Active, quest.progress);
+		Do("tap QuestToggle");
+		Do("wait 0.6");
+		Do("tap Quest1/AbortButton");
+		Assert.Null(GameManager.gameManager.pip_questController.ActiveQuest);
+		Assert.Equal(QuestProgress.NotActive, quest.progress);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
 	public void TheShopsPurchasesAreRefusedByBillingAndGrantNothing()
 	{
 		Home(10);
