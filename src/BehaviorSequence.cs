@@ -1,6 +1,6 @@
 /*
  * Runs its routines one after another: it fails as soon as one fails and succeeds when the last
- * one succeeds.
+ * one succeeds. A Selector turns this round (goOnAfterSuccess false).
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -9,6 +9,7 @@ public class BehaviorSequence : Routine {
 
 	private List<Routine> routines;
 	private int current;
+	protected bool goOnAfterSuccess = true;
 
 	public BehaviorSequence(Character _character, List<Routine> _routines)
 	{
@@ -28,8 +29,10 @@ public class BehaviorSequence : Routine {
 	{
 		if (current < routines.Count)
 			routines[current].start ();
-		else
+		else if (goOnAfterSuccess)
 			Succeed ();
+		else
+			Failure ();
 	}
 
 	public override void Act ()
@@ -37,11 +40,11 @@ public class BehaviorSequence : Routine {
 		Routine routine = routines[current];
 		if (routine.IsRunning ())
 			routine.Act ();
-		if (routine.IsFailure ())
-		{
+		if (routine.IsFailure () && goOnAfterSuccess)
 			Failure ();
-		}
-		else if (routine.IsSuccess ())
+		else if (routine.IsSuccess () && !goOnAfterSuccess)
+			Succeed ();
+		else if (!routine.IsRunning ())
 		{
 			current++;
 			StartCurrent ();
