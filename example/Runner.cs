@@ -102,11 +102,17 @@ namespace Example
 		/// name (through EasyTouch, at its place on screen), then runs one frame.</summary>
 		public static bool Tap(string name)
 		{
+			// "NAME N" taps the Nth of several buttons (or objects) that share a name, in the order they were made.
 			Selectable button = Find<Selectable>(name);
+			int space = name.LastIndexOf(' ');
+			if (button == null && space > 0 && int.TryParse(name.Substring(space + 1), out int nth))
+				button = Object.FindObjectsOfType<Selectable>().Where(c => Named(c, name.Substring(0, space))).Skip(nth - 1).FirstOrDefault();
 			bool done = button != null && button.Tap();
 			if (button == null)
 			{
 				GameObject go = GameObject.Find(name);
+				if (go == null && space > 0 && int.TryParse(name.Substring(space + 1), out int n))
+					go = Object.FindObjectsOfType<GameObject>().Where(g => g.name == name.Substring(0, space)).Skip(n - 1).FirstOrDefault();
 				if (go != null)
 				{
 					Vector3 screen = Camera.main != null ? Camera.main.WorldToScreenPoint(go.transform.position) : Vector3.zero;
@@ -119,8 +125,8 @@ namespace Example
 		}
 
 		/// <summary>The active component on an object of this name, or at this end of a path ("Quest1/AbortButton").</summary>
-		public static T Find<T>(string name) where T : Component =>
-			Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.activeInHierarchy && (c.name == name || PathOf(c.transform).EndsWith("/" + name)));
+		public static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>().FirstOrDefault(c => Named(c, name));
+		static bool Named(Component c, string name) => c.gameObject.activeInHierarchy && (c.name == name || PathOf(c.transform).EndsWith("/" + name));
 
 		static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 

@@ -256,8 +256,7 @@ public class HubTests : Play
 		Assert.Contains("text WorkshopTitle: 1. Meadow", Look());
 		Assert.Contains("text textField: Switch me on", Look());
 		Assert.DoesNotContain("Stage2", Look());
-		// The pilot buttons are copies of one prefab and share its name: tap Green's own button.
-		Object.FindObjectsOfType<UI_PipSelectButton>().First(b => b.characterInfo.CharacterName == "Green").GetComponent<Button>().Tap();
+		Do("tap PipSelectButton(Clone) 2");
 		Do("tap UnlockNow");
 		Assert.Contains("text MessageText: Unlock for 300 parts?", Look());
 		Assert.Contains("text TopicText: Unlock Green", Look());
