@@ -46,6 +46,8 @@ namespace Example
 				Set(animations, "_" + name + (name.EndsWith("Power") ? "Name" : "AnimationName"), name);
 			Set(animations, "_lockedAnimation", "locked");
 			B.Fill(model.AddComponent<characterFX>());
+			DynamicAnimation bones = model.AddComponent<DynamicAnimation>();
+			bones.HeadBone = "head"; bones.UpperArm_Back = "arm_back"; bones.UpperArm_Front = "arm_front"; bones.UpperLeg_Back = "leg_back"; bones.UpperLeg_Front = "leg_front";
 			return model;
 		}
 	}
@@ -96,6 +98,12 @@ namespace Example
 			body.isKinematic = true;
 			FlightControlled flight = B.Fill(pilot.AddComponent<FlightControlled>());
 			pilot.AddComponent<FlightForce>();
+			// Its rays to the level's ground: the anticipation measures the distances, the dust plays where they hit.
+			LayerMask.Define(8, "Ground");
+			pilot.AddComponent<AnimationAnticipation>().mask = LayerMask.GetMask("Ground");
+			DustEffect dust = B.Add<DustEffect>("DustEffect", pilot.transform);
+			dust.parentObject = flight; dust.UpDown = -1; dust.mask = LayerMask.GetMask("Ground");
+			foreach (GameObject fx in new[] { dust.ParticleObject, dust.ParticleObject_Grass, dust.ParticleObject_Rock, dust.ParticleObject_Treetops }) fx.AddComponent<ParticleSystem>();
 			B.Fill(pilot.AddComponent<CollectableTrail>()).Backpack_ContentList = new[] { B.Add<Image>("Slot1", pilot.transform), B.Add<Image>("Slot2", pilot.transform) };
 			flight.RangeEffector.AddComponent<PowerupMagnet>();
 			flight.CollectableBag.isKinematic = true;
@@ -202,7 +210,7 @@ namespace Example
 			if (level == null) return;
 			Transform root = B.Obj(name).transform;
 			B.Obj("SpawnPoint", root).AddComponent<SpawnPoint>().CurrentLevelData = level;
-			Block("Ground", root, 0, -2, 400, 2, false);
+			Block("Ground", root, 0, -2, 400, 2, false).layer = LayerMask.NameToLayer("Ground");
 
 			// Coins above the spawn point, then a chain of three that shows itself once its start is reached.
 			GameObject coins = B.Obj("Coins", root);

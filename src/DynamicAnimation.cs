@@ -36,6 +36,7 @@ using Spine;
 		// Use this for initialization
 		void Start () {
       parentCharacter = GetComponentInParent<FlightControlled>();
+      if (parentCharacter == null) return; // the same model stands in the town, where no pilot flies it
       SkeletonAnimation skeletonAnim = GetComponent<SkeletonAnimation>();
       Skeleton skeleton = skeletonAnim.Skeleton;
       Head_Bone = skeleton.FindBone(HeadBone);

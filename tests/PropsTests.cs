@@ -24,6 +24,7 @@ public class PropsTests : Play
 
 	public static void Put(Vector3 at, float seconds)
 	{
+		if (Pilot.flightState == FlightControlled.Flight_States.Landed) Pilot.SetFlightState(FlightControlled.Flight_States.flight); // a landed pilot stays put
 		Pilot.transform.position = at;
 		Pilot.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 		Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));

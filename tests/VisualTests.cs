@@ -112,4 +112,33 @@ public class VisualTests : Play
 		Assert.True(charge.ReleaseButton.interactable);
 		Assert.Empty(EngineLoop.Exceptions);
 	}
+
+	[Fact]
+	public void PilotHelpersCastRaysRaiseDustAndTurnBones()
+	{
+		Start("Runner_levels");
+		Do("wait 3");
+		FlightControlled pilot = GameManager.gameManager.localCharacter;
+		ParticleSystem dust = One<DustEffect>().ParticleObject.GetComponent<ParticleSystem>();
+		Assert.False(dust.emission.enabled);
+		Do("hold 0.3 both");
+		Assert.True(dust.emission.enabled && dust.isPlaying);
+		Assert.InRange(dust.transform.position.y, -1.1f, -0.8f);
+		Assert.Equal("Ground", pilot.rayInfoBottom.hitCollider.name);
+		Assert.Same(pilot.rayInfoBottom, pilot.rayInfo);
+		Assert.True(pilot.WallHit);
+		Assert.InRange(pilot.GroundDistance, 0.85f, 1f);
+
+		Do("hold 1 both");
+		Do("hold 0.3 right");
+		Assert.False(dust.emission.enabled);
+		Assert.Equal((20 - pilot.rayInfoBottom.raycastHit.distance) / 20, pilot.GroundDistance, 3);
+		Spine.Skeleton skeleton = pilot.Model.GetComponent<Spine.Unity.SkeletonAnimation>().skeleton;
+		float armBack = skeleton.FindBone("arm_back").Rotation;
+		Assert.True(pilot.NewRotation < 0);
+		Assert.InRange(armBack, 0f, 39f);
+		Assert.True(skeleton.FindBone("arm_front").Rotation < armBack);
+		Assert.InRange(skeleton.FindBone("leg_back").Rotation, 90f, 124f);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
 }
