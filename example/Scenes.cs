@@ -54,6 +54,7 @@ namespace Example
 			ByName.Clear();
 			holder = new GameObject("[Prefabs]").transform;
 			holder.gameObject.SetActive(false);
+			holder.gameObject.MarkAsPrefabHolder();
 			Object.DontDestroyOnLoad(holder.gameObject);
 			Add("PilotModel");
 			RegisterHub();

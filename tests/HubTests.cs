@@ -85,6 +85,7 @@ public class HubTests : Play
 
 		Start();
 		Do("wait 0.5");
+		Assert.Equal("red_gold", Runner.Find<Spine.Unity.SkeletonAnimation>("HomePilot").Skeleton.Skin.Name);
 		Do("tap Play");
 		Assert.Equal(1, PersistantData.selectedPipSkinID);
 		Assert.Empty(EngineLoop.Exceptions);

@@ -36,6 +36,12 @@ namespace UnityEngine
 			foreach (Type t in components) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
 		}
 
+		internal bool m_PrefabHolder;
+		/// <summary>For example/: marks the inactive object that holds the prefabs. Objects under it are
+		/// assets: they never run, yet component searches on them see them as active, as on Unity's prefabs.</summary>
+		public void MarkAsPrefabHolder() => m_PrefabHolder = true;
+		bool SearchActive => activeInHierarchy || (m_ActiveSelf && transform.parent != null && (transform.parent.gameObject.m_PrefabHolder || transform.parent.gameObject.SearchActive));
+
 		public bool activeSelf => m_ActiveSelf;
 		public bool activeInHierarchy => !m_Destroyed && m_ActiveSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		[Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
@@ -88,7 +94,7 @@ namespace UnityEngine
 
 		internal IEnumerable<GameObject> SelfAndDescendants(bool includeInactive)
 		{
-			if (!includeInactive && !activeInHierarchy) yield break;
+			if (!includeInactive && !SearchActive) yield break;
 			yield return this;
 			foreach (Transform child in transform.m_Children.ToArray())
 				foreach (GameObject g in child.gameObject.SelfAndDescendants(includeInactive)) yield return g;
@@ -112,9 +118,9 @@ namespace UnityEngine
 		{
 			for (Transform t = transform; t != null; t = t.parent) yield return t.gameObject;
 		}
-		public T GetComponentInParent<T>() { foreach (GameObject g in SelfAndAncestors()) { if (!g.activeInHierarchy) continue; T t = g.GetComponent<T>(); if (t != null) return t; } return default; }
-		public Component GetComponentInParent(Type type) => SelfAndAncestors().Where(g => g.activeInHierarchy).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => SelfAndAncestors().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+		public T GetComponentInParent<T>() { foreach (GameObject g in SelfAndAncestors()) { if (!g.SearchActive) continue; T t = g.GetComponent<T>(); if (t != null) return t; } return default; }
+		public Component GetComponentInParent(Type type) => SelfAndAncestors().Where(g => g.SearchActive).Select(g => g.GetComponent(type)).FirstOrDefault(c => c != null);
+		public T[] GetComponentsInParent<T>(bool includeInactive = false) => SelfAndAncestors().Where(g => includeInactive || g.SearchActive).SelectMany(g => g.GetComponents<T>()).ToArray();
 
 		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
