@@ -33,11 +33,9 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 			CameraTargets.Add(t);
 			return t;
 		}
-		public void RemoveCameraTarget(Transform targetTransform, float duration = 0f) => CameraTargets.RemoveAll(t => t.TargetTransform == targetTransform);
 		public void RemoveAllCameraTargets(float duration = 0f) => CameraTargets.Clear();
 
 		public void MoveCameraInstantlyToPosition(Vector2 cameraPos) => transform.position = new Vector3(cameraPos.x, cameraPos.y, transform.position.z);
-		public void CenterOnTargets() { if (TargetsCenter(out Vector2 c)) MoveCameraInstantlyToPosition(c); }
 		/// <summary>Adds the amount to the camera's size (orthographic) or field of view, at once.</summary>
 		public void Zoom(float zoomAmount, float duration = 1f)
 		{

@@ -8,7 +8,7 @@ namespace HedgehogTeam.EasyTouch
 	[Serializable]
 	public class Gesture
 	{
-		public int fingerIndex, touchCount;
+		public int touchCount;
 		public Vector2 position, startPosition;
 		public GameObject pickedObject;
 		/// <summary>The touch point in the world, at distance z from the main camera.</summary>

@@ -29,7 +29,7 @@ namespace Spine
 	public class Bone
 	{
 		public string Name { get; }
-		public float Rotation, X, Y;
+		public float Rotation, X;
 		public Bone(string name) { Name = name; }
 	}
 
@@ -65,7 +65,7 @@ namespace Spine
 		readonly Dictionary<string, Bone> m_Bones = new Dictionary<string, Bone>();
 		public SkeletonData Data { get; }
 		public Skin Skin { get; set; }
-		public bool FlipX, FlipY;
+		public bool FlipX;
 		public float Time;
 		public Skeleton(SkeletonData data) { Data = data; }
 		public void SetSkin(string skinName) => Skin = string.IsNullOrEmpty(skinName) ? null : new Skin(skinName);
@@ -124,16 +124,6 @@ namespace Spine
 			last.Next.delay = Math.Max(0f, delay);
 			return last.Next;
 		}
-
-		public void ClearTrack(int trackIndex)
-		{
-			TrackEntry old = GetCurrent(trackIndex);
-			if (old == null) return;
-			m_Tracks[trackIndex] = null;
-			End?.Invoke(old);
-		}
-
-		public void ClearTracks() { for (int i = 0; i < m_Tracks.Count; i++) ClearTrack(i); }
 
 		TrackEntry NewEntry(int trackIndex, string animationName, bool loop)
 		{

@@ -21,6 +21,5 @@ namespace SA.Common.Pattern
 				return s_Instance;
 			}
 		}
-		public static bool HasInstance => s_Instance != null;
 	}
 }

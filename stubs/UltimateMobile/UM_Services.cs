@@ -100,12 +100,6 @@ public class UM_NotificationController : Singleton<UM_NotificationController>
 		return id;
 	}
 
-	public void CancelLocalNotification(int id)
-	{
-		Scheduled.RemoveAll(n => n.id == id);
-		Debug.Log("UM_NotificationController: notification " + id + " cancelled");
-	}
-
 	public void CancelAllLocalNotifications()
 	{
 		Scheduled.Clear();

@@ -9,7 +9,6 @@ namespace UnityEngine.Advertisements
 	public class ShowOptions
 	{
 		public Action<ShowResult> resultCallback;
-		public string gamerSid;
 	}
 
 	public static class Advertisement
@@ -20,8 +19,6 @@ namespace UnityEngine.Advertisements
 		static Advertisement() { EngineLoop.OnReset(() => { FailNext = false; ShownCount = 0; }); }
 
 		public static bool isInitialized => true;
-		public static bool isSupported => true;
-		public static bool isShowing => false;
 		public static void Initialize(string gameId, bool testMode = false) { }
 		public static bool IsReady() => true;
 		public static bool IsReady(string placementId) => true;

@@ -19,22 +19,11 @@ namespace UnityEngine.Audio
 			if (!m_Snapshots.TryGetValue(name, out var s)) m_Snapshots[name] = s = new AudioMixerSnapshot { name = name, audioMixer = this };
 			return s;
 		}
-		public void TransitionToSnapshots(AudioMixerSnapshot[] snapshots, float[] weights, float timeToReach)
-		{
-			int best = 0;
-			for (int i = 1; i < snapshots.Length; i++) if (weights[i] > weights[best]) best = i;
-			if (snapshots.Length > 0) currentSnapshot = snapshots[best];
-		}
 	}
 
 	public class AudioMixerSnapshot : Object
 	{
 		public AudioMixer audioMixer { get; internal set; }
 		public void TransitionTo(float timeToReach) { if (audioMixer != null) audioMixer.currentSnapshot = this; }
-	}
-
-	public class AudioMixerGroup : Object
-	{
-		public AudioMixer audioMixer { get; internal set; }
 	}
 }

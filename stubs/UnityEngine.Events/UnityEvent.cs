@@ -12,7 +12,6 @@ namespace UnityEngine.Events
 	[Serializable]
 	public abstract class UnityEventBase
 	{
-		public int GetPersistentEventCount() => 0;
 	}
 
 	[Serializable]
@@ -20,10 +19,8 @@ namespace UnityEngine.Events
 	{
 		[NonSerialized] readonly List<UnityAction> m_Calls = new List<UnityAction>();
 		public void AddListener(UnityAction call) => m_Calls.Add(call);
-		public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
 		public void RemoveAllListeners() => m_Calls.Clear();
 		public void Invoke() { foreach (UnityAction a in m_Calls.ToArray()) a(); }
-		public int ListenerCount => m_Calls.Count;
 	}
 
 	[Serializable]
@@ -31,7 +28,6 @@ namespace UnityEngine.Events
 	{
 		[NonSerialized] readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) => m_Calls.Add(call);
-		public void RemoveListener(UnityAction<T0> call) => m_Calls.Remove(call);
 		public void RemoveAllListeners() => m_Calls.Clear();
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in m_Calls.ToArray()) a(arg0); }
 	}
@@ -41,7 +37,6 @@ namespace UnityEngine.Events
 	{
 		[NonSerialized] readonly List<UnityAction<T0, T1>> m_Calls = new List<UnityAction<T0, T1>>();
 		public void AddListener(UnityAction<T0, T1> call) => m_Calls.Add(call);
-		public void RemoveListener(UnityAction<T0, T1> call) => m_Calls.Remove(call);
 		public void RemoveAllListeners() => m_Calls.Clear();
 		public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> a in m_Calls.ToArray()) a(arg0, arg1); }
 	}

@@ -17,9 +17,6 @@ namespace UnityEngine.SceneManagement
 		public string name => SceneManager.Data(m_Handle)?.name;
 		public string path => name;
 		public int buildIndex => SceneManager.Data(m_Handle)?.buildIndex ?? -1;
-		public bool isLoaded => SceneManager.Data(m_Handle) != null;
-		public bool IsValid() => SceneManager.Data(m_Handle) != null;
-		public int rootCount => GetRootGameObjects().Length;
 		public GameObject[] GetRootGameObjects() { int h = m_Handle; return EngineLoop.AllGameObjects().Where(g => g.transform.parent == null && g.m_SceneHandle == h).ToArray(); }
 		public static bool operator ==(Scene a, Scene b) => a.m_Handle == b.m_Handle;
 		public static bool operator !=(Scene a, Scene b) => a.m_Handle != b.m_Handle;
@@ -42,7 +39,6 @@ namespace UnityEngine.SceneManagement
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 		public static event UnityAction<Scene> sceneUnloaded;
-		public static event UnityAction<Scene, Scene> activeSceneChanged;
 
 		internal static SceneData Data(int handle) => handle == DontDestroyHandle ? new SceneData { handle = handle, name = "DontDestroyOnLoad", buildIndex = -1 } : s_Scenes.Find(s => s.handle == handle);
 		internal static Scene FromHandle(int h) => new Scene { m_Handle = h };
@@ -51,7 +47,7 @@ namespace UnityEngine.SceneManagement
 
 		internal static void Reset()
 		{
-			s_Scenes.Clear(); s_Pending.Clear(); sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null;
+			s_Scenes.Clear(); s_Pending.Clear(); sceneLoaded = null; sceneUnloaded = null;
 			s_Building = 0;
 			s_Active = NewScene("Untitled").handle;
 		}
@@ -64,12 +60,9 @@ namespace UnityEngine.SceneManagement
 		}
 
 		public static int sceneCount => s_Scenes.Count;
-		public static int sceneCountInBuildSettings => BuildScenes.Length;
 		public static Scene GetActiveScene() => FromHandle(s_Active);
-		public static bool SetActiveScene(Scene s) { if (!s.IsValid()) return false; var old = GetActiveScene(); s_Active = s.handle; activeSceneChanged?.Invoke(old, s); return true; }
 		public static Scene GetSceneAt(int i) => FromHandle(s_Scenes[i].handle);
 		public static Scene GetSceneByName(string name) => FromHandle(s_Scenes.Find(s => s.name == name)?.handle ?? 0);
-		public static Scene GetSceneByBuildIndex(int i) => i >= 0 && i < BuildScenes.Length ? GetSceneByName(BuildScenes[i]) : default;
 
 		public static void LoadScene(string name) => LoadScene(name, LoadSceneMode.Single);
 		public static void LoadScene(int index) => LoadScene(BuildScenes[index], LoadSceneMode.Single);
@@ -91,7 +84,6 @@ namespace UnityEngine.SceneManagement
 			op.Complete();
 			return op;
 		}
-		[Obsolete] public static bool UnloadScene(string name) { Unload(GetSceneByName(name).handle); return true; }
 
 		static void Unload(int handle)
 		{
@@ -112,7 +104,7 @@ namespace UnityEngine.SceneManagement
 				if (mode == LoadSceneMode.Single)
 					foreach (SceneData d in s_Scenes.ToArray()) Unload(d.handle);
 				SceneData scene = NewScene(name);
-				if (mode == LoadSceneMode.Single) { s_Active = scene.handle; Time.LevelLoaded(); }
+				if (mode == LoadSceneMode.Single) s_Active = scene.handle;
 				s_Building = scene.handle;
 				EngineLoop.BeginDefer();
 				try { Builder?.Invoke(name); }

@@ -23,8 +23,6 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) => Record(methodName, args);
 		public T Call<T>(string methodName, params object[] args) => Answer<T>(methodName, args);
-		public void CallStatic(string methodName, params object[] args) => Record(methodName, args);
-		public T CallStatic<T>(string methodName, params object[] args) => Answer<T>(methodName, args);
 		public T Get<T>(string fieldName) => Answer<T>(fieldName, new object[0]);
 		public T GetStatic<T>(string fieldName) => Answer<T>(fieldName, new object[0]);
 	}

@@ -6,21 +6,14 @@ using System.IO;
 namespace UnityEngine
 {
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-	public enum SystemLanguage { English = 10, Dutch = 6, Unknown = 43 }
 
 	public static class Application
 	{
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static bool isEditor => false;
-		public static bool isMobilePlatform => true;
 		public static bool isPlaying => true;
 		public static bool isFocused { get; internal set; } = true;
-		public static string version => "1.0";
-		public static string productName => "Game";
-		public static string identifier => "com.game";
-		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static int targetFrameRate { get; set; } = -1;
-		public static bool runInBackground { get; set; }
 		/// <summary>Set once Quit has been called; example/ ends its loop on it.</summary>
 		public static bool QuitRequested { get; internal set; }
 		public static event Action quitting;
@@ -35,9 +28,6 @@ namespace UnityEngine
 				return p;
 			}
 		}
-		public static string dataPath => AppContext.BaseDirectory;
-		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
-		public static string temporaryCachePath => Path.GetTempPath();
 
 		public static void Quit()
 		{
@@ -58,18 +48,12 @@ namespace UnityEngine
 		public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
 	}
 
-	public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
-
 	public static class Screen
 	{
 		public static int width { get; private set; } = 1920;
 		public static int height { get; private set; } = 1080;
 		public static bool fullScreen { get; set; } = true;
-		public static float dpi => 320f;
-		public static int sleepTimeout { get; set; }
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 		public static Resolution currentResolution { get; private set; } = new Resolution { width = 1920, height = 1080, refreshRate = 60 };
-		public static Resolution[] resolutions => new[] { currentResolution };
 		public static void SetResolution(int w, int h, bool full)
 		{
 			width = w; height = h; fullScreen = full;
@@ -77,6 +61,4 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool full, int refreshRate) => SetResolution(w, h, full);
 		internal static void Reset() => SetResolution(1920, 1080, true);
 	}
-
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public AudioMixerGroup outputAudioMixerGroup { get; set; }
 		public bool isPlaying => !m_Paused && ((m_Playing && (loop || Time.realtimeSinceStartup < m_End)) || Time.realtimeSinceStartup < m_OneShotEnd);
 
 		public void Play() => Play(0UL);
@@ -33,7 +32,6 @@ namespace UnityEngine
 			m_Playing = clip != null; m_Paused = false;
 			m_End = Time.realtimeSinceStartup + (clip != null ? clip.length / System.Math.Max(0.01f, System.Math.Abs(pitch)) : 0);
 		}
-		public void PlayDelayed(float delay) => Play();
 		public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
@@ -47,6 +45,5 @@ namespace UnityEngine
 	public class AudioListener : Behaviour
 	{
 		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 }

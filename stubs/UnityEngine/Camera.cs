@@ -20,12 +20,7 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 		public float aspect => (float)Screen.width / Screen.height;
 		public Color backgroundColor { get; set; }
-		public int cullingMask { get; set; } = -1;
 		public float depth { get; set; }
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
-		public int pixelWidth => Screen.width;
-		public int pixelHeight => Screen.height;
 
 		Vector2 HalfSize => new Vector2(orthographicSize * aspect, orthographicSize);
 

@@ -38,16 +38,10 @@ namespace UnityEngine
 			});
 		}
 
-		public static bool multiTouchEnabled { get; set; } = true;
 		public static int touchCount => s_Touches.Count;
 		public static Touch[] touches => s_Touches.ToArray();
-		public static Touch GetTouch(int index) => s_Touches[index];
 		public static Vector3 mousePosition { get; private set; }
-		public static bool GetMouseButton(int button) => s_Mouse[button];
-		public static bool GetMouseButtonDown(int button) => s_MouseDown[button];
-		public static bool GetMouseButtonUp(int button) => s_MouseUp[button];
 		public static bool GetKey(KeyCode key) => s_Held.Contains(key);
-		public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => s_Up.Contains(key);
 
 		/// <summary>For example/: the touches the next frame sees. They stay (Began turns Stationary)
@@ -66,7 +60,6 @@ namespace UnityEngine
 			new Touch { fingerId = fingerId, position = position, phase = phase, tapCount = phase == TouchPhase.Began ? 1 : 0 };
 		public static void PressKey(KeyCode key) { if (s_Held.Add(key)) s_Down.Add(key); }
 		public static void ReleaseKey(KeyCode key) { if (s_Held.Remove(key)) s_Up.Add(key); }
-		public static void SetMousePosition(Vector3 position) => mousePosition = position;
 		public static void PressMouseButton(int button) { if (!s_Mouse[button]) s_Mouse[button] = s_MouseDown[button] = true; }
 		public static void ReleaseMouseButton(int button) { if (s_Mouse[button]) { s_Mouse[button] = false; s_MouseUp[button] = true; } }
 

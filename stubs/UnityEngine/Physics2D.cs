@@ -16,7 +16,6 @@ namespace UnityEngine
 		static Rigidbody2D() => Physics2D.Init();
 		internal Vector2 m_Force;
 		internal Vector2? m_MovePosition;
-		internal float? m_MoveRotation;
 
 		public RigidbodyType2D bodyType { get; set; }
 		public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
@@ -36,7 +35,6 @@ namespace UnityEngine
 			else m_Force += force;
 		}
 		public void MovePosition(Vector2 p) => m_MovePosition = p;
-		public void MoveRotation(float angle) => m_MoveRotation = angle;
 	}
 
 	public class Collider2D : Behaviour
@@ -66,13 +64,10 @@ namespace UnityEngine
 		public Collider2D collider { get; internal set; }
 		public Collider2D otherCollider { get; internal set; }
 		public Rigidbody2D rigidbody => collider.attachedRigidbody;
-		public Rigidbody2D otherRigidbody => otherCollider.attachedRigidbody;
 		public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
 		public Transform transform => gameObject.transform;
 		public Vector2 relativeVelocity { get; internal set; }
-		public int contactCount => 1;
 		public ContactPoint2D[] contacts => new[] { m_Contact };
-		public ContactPoint2D GetContact(int index) => m_Contact;
 	}
 
 	public struct RaycastHit2D
@@ -230,7 +225,6 @@ namespace UnityEngine
 		static void Move(Rigidbody2D rb, float dt)
 		{
 			if (rb.m_MovePosition.HasValue) { rb.position = rb.m_MovePosition.Value; rb.m_MovePosition = null; }
-			if (rb.m_MoveRotation.HasValue) { rb.rotation = rb.m_MoveRotation.Value; rb.m_MoveRotation = null; }
 			if (rb.bodyType == RigidbodyType2D.Static) { rb.m_Force = Vector2.zero; return; }
 			if (rb.bodyType == RigidbodyType2D.Dynamic)
 			{
@@ -296,9 +290,6 @@ namespace UnityEngine
 			return best;
 		}
 
-		public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers) =>
-			Raycast(start, end - start, (end - start).magnitude, layerMask);
-
 		static bool RayHit(Shape s, Vector2 o, Vector2 d, out float t, out Vector2 n)
 		{
 			t = 0; n = -d;
@@ -334,7 +325,6 @@ namespace UnityEngine
 			var probe = new Shape { circle = true, c = point, r = radius, half = new Vector2(radius, radius) };
 			return Queryable(layerMask).Where(col => Overlap(ShapeOf(col), probe, out _, out float depth, out _) && depth > 0).ToArray();
 		}
-		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) => OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
 		public static int OverlapCircleNonAlloc(Vector2 point, float radius, Collider2D[] results, int layerMask = DefaultRaycastLayers)
 		{
 			var all = OverlapCircleAll(point, radius, layerMask);

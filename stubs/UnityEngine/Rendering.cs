@@ -27,7 +27,6 @@ namespace UnityEngine
 			m_Width = width; m_Height = height;
 			m_Pixels = new Color[width * height];
 		}
-		public Color GetPixel(int x, int y) => m_Pixels[Math.Clamp(y, 0, m_Height - 1) * m_Width + Math.Clamp(x, 0, m_Width - 1)];
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < m_Width && y < m_Height) m_Pixels[y * m_Width + x] = c; }
 		public void Apply() { }
 		/// <summary>Copies from the screen, which this stand-in keeps opaque black.</summary>
@@ -111,7 +110,6 @@ namespace UnityEngine
 		public void SetFloat(string n, float v) => m_Values[n] = v;
 		public float GetFloat(string n) => m_Values.TryGetValue(n, out var v) && v is float f ? f : 0;
 		public void SetColor(string n, Color v) => m_Values[n] = v;
-		public Color GetColor(string n) => m_Values.TryGetValue(n, out var v) && v is Color c ? c : Color.white;
 	}
 
 	public sealed class Font : Object

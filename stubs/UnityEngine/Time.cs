@@ -10,14 +10,9 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static float timeSinceLevelLoad => time - s_LevelLoadTime;
-		public static float fixedTime => time;
-		public static float smoothDeltaTime => deltaTime;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		static float s_LevelLoadTime;
 
 		internal static void BeginFrame(float dt)
 		{
@@ -28,11 +23,10 @@ namespace UnityEngine
 			s_DeltaTime = dt * timeScale;
 			time += s_DeltaTime;
 		}
-		internal static void LevelLoaded() => s_LevelLoadTime = time;
 		internal static void Reset()
 		{
 			time = 0; s_DeltaTime = 0; unscaledDeltaTime = 0; unscaledTime = 0; realtimeSinceStartup = 0;
-			frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; s_LevelLoadTime = 0; s_InFixed = false;
+			frameCount = 0; timeScale = 1f; fixedDeltaTime = 0.02f; s_InFixed = false;
 		}
 	}
 }
