@@ -1,4 +1,4 @@
-// The start: opens the game in the hub and plays it from commands on standard input, one a line
+// The start: opens the game in the hub (or the scene named as the first argument) and plays it from commands on standard input, one a line
 // (look, tap NAME, touch, hold SECONDS, swipe DIRECTION, key NAME, wait SECONDS, quit).
 using System;
 
@@ -8,7 +8,7 @@ namespace Example
 	{
 		public static int Main(string[] args)
 		{
-			Runner.Boot();
+			Runner.Boot(args.Length > 0 ? args[0] : "CharacterSelect");
 			Console.WriteLine(Runner.Look());
 			string line;
 			while (!Runner.Quit && (line = Console.ReadLine()) != null)

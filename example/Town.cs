@@ -81,7 +81,7 @@ namespace Example
 			// The level map: level buttons on the map, the info page, the town's Play button.
 			GameObject map = Example.Build.Obj("LevelMap", canvas, true);
 			map.AddComponent<Image>();
-			var score = Example.Build.Add<LevelScore>("Levels", map.transform);
+			var score = Example.Build.Add<LevelScore>("Levels", canvas);
 			score.leveldata_cat = Data.Levels;
 			var levelInfo = Example.Build.Obj("LevelInfo", canvas, true).AddComponent<LevelInfoScreen>();
 			levelInfo.levelCat = Data.Levels;

@@ -84,7 +84,7 @@ namespace UnityEngine
 				if (i.owner.m_Destroyed) { s_Items.Remove(i); continue; }
 				if (Time.time < i.due || !s_Items.Contains(i)) continue;
 				if (i.repeat > 0) i.due += i.repeat; else s_Items.Remove(i);
-				if (i.owner.gameObject.activeInHierarchy) Messages.Call(i.owner, i.name, null);
+				Messages.Call(i.owner, i.name, null);
 			}
 		}
 	}
