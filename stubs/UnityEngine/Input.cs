@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input: touches, mouse and keys that example/ sets between frames.
+// Stand-in for UnityEngine.Input: touches and keys that example/ sets between frames.
 // Down/Up states and the Began phase last one frame; an Ended or Canceled touch is gone the frame after.
 using System.Collections.Generic;
 using System.Linq;
@@ -25,48 +25,31 @@ namespace UnityEngine
 	public static class Input
 	{
 		static List<Touch> s_Touches = new List<Touch>();
-		static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
-		static readonly bool[] s_Mouse = new bool[3], s_MouseDown = new bool[3], s_MouseUp = new bool[3];
+		static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>();
 
 		static Input()
 		{
 			EngineLoop.OnEndFrame(EndFrame);
-			EngineLoop.OnReset(() =>
-			{
-				s_Touches.Clear(); s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); mousePosition = Vector3.zero;
-				for (int i = 0; i < 3; i++) s_Mouse[i] = s_MouseDown[i] = s_MouseUp[i] = false;
-			});
+			EngineLoop.OnReset(() => { s_Touches.Clear(); s_Held.Clear(); s_Up.Clear(); });
 		}
 
 		public static int touchCount => s_Touches.Count;
 		public static Touch[] touches => s_Touches.ToArray();
-		public static Vector3 mousePosition { get; private set; }
 		public static bool GetKey(KeyCode key) => s_Held.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => s_Up.Contains(key);
 
 		/// <summary>For example/: the touches the next frame sees. They stay (Began turns Stationary)
-		/// until set again; Ended/Canceled ones drop out after one frame. The first touch also moves the
-		/// mouse and presses/releases button 0, as a phone does.</summary>
-		public static void SetTouches(params Touch[] touches)
-		{
-			s_Touches = touches.ToList();
-			if (touches.Length == 0) return;
-			mousePosition = touches[0].position;
-			if (touches[0].phase == TouchPhase.Began) PressMouseButton(0);
-			else if (touches[0].phase >= TouchPhase.Ended) ReleaseMouseButton(0);
-		}
+		/// until set again; Ended/Canceled ones drop out after one frame.</summary>
+		public static void SetTouches(params Touch[] touches) => s_Touches = touches.ToList();
 		/// <summary>For example/: a touch with the given finger, screen position and phase.</summary>
 		public static Touch MakeTouch(int fingerId, Vector2 position, TouchPhase phase) =>
 			new Touch { fingerId = fingerId, position = position, phase = phase, tapCount = phase == TouchPhase.Began ? 1 : 0 };
-		public static void PressKey(KeyCode key) { if (s_Held.Add(key)) s_Down.Add(key); }
+		public static void PressKey(KeyCode key) => s_Held.Add(key);
 		public static void ReleaseKey(KeyCode key) { if (s_Held.Remove(key)) s_Up.Add(key); }
-		public static void PressMouseButton(int button) { if (!s_Mouse[button]) s_Mouse[button] = s_MouseDown[button] = true; }
-		public static void ReleaseMouseButton(int button) { if (s_Mouse[button]) { s_Mouse[button] = false; s_MouseUp[button] = true; } }
 
 		static void EndFrame()
 		{
-			s_Down.Clear(); s_Up.Clear();
-			for (int i = 0; i < 3; i++) s_MouseDown[i] = s_MouseUp[i] = false;
+			s_Up.Clear();
 			s_Touches = s_Touches.Where(t => t.phase < TouchPhase.Ended)
 				.Select(t => { t.deltaPosition = Vector2.zero; t.phase = TouchPhase.Stationary; return t; }).ToList();
 		}
