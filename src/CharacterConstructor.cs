@@ -24,7 +24,7 @@ public class CharacterConstructor : MonoBehaviour
 		if (PersistantData.selectedPipID != -1)
 		{
 			id =PersistantData.selectedPipID ;
-			skinID = PersistantData.selectedPipSkinID;
+			if (PersistantData.selectedPipSkinID != -1) skinID = PersistantData.selectedPipSkinID;
 		}
 		SetupCharacter(id, skinID);
 		flightControlled.SetupCharacter();
