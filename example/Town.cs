@@ -52,6 +52,7 @@ namespace Example
 			var seat = Example.Build.Obj("Seat", building.transform);
 			seat.transform.localPosition = new Vector3(0, 1, 0);
 			typeof(Occupants).GetField("places", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(building, new List<GameObject> { seat });
+			building.gameObject.AddComponent<BuildingTap>();
 			building.gameObject.AddComponent<Gathering>();
 
 			// The pilot's info bar.
@@ -101,10 +102,13 @@ namespace Example
 			lmc.LevelMapPlayButton = Btn("MapPlay", map.transform, lmc.StartRunner).gameObject;
 			lmc.Map_BackButton = Btn("MapBack", map.transform, lmc.DisableLevelMap).gameObject;
 			lmc.Map_HomeButton = Btn("MapHome", map.transform, lmc.BackHome).gameObject;
+			Btn("Endless", map.transform, lmc.StartEndlessRunner);
+			Btn("Tutorial", map.transform, lmc.StartTutorial);
 			lmc.PregameScreen = Example.Build.Add<PreGameScreen>("PregameScreen", ui).gameObject;
 			lmc.PregameScreen.SetActive(false);
 			Example.Build.Fill(lmc);
 			levelInfo.AgainButton = Btn("AgainButton", levelInfo.transform, levelInfo.LoadAgain);
+			Btn("HomeButton", levelInfo.transform, levelInfo.LoadHome);
 			Example.Build.Fill(levelInfo);
 			levelInfo.PlayButton.onClick.AddListener(levelInfo.StartLevel);
 			levelInfo.NextButton.onClick.AddListener(lmc.ContinueToNextLevel);
@@ -152,28 +156,14 @@ namespace Example
 		}
 	}
 
-	/// <summary>The scene's tap hook (as EasyTouch's tap component, hooked in the inspector): a tap on a
-	/// building offers it the selected pilot (Occupants.PlaceOccupant); any other tap goes to
-	/// HexGridInteraction.SelectPosition.</summary>
+	/// <summary>The scene's tap hook (as EasyTouch's tap component, hooked in the inspector): every tap
+	/// goes to HexGridInteraction.SelectPosition.</summary>
 	public class TownTap : MonoBehaviour
 	{
 		public HexGridInteraction grid;
 		void OnEnable() => EasyTouch.On_SimpleTap += Tap;
 		void OnDisable() => EasyTouch.On_SimpleTap -= Tap;
-		void Tap(Gesture g)
-		{
-			Occupants building = g.pickedObject ? g.pickedObject.GetComponent<Occupants>() : null;
-			if (building && HexGridInteraction.currentCharacter) building.PlaceOccupant(HexGridInteraction.currentCharacter.transform.parent.GetComponentInChildren<Character>());
-			else grid.SelectPosition(g);
-		}
-	}
-
-	/// <summary>The building's receiver of Occupants' "OccupantAdded": the new occupant goes to its seat,
-	/// sits, and leaves (Routines.GoAndSit).</summary>
-	public class Gathering : MonoBehaviour
-	{
-		public float sitTime = 3f;
-		void OccupantAdded(Character pilot) => pilot.SetRoutine(Routines.GoAndSit(pilot, sitTime));
+		void Tap(Gesture g) => grid.SelectPosition(g);
 	}
 
 	public static partial class Prefabs
