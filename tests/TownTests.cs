@@ -8,6 +8,7 @@ public class TownTests : Play
 {
 	static bool Shown(string part) => GameObject.Find(part) != null;
 	static CharacterTown Pilot(int id) => Object.FindObjectsOfType<CharacterTown>().Single(t => t.id == id);
+	static void OpenMap() { Start("StartScene"); Do("wait 2.5"); Do("tap Pilot"); Do("tap Play"); Do("wait 1"); }
 
 	[Fact]
 	public void T1_TownShowsPartsByProgressAndGivesTheFirstPlayBonusOnce()
@@ -56,11 +57,11 @@ public class TownTests : Play
 	}
 
 	[Fact]
-	public void T3_LevelStartsFromTheMap()
+	public void T3_LevelStartsFromTheMapWithTheTownsPilot()
 	{
 		Start("StartScene");
 		Do("wait 2.5");
-		Do("tap Pilot");
+		Do("tap Pilot 2");
 		Do("wait 1");
 		Assert.Equal("tapped Play", Do("tap Play"));
 		Do("wait 1");
@@ -76,7 +77,36 @@ public class TownTests : Play
 		Do("wait 1");
 		Assert.Equal(0, PersistantData.LevelToPlay);
 		Assert.Equal("Runner_levels", SceneLoader.SceneNameToLoad);
-		Assert.NotEqual("StartScene", SceneManager.GetActiveScene().name);
+		Do("wait 1");
+		Assert.StartsWith("scene: Runner_levels + LVL_Meadow", Look());
+		Do("wait 3");
+		Assert.Equal(GameManager.GameStates.Ready, GameManager.gameManager.getGameState);
+		Assert.Equal("Green", GameManager.gameManager.localCharacter.characterInfo.CharacterName);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void T3_MapEndlessAndTutorialButtonsAndInfoPageHome()
+	{
+		OpenMap();
+		Do("tap Level 1");
+		Assert.Equal("tapped HomeButton", Do("tap HomeButton"));
+		Do("wait 2");
+		Assert.StartsWith("scene: CharacterSelect", Look());
+
+		OpenMap();
+		Do("tap Tutorial");
+		Do("wait 2");
+		Assert.True(PersistantData.isFirstPlay);
+		Assert.StartsWith("scene: Runner_levels + LVL_Introduction", Look());
+
+		OpenMap();
+		Do("tap Endless");
+		Assert.Contains("text question: Fly in the Endless lands?", Look());
+		Do("tap button1");
+		Do("wait 2");
+		Assert.Equal("Runner", SceneManager.GetActiveScene().name);
+		Assert.Empty(EngineLoop.Exceptions);
 	}
 
 	[Fact]
@@ -85,19 +115,31 @@ public class TownTests : Play
 		Start("StartScene");
 		Do("wait 2.5");
 		Do("tap Pilot");
+		var building = Object.FindObjectOfType<Occupants>();
 		Do("tap Workshop");
 		Assert.Contains("text question: Red to start gathering?", Look());
+		Do("tap button2");
+		Assert.DoesNotContain("ModalPanel", Look());
+		Assert.Null(building.GetOccupant());
+		Do("tap Workshop");
 		Do("tap button1");
 		Assert.DoesNotContain("ModalPanel", Look());
-		var building = Object.FindObjectOfType<Occupants>();
 		var pilot = Pilot(0).GetComponent<Character>();
 		Assert.Equal(pilot, building.GetOccupant());
+		Do("tap Pilot 2");
+		Do("tap Workshop");
+		string look = Look();
+		Assert.Contains("text question: The sign reads: \n's busy, check back later!", look);
+		Assert.DoesNotContain("button2", look);
+		Do("tap button1");
 		Do("wait 3");
 		Assert.True(pilot.isSitting);
 		Assert.Equal(GameObject.Find("Seat").transform.position, pilot.transform.position);
 		Do("wait 3");
 		Assert.False(pilot.isSitting);
 		Assert.Empty(building.CurrentOccupants);
+		Do("tap Workshop");
+		Assert.Contains("text question: Green to start gathering?", Look());
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 
@@ -126,27 +168,5 @@ public class TownTests : Play
 		Assert.True(PersistantData.isFirstPlay);
 		Assert.Equal("Runner_levels", SceneLoader.SceneNameToLoad);
 		Assert.NotEqual("StartScene", SceneManager.GetActiveScene().name);
-	}
-
-	[Fact]
-	public void BuildingRefusedOrFullTakesNoPilot()
-	{
-		Start("StartScene");
-		Do("wait 2.5");
-		Do("tap Pilot");
-		var building = Object.FindObjectOfType<Occupants>();
-		Do("tap Workshop");
-		Do("tap button2");
-		Assert.Null(building.GetOccupant());
-		Assert.DoesNotContain("ModalPanel", Look());
-		Do("tap Workshop");
-		Do("tap button1");
-		Do("tap Workshop");
-		string look = Look();
-		Assert.Contains("text question: The sign reads: \n's busy, check back later!", look);
-		Assert.DoesNotContain("button2", look);
-		Do("tap button1");
-		Assert.Single(building.CurrentOccupants);
-		Assert.Empty(EngineLoop.Exceptions);
 	}
 }
