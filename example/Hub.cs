@@ -1,8 +1,7 @@
 // The hub, scene "CharacterSelect": UI_ManagerMenu and the panels it drives (wallet, header, quest
 // overview, pilot sheet, settings, confirm, unlock, shop, creator dialog), the two rooms the camera
-// moves to (level buttons, pilot buttons), the older workshop panel with its stage list, and the
-// loading scene "Loader". Managers that must stay active sit on root objects ("Menu", "Popups"),
-// their panels are the canvas children that open and close.
+// moves to (level buttons, pilot buttons), and the loading scene "Loader". Managers that must stay
+// active sit on root objects ("Menu", "Popups"), their panels are the canvas children that open and close.
 using System.Collections.Generic;
 using Com.LuisPedroFonseca.ProCamera2D;
 using Spine.Unity;
@@ -172,20 +171,6 @@ namespace Example
 			}
 			B.Fill(pilots);
 
-			// The older workshop panel (pilots and skins from prefabs, Unlock Now) with its stage list.
-			var workshop = HubKit.New<UI_CharacterSelect>("Workshop", canvas);
-			workshop.levelCat = Data.Levels; workshop.CharacterCatalog = Data.Pilots;
-			workshop.UI_Animation = anim; workshop.UI_CharacterInfo = sheet; workshop.UI_CharacterSelectPanel = workshop.gameObject;
-			workshop.UI_PipSelectbutton = Prefabs.ByName["PipSelectButton"]; workshop.UI_PipSelectSkinbutton = Prefabs.ByName["PipSkinButton"];
-			workshop.UI_Header = HubKit.Text("WorkshopTitle", workshop.transform);
-			workshop.Btn_UnlockNow = HubKit.Button("UnlockNow", workshop.transform);
-			workshop.UnlockMsg = "Unlock for {0} parts?";
-			B.Fill(workshop);
-			var stages = HubKit.New<UI_LevelSelect>("Stages", workshop.transform);
-			stages.levelCat = Data.Levels; stages.ui_QuestOverview = quests; stages.HeaderTextField = workshop.UI_Header;
-			stages.ui_levelButtons = new UI_LevelButton[list.Count];
-			for (int i = 0; i < list.Count; i++) B.Fill(stages.ui_levelButtons[i] = HubKit.LevelButton("Stage" + (i + 1), stages.transform, i));
-
 			// The menu itself: its buttons on the button bar.
 			Transform bar = HubKit.Panel("Buttons", canvas, out menu.ui_Buttons);
 			menu.ui_Play = HubKit.Button("Play", bar);
@@ -194,7 +179,6 @@ namespace Example
 			B.Fill(menu.ui_Next.gameObject.AddComponent<UI_ButtonStyleSwitch>());
 			menu.ui_Settings = HubKit.Button("Settings", bar);
 			menu.ui_Workshop = HubKit.Button("Workshop", bar);
-			menu.ui_Workshop.onClick.AddListener(workshop.ui_LoadCharacterSelect);
 			HubKit.Button("Messages", bar).onClick.AddListener(messages.OpenDialog);
 			menu.characterSkinLoader_MainMenu = HubKit.Model("HomePilot", world, true);
 			menu.characterSkinLoader_Levels = HubKit.Model("LevelPilot", levels.transform, true, true);

@@ -71,6 +71,7 @@ namespace Example
 			Example.Build.Fill(pilots);
 			pilots.characterHighlighter.SetActive(false);
 			globals.characterManager = pilots;
+			OlderPilotPanel(canvas, ui, globals);
 
 			// The confirm panel.
 			var modal = ui.gameObject.AddComponent<ModalConfirmPanel>();

@@ -8,12 +8,12 @@ using Xunit;
 
 public class HubTests : Play
 {
-	/// <summary>A run that starts with this wallet saved, at the main menu.</summary>
-	static void Home(int soft = 0, int hard = 0)
+	/// <summary>A run that starts with this wallet saved, at the main menu (or in the scene named).</summary>
+	static void Home(int soft = 0, int hard = 0, string scene = "CharacterSelect")
 	{
-		Start();
+		Start(scene);
 		SaveLoad.SoftCurrency = soft; SaveLoad.HardCurrency = hard; SaveLoad.SaveCurrency();
-		Start();
+		Start(scene);
 		Do("wait 0.5");
 	}
 
@@ -248,10 +248,10 @@ public class HubTests : Play
 	}
 
 	[Fact]
-	public void TheWorkshopUnlocksAPilotAfterConfirming()
+	public void TheTownsPilotPanelUnlocksAPilotAfterConfirming()
 	{
-		Home(400);
-		Do("tap Workshop");
+		Home(400, 0, "StartScene");
+		Do("tap Pilots");
 		Assert.Contains("text WorkshopTitle: Workshop", Look());
 		Do("tap Stage1");
 		Assert.Contains("text WorkshopTitle: 1. Meadow", Look());
@@ -261,10 +261,17 @@ public class HubTests : Play
 		Do("tap UnlockNow");
 		Assert.Contains("text MessageText: Unlock for 300 parts?", Look());
 		Assert.Contains("text TopicText: Unlock Green", Look());
+		Do("tap CancelBtn");
+		Do("tap UnlockNow");
 		Do("tap ConfirmBtn");
 		Assert.Contains("text softCurrency_display: 100", Look());
 		Assert.True(Saved("CharacterUnlocked_1"));
 		Assert.Equal(1, PersistantData.selectedPipID);
+		Do("tap PipSelectButton(Clone) 1");
+		Assert.DoesNotContain("UnlockNow", Look());
+		Do("tap PipSelectButton(Clone) 3");
+		Do("tap UnlockNow");
+		Assert.Contains("text TopicText: Not Enough", Look());
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 
