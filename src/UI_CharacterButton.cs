@@ -160,7 +160,7 @@ public class UI_CharacterButton : MonoBehaviour
     public void Purchase()
     {
         unlocked = true;
-        LoadButton();
+        Select();
     }
 
 

@@ -92,7 +92,7 @@ public class UI_CharacterSelectManager : MonoBehaviour
 
             // Activate button and save character
             activeCharacter = _id;
-            LevelCharacter_buttons[_id].skinID = PersistantData.selectedPipSkinID;
+            LevelCharacter_buttons[_id].skinID = 0;
             LevelCharacter_buttons[_id].Select();
 
             SetCameraToActiveCharacter();

@@ -92,6 +92,30 @@ public class HubTests : Play
 	}
 
 	[Fact]
+	public void ABoughtPilotIsChosenOnASkinOfItsOwnAndKeptAcrossStarts()
+	{
+		Home(500);
+		Do("tap Back");
+		Do("wait 1");
+		Do("tap Skin2");
+		Do("tap BuyButton");
+		Do("tap Green");
+		Do("tap BuyButton");
+		Assert.Contains("text softCurrency_display: 50", Look());
+		Assert.DoesNotContain("text Cost:", Look()); // Green's own skin, not Red's index
+		Assert.Equal(1, Load<int>("CharacterLastUsed"));
+		Assert.Equal(0, Load<int>("CharacterSkinLastUsed"));
+
+		Start();
+		Do("wait 0.5");
+		Do("tap Back");
+		Do("wait 1");
+		Assert.Contains("text characterName: Green", Look());
+		Assert.Equal(1, Load<int>("CharacterLastUsed"));
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
 	public void ALevelIsSelectedBoughtPlayedAndLeftBackToTheHub()
 	{
 		Home(0, 3);
