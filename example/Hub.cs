@@ -114,6 +114,7 @@ namespace Example
 			B.Fill(sheet);
 
 			var volume = HubKit.New<UI_AudioVolume>("Settings", canvas);
+			volume.MusicMixer = volume.JetpackMixer = Prefabs.Mixer;
 			volume.MusicSlider = HubKit.Volume("MusicSlider", volume.transform, volume.SetMusicLevel);
 			volume.SFXSlider = HubKit.Volume("SFXSlider", volume.transform, volume.SetSfxLevel);
 			B.Fill(volume);

@@ -47,8 +47,9 @@ namespace Example
 				case "hold": Hold(Number(arg.Split(' ')[0], 1), Side(arg)); return "";
 				case "swipe": Swipe(arg.Contains("left") ? -1 : 1); return "";
 				case "key": return Key(arg) ? "" : "no key named " + arg;
+				case "slide": return Slide(arg) ? "" : "no slider named " + arg;
 				case "quit": Shutdown(); return "bye";
-				default: return "commands: look, tap NAME, touch [left|right|both], hold SECONDS [left|right|both], swipe left|right, key NAME, wait SECONDS, quit";
+				default: return "commands: look, tap NAME, touch [left|right|both], hold SECONDS [left|right|both], swipe left|right, key NAME, slide NAME VALUE, wait SECONDS, quit";
 			}
 		}
 
@@ -124,6 +125,16 @@ namespace Example
 			return done;
 		}
 
+		/// <summary>Sets the active slider with this name ("NAME VALUE") as a drag would, then runs one frame.</summary>
+		public static bool Slide(string arg)
+		{
+			int space = arg.LastIndexOf(' ');
+			Slider slider = space > 0 ? Find<Slider>(arg.Substring(0, space)) : null;
+			if (slider != null) slider.value = Number(arg.Substring(space + 1), slider.value);
+			EngineLoop.Step();
+			return slider != null;
+		}
+
 		/// <summary>The active component on an object of this name, or at this end of a path ("Quest1/AbortButton").</summary>
 		public static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>().FirstOrDefault(c => Named(c, name));
 		static bool Named(Component c, string name) => c.gameObject.activeInHierarchy && (c.name == name || PathOf(c.transform).EndsWith("/" + name));
@@ -142,6 +153,8 @@ namespace Example
 				if (t.enabled && !string.IsNullOrEmpty(t.text)) sb.Append("text ").Append(t.name).Append(": ").AppendLine(t.text);
 			foreach (Text t in Object.FindObjectsOfType<Text>())
 				if (t.enabled && !string.IsNullOrEmpty(t.text)) sb.Append("text ").Append(t.name).Append(": ").AppendLine(t.text);
+			foreach (Slider s in Object.FindObjectsOfType<Slider>()) sb.Append("slider ").Append(s.name).Append(": ").AppendLine(s.value.ToString(CultureInfo.InvariantCulture));
+			foreach (Toggle t in Object.FindObjectsOfType<Toggle>()) sb.Append("toggle ").Append(t.name).Append(": ").AppendLine(t.isOn ? "on" : "off");
 			var buttons = Object.FindObjectsOfType<Button>().Where(b => b.interactable && b.enabled).Select(b => b.name).ToList();
 			if (buttons.Count > 0) sb.Append("buttons: ").AppendLine(string.Join(", ", buttons));
 			return sb.ToString().TrimEnd();

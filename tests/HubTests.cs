@@ -231,23 +231,26 @@ public class HubTests : Play
 	{
 		Home();
 		Do("tap Settings");
-		Runner.Find<Slider>("MusicSlider").value = -20;
-		Runner.Find<Slider>("SFXSlider").value = -10;
-		var volume = Object.FindObjectOfType<UI_AudioVolume>();
-		Assert.True(volume.MusicMixer.GetFloat("musicVol", out float music) && music == -20);
-		Assert.True(volume.JetpackMixer.GetFloat("jetpackVol", out float jetpack) && jetpack == -10);
+		Do("slide MusicSlider -20");
+		Do("slide SFXSlider -10");
+		Do("wait 1.5");
+		var mixer = Ferr.Singleton<AudioObject>.Instance.Music.normalVolumeMix.audioMixer; // the one the game plays through
+		Assert.True(mixer.GetFloat("musicVol", out float music) && music == -20);
+		Assert.True(mixer.GetFloat("jetpackVol", out float jetpack) && jetpack == -10);
 		Assert.Equal(960, Screen.width);
 		Do("tap HQ");
 		Assert.Equal(1920, Screen.width);
+		Assert.Contains("toggle HQ: on", Look());
 		Do("tap Back");
+		Assert.Equal(-20f, Load<float>("musicVolume"));
+		Assert.Equal(-10f, Load<float>("sfxVolume"));
 
 		Start();
 		Do("wait 1");
 		Do("tap Settings");
 		Do("wait 1");
-		volume = Object.FindObjectOfType<UI_AudioVolume>();
-		Assert.Equal(-20, volume.MusicSlider.value);
-		Assert.True(volume.MusicMixer.GetFloat("musicVol", out music) && music == -20);
+		Assert.Contains("slider MusicSlider: -20", Look());
+		Assert.Contains("slider SFXSlider: -10", Look());
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 
