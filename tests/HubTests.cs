@@ -8,12 +8,12 @@ using Xunit;
 
 public class HubTests : Play
 {
-	/// <summary>A run that starts with this wallet saved, at the main menu.</summary>
-	static void Home(int soft = 0, int hard = 0)
+	/// <summary>A run that starts with this wallet saved, at the main menu (or in the scene named).</summary>
+	static void Home(int soft = 0, int hard = 0, string scene = "CharacterSelect")
 	{
-		Start();
+		Start(scene);
 		SaveLoad.SoftCurrency = soft; SaveLoad.HardCurrency = hard; SaveLoad.SaveCurrency();
-		Start();
+		Start(scene);
 		Do("wait 0.5");
 	}
 
@@ -86,8 +86,34 @@ public class HubTests : Play
 		Start();
 		Do("wait 0.5");
 		Assert.Equal("red_gold", Runner.Find<Spine.Unity.SkeletonAnimation>("HomePilot").Skeleton.Skin.Name);
-		Do("tap Play");
+		Do("tap Back"); // the pilot room restores the saved skin, not skin 0
+		Do("wait 1");
+		Assert.Equal(1, Load<int>("CharacterSkinLastUsed"));
 		Assert.Equal(1, PersistantData.selectedPipSkinID);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void ABoughtPilotIsChosenOnASkinOfItsOwnAndKeptAcrossStarts()
+	{
+		Home(500);
+		Do("tap Back");
+		Do("wait 1");
+		Do("tap Skin2");
+		Do("tap BuyButton");
+		Do("tap Green");
+		Do("tap BuyButton");
+		Assert.Contains("text softCurrency_display: 50", Look());
+		Assert.DoesNotContain("text Cost:", Look()); // Green's own skin, not Red's index
+		Assert.Equal(1, Load<int>("CharacterLastUsed"));
+		Assert.Equal(0, Load<int>("CharacterSkinLastUsed"));
+
+		Start();
+		Do("wait 0.5");
+		Do("tap Back");
+		Do("wait 1");
+		Assert.Contains("text characterName: Green", Look());
+		Assert.Equal(1, Load<int>("CharacterLastUsed"));
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 
@@ -207,23 +233,26 @@ public class HubTests : Play
 	{
 		Home();
 		Do("tap Settings");
-		Runner.Find<Slider>("MusicSlider").value = -20;
-		Runner.Find<Slider>("SFXSlider").value = -10;
-		var volume = Object.FindObjectOfType<UI_AudioVolume>();
-		Assert.True(volume.MusicMixer.GetFloat("musicVol", out float music) && music == -20);
-		Assert.True(volume.JetpackMixer.GetFloat("jetpackVol", out float jetpack) && jetpack == -10);
+		Do("slide MusicSlider -20");
+		Do("slide SFXSlider -10");
+		Do("wait 1.5");
+		var mixer = Ferr.Singleton<AudioObject>.Instance.Music.normalVolumeMix.audioMixer; // the one the game plays through
+		Assert.True(mixer.GetFloat("musicVol", out float music) && music == -20);
+		Assert.True(mixer.GetFloat("jetpackVol", out float jetpack) && jetpack == -10);
 		Assert.Equal(960, Screen.width);
 		Do("tap HQ");
 		Assert.Equal(1920, Screen.width);
+		Assert.Contains("toggle HQ: on", Look());
 		Do("tap Back");
+		Assert.Equal(-20f, Load<float>("musicVolume"));
+		Assert.Equal(-10f, Load<float>("sfxVolume"));
 
 		Start();
 		Do("wait 1");
 		Do("tap Settings");
 		Do("wait 1");
-		volume = Object.FindObjectOfType<UI_AudioVolume>();
-		Assert.Equal(-20, volume.MusicSlider.value);
-		Assert.True(volume.MusicMixer.GetFloat("musicVol", out music) && music == -20);
+		Assert.Contains("slider MusicSlider: -20", Look());
+		Assert.Contains("slider SFXSlider: -10", Look());
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 
@@ -248,10 +277,10 @@ public class HubTests : Play
 	}
 
 	[Fact]
-	public void TheWorkshopUnlocksAPilotAfterConfirming()
+	public void TheTownsPilotPanelUnlocksAPilotAfterConfirming()
 	{
-		Home(400);
-		Do("tap Workshop");
+		Home(400, 0, "StartScene");
+		Do("tap Pilots");
 		Assert.Contains("text WorkshopTitle: Workshop", Look());
 		Do("tap Stage1");
 		Assert.Contains("text WorkshopTitle: 1. Meadow", Look());
@@ -261,10 +290,17 @@ public class HubTests : Play
 		Do("tap UnlockNow");
 		Assert.Contains("text MessageText: Unlock for 300 parts?", Look());
 		Assert.Contains("text TopicText: Unlock Green", Look());
+		Do("tap CancelBtn");
+		Do("tap UnlockNow");
 		Do("tap ConfirmBtn");
 		Assert.Contains("text softCurrency_display: 100", Look());
 		Assert.True(Saved("CharacterUnlocked_1"));
 		Assert.Equal(1, PersistantData.selectedPipID);
+		Do("tap PipSelectButton(Clone) 1");
+		Assert.DoesNotContain("UnlockNow", Look());
+		Do("tap PipSelectButton(Clone) 3");
+		Do("tap UnlockNow");
+		Assert.Contains("text TopicText: Not Enough", Look());
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 
