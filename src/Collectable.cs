@@ -384,6 +384,11 @@ using DG.Tweening;
       timeSincePickup = 0f;
       if (childGraphic != null) { SetAnimation(); }
       EnableDisableCollectable(true);
+      if (IsCollectionTrigger) {
+        for (int i = 0; i < collectableChildren.Count; i++) { collectableChildren[i].ResetCollectable(); }
+        DisableCollection();
+        nextChildInRange = 0;
+      }
     }
 
     public void SetPhysical(bool isPhysical) {

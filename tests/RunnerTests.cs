@@ -127,6 +127,10 @@ public class RunnerTests : Play
 		Assert.Equal(0, Game.activeFlightData.LevelPickups);
 		Assert.True(Find("Coin1").activeSelf);
 		Assert.Equal(Vector3.zero, Pilot.transform.position);
+		Do("wait 3");
+		Do("hold 4 both");
+		Assert.Equal(5, Game.activeFlightData.LevelPickups);
+		Assert.Contains("text softCurrency_display: 10", Look());
 		Clean();
 	}
 
