@@ -128,6 +128,7 @@ namespace Example
 			Pip_QuestGiver robot = Zone<Pip_QuestGiver>("Robot", levelRoot, 90, 1, 6, 6);
 			robot.questCatalog = level.LevelQuestCatalogs[0];
 			robot.IsTutorialRobot = level == Data.Levels._tutorialLevel;
+			if (robot.IsTutorialRobot) robot.GateTrigger = levelRoot.GetComponentInChildren<GateTrigger>();
 			robot._toxicManager = toxic;
 			robot.Quest_FinishTrigger = Zone<Pip_QuestTrigger>("FinishTrigger", robot.transform, 0, 0, 6, 6);
 			robot.Quest_FinishTrigger.type = TriggerType.Stay;

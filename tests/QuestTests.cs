@@ -78,6 +78,26 @@ public class QuestTests : Play
 	}
 
 	[Fact]
+	public void TutorialRobotTakesItsQuestBackPaysAndRaisesTheGate()
+	{
+		Start();
+		PersistantData.isFirstPlay = true;
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Runner_levels");
+		Do("wait 4");
+		Do("hold 0.3");
+		Transform gate = GameObject.Find("Gate").GetComponent<GateTrigger>().GateObject.transform;
+		float closed = gate.position.y;
+		OnTo("Robot", 2);
+		OnTo("ActivationButton", 1.5f);
+		OnTo("Robot", 3);
+		Assert.Contains("text hardCurrency_display: 1", Look());
+		Assert.True(gate.position.y > closed + 5);
+		Assert.Empty(EngineLoop.Exceptions);
+		Start();
+		Assert.Equal(1, SaveLoad.HardCurrency);
+	}
+
+	[Fact]
 	public void FullBackpackLeavesTheBitWhereItLies()
 	{
 		Finished(0);
