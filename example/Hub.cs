@@ -83,6 +83,7 @@ namespace Example
 			header.SubTextField = HubKit.Text("Subtitle", header.transform);
 			header.group = header.gameObject.AddComponent<CanvasGroup>();
 			header.ui_questInformationsbar = B.Add<UI_QuestInformationBar>("InfoBar", header.transform);
+			BannerTexts(header);
 			B.Fill(header);
 
 			var quests = HubKit.New<UI_QuestOverview>("QuestPanel", canvas);

@@ -66,6 +66,16 @@ namespace Example
 			foreach (Component c in items) c.transform.SetParent(panel.transform, false);
 		}
 
+		/// <summary>The quest banner's headlines, inspector values in the hub's and the runner's scenes.</summary>
+		static void BannerTexts(UI_QuestInformation q)
+		{
+			q.Msg_QuestStarted = "Quest started!"; q.Msg_QuestComplete = "Quest complete!"; q.Msg_QuestCancelled = "Quest cancelled";
+			q.Msg_QuestReward = "Your reward"; q.Msg_TutorialStarted = "Wake the robot";
+			q.Msg_QuestNotYetAvailable = "No quest yet"; q.Msg_SubText_QuestNotYetAvailable = "Come back later";
+			q.Msg_QuestInProgress = "Quest in progress"; q.Msg_SubText_QuestInProgress = "Finish your active quest first";
+			q.Msg_StartInformation = "Help the robots"; q.Msg_SubText_StartInformation = "Fly to a robot to get its quest";
+		}
+
 		static partial void BuildRunnerLevels()
 		{
 			GameObject camera = B.Obj("Main Camera");
@@ -144,6 +154,7 @@ namespace Example
 			B.Fill(quests);
 			ui.ui_questInformation = B.Add<UI_QuestInformation>("QuestInformation", canvas);
 			ui.ui_questInformation.ui_questInformationsbar = B.Add<UI_QuestInformationBar>("QuestBar", ui.ui_questInformation.transform);
+			BannerTexts(ui.ui_questInformation);
 			UI_StageClear clear = ui.ui_StageClear = B.Add<UI_StageClear>("StageClear", canvas);
 			foreach (string e in new[] { "e_1", "e_2", "e_3", "e_4", "e_5", "e_6" })
 				Prefabs.Set(clear, e, B.Add<UI_EndContentElement>(e, clear.mainPanel.transform));

@@ -178,6 +178,7 @@ public class HubTests : Play
 		Do("tap Quest1/AbortButton");
 		Assert.Null(GameManager.gameManager.pip_questController.ActiveQuest);
 		Assert.Equal(QuestProgress.NotActive, quest.progress);
+		Assert.Contains("text TextField: Quest cancelled", Look());
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 
