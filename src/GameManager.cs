@@ -487,6 +487,7 @@ public class GameManager : MonoBehaviour
 			RewardVideoFinished();	
 		} else {
 	
+			gameState 		= GameStates.Crashed;
 			SomethingWentWrongPopup(Singleton<SocialManager>.Instance.WhatWentWrong);
 		}
 	}

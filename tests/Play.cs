@@ -20,6 +20,7 @@ public abstract class Play : IDisposable
 	public void Dispose()
 	{
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
+		Environment.SetEnvironmentVariable("ADS_FAIL", null);
 		if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
 	}
 }

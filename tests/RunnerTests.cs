@@ -166,20 +166,22 @@ public class RunnerTests : Play
 	[Fact]
 	public void FailedAdOffersBackToTheEndScreenOrRestart()
 	{
+		System.Environment.SetEnvironmentVariable("ADS_FAIL", "1");
 		Level(0);
 		Do("hold 2.5 right");
 		Do("wait 1.5");
-		Advertisement.FailNext = true;
 		Do("tap WatchMovie");
 		Do("wait 0.2");
 		string screen = Look();
+		Assert.Contains("text question: Could not load Ad", screen);
 		Assert.Contains("text button1Text: Restart", screen);
 		Assert.Contains("text button2Text: Back", screen);
 		Assert.True(Pilot.IsCrashed);
 		Do("tap button2");
 		Do("wait 0.5");
+		Do("hold 1 both");
 		Assert.Contains("WatchMovie", Look());
-		Advertisement.FailNext = true;
+		Assert.Equal(GameManager.GameStates.Crashed, State);
 		Do("tap WatchMovie");
 		Do("wait 0.2");
 		Do("tap button1");

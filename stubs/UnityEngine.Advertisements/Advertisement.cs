@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Advertisements: every placement is ready and an ad shows at once, reporting
-// Finished to the callback; FailNext makes the next ad report Failed (for tests and example/).
+// Finished to the callback; FailNext makes the next ad report Failed (for tests and example/), and the
+// environment variable ADS_FAIL=1 makes every ad report Failed.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -27,7 +28,7 @@ namespace UnityEngine.Advertisements
 		public static void Show(string placementId) => Show(placementId, null);
 		public static void Show(string placementId, ShowOptions showOptions)
 		{
-			ShowResult result = FailNext ? ShowResult.Failed : ShowResult.Finished;
+			ShowResult result = FailNext || Environment.GetEnvironmentVariable("ADS_FAIL") == "1" ? ShowResult.Failed : ShowResult.Finished;
 			FailNext = false;
 			ShownCount++;
 			Debug.Log("Advertisement: showed '" + placementId + "': " + result);
