@@ -37,6 +37,7 @@ namespace Example
 		{
 			string[] parts = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 			if (parts.Length == 0) return "";
+			Application.Foreground();
 			string arg = parts.Length > 1 ? parts[1].Trim() : "";
 			switch (parts[0].ToLowerInvariant())
 			{

@@ -142,11 +142,17 @@ public class ServicesTests : Play
 	}
 
 	[Fact]
-	public void BackKeySendsTheAppToTheBackground()
+	public void BackKeySendsTheAppToTheBackgroundAndTheNextCommandBringsItBack()
 	{
 		Start();
+		var reminders = SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.Scheduled;
+		Do("wait 2.5");
 		Assert.Equal("", Do("key Escape"));
 		Assert.Contains("com.unity3d.player.UnityPlayer.currentActivity.moveTaskToBack(True)", AndroidJavaObject.Calls);
 		Assert.False(Application.QuitRequested);
+		Assert.Equal("A robot need your help!", Assert.Single(reminders).message);
+		Assert.Equal(true, Assert.Single(Analytics.Sent, e => e.name == "GameSession").data["Session Is Paused"]);
+		Assert.StartsWith("scene: CharacterSelect", Do("look"));
+		Assert.Empty(reminders);
 	}
 }

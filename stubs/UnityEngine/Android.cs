@@ -1,5 +1,6 @@
 // Stand-in for Unity's Android Java bridge: no Java here; every call is recorded in Calls
-// ("Class.method(args)") and answers a default value (a new bridge object where one is asked for).
+// ("Class.method(args)") and answers a default value (a new bridge object where one is asked for);
+// moveTaskToBack puts the app in the background, as the phone would.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,7 +23,11 @@ namespace UnityEngine
 		void Record(string member, object[] args) => Calls.Add(m_ClassName + "." + member + "(" + string.Join(", ", args) + ")");
 
 		public void Call(string methodName, params object[] args) => Record(methodName, args);
-		public T Call<T>(string methodName, params object[] args) => Answer<T>(methodName, args);
+		public T Call<T>(string methodName, params object[] args)
+		{
+			if (methodName == "moveTaskToBack") Application.Background();
+			return Answer<T>(methodName, args);
+		}
 		public T Get<T>(string fieldName) => Answer<T>(fieldName, new object[0]);
 		public T GetStatic<T>(string fieldName) => Answer<T>(fieldName, new object[0]);
 	}

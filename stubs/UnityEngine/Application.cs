@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Application and Screen: the phone is an Android device; the save folder
-// comes from the PERSISTENT_DATA_PATH environment variable.
+// comes from the PERSISTENT_DATA_PATH environment variable. Sent to the background (Android's
+// moveTaskToBack), the app pauses and loses focus until example/ brings it back.
 using System;
 using System.IO;
 
@@ -17,6 +18,7 @@ namespace UnityEngine
 		/// <summary>Set once Quit has been called; example/ ends its loop on it.</summary>
 		public static bool QuitRequested { get; internal set; }
 		public static event Action quitting;
+		static bool s_InBackground;
 
 		public static string persistentDataPath
 		{
@@ -36,10 +38,24 @@ namespace UnityEngine
 			EngineLoop.SendToAll("OnApplicationQuit");
 			quitting?.Invoke();
 		}
+		internal static void Background()
+		{
+			s_InBackground = true; isFocused = false;
+			EngineLoop.SendToAll("OnApplicationPause", true);
+			EngineLoop.SendToAll("OnApplicationFocus", false);
+		}
+		/// <summary>For example/: brings the app back from the background (its next command does).</summary>
+		public static void Foreground()
+		{
+			if (!s_InBackground) return;
+			s_InBackground = false; isFocused = true;
+			EngineLoop.SendToAll("OnApplicationFocus", true);
+			EngineLoop.SendToAll("OnApplicationPause", false);
+		}
 		public static void OpenURL(string url) => Debug.Log("[Application] OpenURL " + url);
 		public static void CaptureScreenshot(string filename, int superSize = 0) => Debug.Log("[Application] CaptureScreenshot " + filename);
 
-		internal static void Reset() { QuitRequested = false; isFocused = true; targetFrameRate = -1; }
+		internal static void Reset() { QuitRequested = s_InBackground = false; isFocused = true; targetFrameRate = -1; }
 	}
 
 	public struct Resolution
