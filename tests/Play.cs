@@ -1,8 +1,10 @@
 // Test helper: each test starts the program in a save folder of its own and plays it through
-// example/'s commands; the engine is one per process, so tests run one at a time.
+// example/'s commands; the engine is one per process, so tests run one at a time. A test fails
+// when the program printed an exception (the engine logs them and goes on, as Unity does).
 using System;
 using System.IO;
 using Example;
+using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -13,7 +15,7 @@ public abstract class Play : IDisposable
 
 	protected Play() { Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveFolder); }
 
-	protected static void Start(string scene = "CharacterSelect") => Runner.Boot(scene);
+	protected static void Start(string scene = "CharacterSelect") { Assert.Empty(EngineLoop.Exceptions); Runner.Boot(scene); }
 	protected static string Do(string command) => Runner.Execute(command);
 	protected static string Look() => Runner.Look();
 
@@ -22,5 +24,8 @@ public abstract class Play : IDisposable
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", null);
 		Environment.SetEnvironmentVariable("ADS_FAIL", null);
 		if (Directory.Exists(SaveFolder)) Directory.Delete(SaveFolder, true);
+		var printed = EngineLoop.Exceptions.ToArray();
+		EngineLoop.Exceptions.Clear();
+		Assert.Empty(printed);
 	}
 }

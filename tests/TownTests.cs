@@ -56,6 +56,19 @@ public class TownTests : Play
 	}
 
 	[Fact]
+	public void T3_AnExceptionInAButtonIsPrintedAndTheGameGoesOn()
+	{
+		Start("StartScene");
+		Do("wait 2.5");
+		Do("tap Pilot");
+		Do("tap Play");
+		Assert.Equal("tapped MapHome", Do("tap MapHome"));
+		Assert.IsType<System.NullReferenceException>(Assert.Single(EngineLoop.Exceptions));
+		EngineLoop.Exceptions.Clear();
+		Assert.StartsWith("scene: StartScene", Do("look"));
+	}
+
+	[Fact]
 	public void T3_LevelStartsFromTheMap()
 	{
 		Start("StartScene");

@@ -1,5 +1,5 @@
 // Stand-in for EasyTouch (namespace HedgehogTeam.EasyTouch): a Gesture record and the static tap event;
-// example/ raises a tap on a picked object with RaiseSimpleTap.
+// example/ raises a tap on a picked object with RaiseSimpleTap (an exception in a handler is logged).
 using System;
 using UnityEngine;
 
@@ -25,7 +25,8 @@ namespace HedgehogTeam.EasyTouch
 		public static void RaiseSimpleTap(Vector2 screenPos, GameObject picked)
 		{
 			var g = new Gesture { touchCount = 1, position = screenPos, startPosition = screenPos, pickedObject = picked };
-			On_SimpleTap?.Invoke(g);
+			try { On_SimpleTap?.Invoke(g); }
+			catch (Exception e) { EngineLoop.ReportException(e); }
 		}
 	}
 }

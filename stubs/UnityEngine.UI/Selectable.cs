@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.UI's controls: Selectable, Button, Toggle and Slider. Taps from example/
 // reach a control only when it is active in the hierarchy, enabled and interactable (and no
-// CanvasGroup above it turns it off); Toggle and Slider setters raise onValueChanged.
+// CanvasGroup above it turns it off); an exception in a listener is logged, as the event system
+// does; Toggle and Slider setters raise onValueChanged.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -26,7 +27,8 @@ namespace UnityEngine.UI
 			if (!isActiveAndEnabled || !m_Interactable) return false;
 			foreach (CanvasGroup g in GetComponentsInParent<CanvasGroup>())
 				if (g.enabled && (!g.interactable || !g.blocksRaycasts)) return false;
-			OnTap();
+			try { OnTap(); }
+			catch (Exception e) { EngineLoop.ReportException(e); }
 			return true;
 		}
 		protected virtual void OnTap() { }
