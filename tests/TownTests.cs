@@ -35,6 +35,19 @@ public class TownTests : Play
 	}
 
 	[Fact]
+	public void AnExceptionInAMapButtonIsPrintedAndTheGameGoesOn()
+	{
+		Start("StartScene");
+		Do("wait 2.5");
+		Do("tap Pilot");
+		Do("tap Play");
+		Assert.Equal("tapped MapHome", Do("tap MapHome"));
+		Assert.IsType<System.NullReferenceException>(Assert.Single(EngineLoop.Exceptions));
+		EngineLoop.Exceptions.Clear();
+		Assert.StartsWith("scene: StartScene", Do("look"));
+	}
+
+	[Fact]
 	public void T2_TappedPilotIsSelectedFollowedAndShown()
 	{
 		Start("StartScene");
@@ -53,19 +66,6 @@ public class TownTests : Play
 		Assert.Contains("text CostText: 300", look);
 		Assert.Matches("buttons: .*Play", look);
 		Assert.Empty(EngineLoop.Exceptions);
-	}
-
-	[Fact]
-	public void T3_AnExceptionInAButtonIsPrintedAndTheGameGoesOn()
-	{
-		Start("StartScene");
-		Do("wait 2.5");
-		Do("tap Pilot");
-		Do("tap Play");
-		Assert.Equal("tapped MapHome", Do("tap MapHome"));
-		Assert.IsType<System.NullReferenceException>(Assert.Single(EngineLoop.Exceptions));
-		EngineLoop.Exceptions.Clear();
-		Assert.StartsWith("scene: StartScene", Do("look"));
 	}
 
 	[Fact]
