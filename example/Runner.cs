@@ -131,7 +131,7 @@ namespace Example
 		{
 			int space = arg.LastIndexOf(' ');
 			Slider slider = space > 0 ? Find<Slider>(arg.Substring(0, space)) : null;
-			if (slider != null) slider.value = Number(arg.Substring(space + 1), slider.value);
+			if (slider != null) slider.Drag(Number(arg.Substring(space + 1), slider.value));
 			EngineLoop.Step();
 			return slider != null;
 		}

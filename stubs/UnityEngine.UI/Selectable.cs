@@ -70,5 +70,11 @@ namespace UnityEngine.UI
 				onValueChanged.Invoke(value);
 			}
 		}
+		/// <summary>For example/: a drag to this value; an exception in a listener is logged, as the event system does.</summary>
+		public void Drag(float to)
+		{
+			try { value = to; }
+			catch (Exception e) { EngineLoop.ReportException(e); }
+		}
 	}
 }
