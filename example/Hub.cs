@@ -85,12 +85,7 @@ namespace Example
 			BannerTexts(header);
 			B.Fill(header);
 
-			var quests = HubKit.New<UI_QuestOverview>("QuestPanel", canvas);
-			quests.QuestPanel = (RectTransform)quests.transform;
-			quests.ui_animation = anim;
-			quests.ui_questbar1 = B.Add<UI_QuestStatusBar>("Quest1", quests.transform);
-			quests.ui_questbar2 = B.Add<UI_QuestStatusBar>("Quest2", quests.transform);
-			quests.ui_questbar3 = B.Add<UI_QuestStatusBar>("Quest3", quests.transform);
+			UI_QuestOverview quests = HubKit.QuestOverview(canvas, anim);
 			Button toggle = HubKit.Button("QuestToggle", quests.transform);
 			toggle.onClick.AddListener(quests.ActivatePanelButton);
 			quests.PanelButton = toggle.gameObject;
@@ -228,6 +223,18 @@ namespace Example
 	static class HubKit
 	{
 		public static T New<T>(string name, Transform parent) where T : Component => B.Obj(name, parent, parent is RectTransform).AddComponent<T>();
+
+		/// <summary>A quest overview with its three status bars.</summary>
+		public static UI_QuestOverview QuestOverview(Transform canvas, UIAnimation anim)
+		{
+			var quests = New<UI_QuestOverview>("QuestPanel", canvas);
+			quests.QuestPanel = (RectTransform)quests.transform;
+			quests.ui_animation = anim;
+			quests.ui_questbar1 = B.Add<UI_QuestStatusBar>("Quest1", quests.transform);
+			quests.ui_questbar2 = B.Add<UI_QuestStatusBar>("Quest2", quests.transform);
+			quests.ui_questbar3 = B.Add<UI_QuestStatusBar>("Quest3", quests.transform);
+			return quests;
+		}
 
 		/// <summary>A canvas child that opens and closes.</summary>
 		public static Transform Panel(string name, Transform canvas, out GameObject panel) => (panel = B.Obj(name, canvas, true)).transform;

@@ -20,12 +20,7 @@ namespace Example
 			(confirm.CancelBtn, confirm.CancelText) = HubKit.Labelled("CancelBtn", panel);
 			HubKit.Into(confirm, panel).MainPanel.SetActive(false);
 
-			var quests = HubKit.New<UI_QuestOverview>("QuestPanel", canvas);
-			quests.QuestPanel = (RectTransform)quests.transform;
-			quests.ui_animation = anim;
-			quests.ui_questbar1 = B.Add<UI_QuestStatusBar>("Quest1", quests.transform);
-			quests.ui_questbar2 = B.Add<UI_QuestStatusBar>("Quest2", quests.transform);
-			quests.ui_questbar3 = B.Add<UI_QuestStatusBar>("Quest3", quests.transform);
+			UI_QuestOverview quests = HubKit.QuestOverview(canvas, anim);
 			B.Fill(quests).gameObject.SetActive(false);
 
 			var workshop = globals.ui_characterSelect = HubKit.New<UI_CharacterSelect>("PilotPanel", canvas);
