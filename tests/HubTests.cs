@@ -161,10 +161,16 @@ public class HubTests : Play
 		Do("tap Meadow");
 		Assert.Contains("Unlock", Panels());
 		Assert.False(Runner.Find<Button>("Btn_Pay").interactable);
+		System.Environment.SetEnvironmentVariable("ADS_FAIL", "1"); // a failed ad unlocks nothing
+		Do("tap Btn_WatchAd");
+		Do("wait 1.5");
+		Assert.False(Yellow.CanGetQuest());
+		Assert.Contains("Unlock", Panels());
+		System.Environment.SetEnvironmentVariable("ADS_FAIL", null);
 		Do("tap Btn_WatchAd");
 		Do("wait 1.5");
 		Assert.True(Yellow.CanGetQuest());
-		Assert.Equal(1, Advertisement.ShownCount);
+		Assert.Equal(2, Advertisement.ShownCount);
 		Assert.Contains("text MeadowLabel: Meadow", Look());
 		Assert.Equal(0, PersistantData.LevelToPlay);
 		Assert.Empty(EngineLoop.Exceptions);
