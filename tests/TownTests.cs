@@ -38,10 +38,7 @@ public class TownTests : Play
 	[Fact]
 	public void AnExceptionInAMapButtonIsPrintedAndTheGameGoesOn()
 	{
-		Start("StartScene");
-		Do("wait 2.5");
-		Do("tap Pilot");
-		Do("tap Play");
+		OpenMap();
 		Assert.Equal("tapped MapHome", Do("tap MapHome"));
 		Assert.IsType<System.NullReferenceException>(Assert.Single(EngineLoop.Exceptions));
 		EngineLoop.Exceptions.Clear();
