@@ -25,7 +25,7 @@ public class GameManager : MonoBehaviour
 	public DialogDB dialog;
 
 	public enum GameStates {FirstRunEnter, PreGame, Ready, Flight, Crashed, GameEnd, Pause, PhotoMode, Reset };
-	private GameStates gameState = GameStates.PreGame;
+	private GameStates gameState = GameStates.FirstRunEnter;
 	public static GameManager gameManager 		= null;
     //Game Settings
     [Header("GameOptions")]

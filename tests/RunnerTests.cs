@@ -164,6 +164,19 @@ public class RunnerTests : Play
 	}
 
 	[Fact]
+	public void TheNextLevelStartsItsOwnCountOfAds()
+	{
+		Level(0);
+		SocialManager.Instance.AdsShown = 11; // as after eleven continues by ad in this level
+		SceneLoader.LoadNewScene("Runner_levels");
+		Do("wait 5");
+		Do("hold 2.5 right");
+		Do("wait 1.5");
+		Assert.Equal("tapped WatchMovie", Do("tap WatchMovie"));
+		Clean();
+	}
+
+	[Fact]
 	public void FailedAdOffersBackToTheEndScreenOrRestart()
 	{
 		System.Environment.SetEnvironmentVariable("ADS_FAIL", "1");
