@@ -92,7 +92,7 @@ public class GameManager : MonoBehaviour
 	public bool IsTouched = false;
 	[HideInInspector]
 	public Vector2 moveDirection			= new Vector2();
-	private FlightControlled.Flight_States prePauseState;
+	private FlightControlled.Flight_States prePauseState = FlightControlled.Flight_States.flight;
 
 	private string SceneToLoad				= string.Empty;
 	private bool SendData					= false;
@@ -631,7 +631,8 @@ public class GameManager : MonoBehaviour
 	public void PauseGame()
 	{
 		SetTimeScale(0.01f);
-		prePauseState				= flightControl.flightState;
+		if (flightControl.flightState != FlightControlled.Flight_States.disabled)
+			prePauseState			= flightControl.flightState;
 		flightControl.SetFlightState(FlightControlled.Flight_States.disabled);
 
 
@@ -649,7 +650,8 @@ public class GameManager : MonoBehaviour
 
 	void Unpause()
 	{
-		flightControl.SetFlightState(FlightControlled.Flight_States.flight);
+		flightControl.SetFlightState(prePauseState);
+		prePauseState				= FlightControlled.Flight_States.flight;
 
 	}
 

@@ -209,6 +209,12 @@ public class RunnerTests : Play
 	public void PauseStopsTheFlightAndContinueResumesIt()
 	{
 		Level(0);
+		Do("hold 0.5 left");
+		Do("wait 0.5");
+		Do("tap PauseButton");
+		Do("tap Continue");
+		Do("wait 0.6");
+		Assert.Equal(FlightControlled.Flight_States.wait, Pilot.flightState);
 		Do("hold 1 both");
 		Do("tap PauseButton");
 		Assert.Contains("PausePanel", Look());
