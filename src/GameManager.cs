@@ -317,6 +317,7 @@ public class GameManager : MonoBehaviour
 			pip_questController.ResetQuest();
 
 			activeFlightData.LevelPickups				= 0;
+			LostCoins									= false;
 			Singleton<UI_Dialog>.Instance.CloseDialog();
 
 			//let's put some objects back to the pilot!
