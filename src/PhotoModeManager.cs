@@ -187,6 +187,7 @@ public class PhotoModeManager : MonoBehaviour
         yield return null;
         byte[] bytes = tex.EncodeToPNG();
 
+        while (File.Exists(Application.persistentDataPath + "/PippiPilots-" + count + ".png")) count++;
         File.WriteAllBytes(Application.persistentDataPath + "/PippiPilots-" + count + ".png", bytes);
         count++;
 

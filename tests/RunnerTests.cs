@@ -267,6 +267,13 @@ public class RunnerTests : Play
 		Do("wait 0.5");
 		Assert.Equal(GameManager.GameStates.Flight, State);
 		Assert.DoesNotContain("PhotoPanel", Look());
+		Level(0);
+		Do("hold 0.5 right");
+		Do("wait 1");
+		Do("tap CameraButton");
+		Do("tap TakePhotoButton");
+		Do("wait 1.5");
+		Assert.True(File.Exists(Path.Combine(SaveFolder, "PippiPilots-1.png")));
 		Clean();
 	}
 
