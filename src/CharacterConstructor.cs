@@ -39,9 +39,9 @@ public class CharacterConstructor : MonoBehaviour
 	void SetupCharacter(int _id, int _skinID)
 	{
 		GameObject newCharacterSkeleton = (GameObject)Instantiate(characterCatalog.CharacterInfos[_id]._model);
+		newCharacterSkeleton.transform.parent = characterBase.transform;
 		newCharacterSkeleton.transform.localPosition = Vector3.zero;
 		newCharacterSkeleton.transform.localScale = Vector3.one;
-		newCharacterSkeleton.transform.parent = characterBase.transform;
 
 		//set the skin vs plans so it functions the same
 		//https://github.com/EsotericSoftware/spine-runtimes/issues/1389
