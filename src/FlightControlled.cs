@@ -323,6 +323,8 @@ public class FlightControlled : MonoBehaviour
     public void StartFlightControlled()
     {
         SetFlightState(Flight_States.enterScreen);
+        StopAllCoroutines();
+        StartCoroutine(checkHorizontalSwipes());
     }
 
     //change characters state
