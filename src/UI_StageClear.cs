@@ -2,8 +2,8 @@
  * Shows the end-of-stage panel and fills its six content rows with the stage reward and bonus
  * values. One button then switches between that view and a totals view. LoadContentPanel must run
  * first, because it caches the button label that both views write to, and then it calls
- * LoadTotals. LoadTotals recomputes the screw and battery counters from the inspector values and
- * GameManager's finished quest count, and credits the screws through Currency. LoadRewards only
+ * LoadTotals and credits the screws through Currency. LoadTotals recomputes the screw and battery
+ * counters from the inspector values and GameManager's finished quest count. LoadRewards only
  * reads those counters, so it depends on LoadTotals having run, while ClosePanel hides the panel
  * and its navigation buttons.
  */
@@ -93,6 +93,8 @@ public class UI_StageClear : MonoBehaviour
         StageName.text = GameManager.gameManager.activeLevelData.Name;
 
         LoadTotals();
+        // Only the screw total goes to soft currency, once; the battery counters are only displayed.
+        Singleton<Currency>.Instance.AddSoftCurrency(count_TotalScrews);
 
     }
 
@@ -128,9 +130,6 @@ public class UI_StageClear : MonoBehaviour
         // For example, 25 screws with 2 quests finished and a multiplier of 1 gives 25 × (2 + 1) =
         // 75, and with no quests finished it stays 25 × 1 = 25.
         count_TotalScrews = Count_TotalScrewsRewards * Count_TotalMutliplyers;
-
-        // Only the screw total goes to soft currency; the battery counters are only displayed.
-        Singleton<Currency>.Instance.AddSoftCurrency(count_TotalScrews);
 
         buttonText.text = ButtonRewardsText;  
 
