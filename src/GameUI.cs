@@ -325,6 +325,8 @@ public class GameUI : MonoBehaviour {
     }
 
     public void EnableGameText(string text, float duration) {
+        CancelInvoke("DisableGameText");
+        CancelInvoke("DisableChainText");
         GameText.text = text;
         GameText.gameObject.SetActive(true);
         DOTween.Kill(GameText.transform, false);
