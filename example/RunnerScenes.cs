@@ -248,7 +248,7 @@ namespace Example
 			EnableOnLanding pad = B.Fill(Block("LandingPad", root, -8, -0.5f, 6, 1, true).AddComponent<EnableOnLanding>());
 			pad.tutorial = tutorial;
 			GameObject finish = Block("Finish", root, -26, 20, 10, 42, true);
-			finish.AddComponent<FirstLevelEnd>();
+			finish.AddComponent<FirstLevelEnd>().TimeBeforeTriggered = 0.25f;
 			B.Fill(Block("FinishPillar", finish.transform, 0, 0, 10, 42, true).AddComponent<FinishPillar>());
 
 			GameObject wall = Block("BreakableWall", root, 10, 24, 1, 12, false, "Obstacle_Breakable");

@@ -15,7 +15,6 @@ public class FirstLevelEnd : MonoBehaviour
         {
             _psEmission = _ps.emission;
         }
-        TimeBeforeTriggered = 0.25f;
     }
 
     void OnTriggerEnter2D(Collider2D collision)
