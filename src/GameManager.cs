@@ -308,6 +308,7 @@ public class GameManager : MonoBehaviour
 			WaitTime = 0;
 			flightControl.IsCrashed = false;
 			flightControl.SetFlightState(FlightControlled.Flight_States.enterScreen);
+			prePauseState = FlightControlled.Flight_States.flight;
 
 			RunnerStart = false;
 
