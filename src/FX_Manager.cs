@@ -74,7 +74,7 @@ using System.Collections.Generic;
     }
 
     private void Check_FXs() {
-      for (int i = 0; i < Prefab_Active_FX.Count; i++) {
+      for (int i = Prefab_Active_FX.Count - 1; i >= 0; i--) {
         if (!Prefab_Active_FX[i].isPlaying) {
           FX_StoreFX(Prefab_Active_FX[i].gameObject);
         }

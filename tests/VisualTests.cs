@@ -101,6 +101,10 @@ public class VisualTests : Play
 		Assert.True(pickup.activeSelf && pickup.CompareTag("FX_Pickup"));
 		Assert.Equal(new Vector3(4, 5, 0), pickup.transform.position);
 		Assert.Equal(44, fx.Prefab_Storage_FX.Count);
+		GameObject second = fx.FX_Placement("FX_Pickup", Vector3.zero);
+		pickup.GetComponent<ParticleSystem>().Stop(); second.GetComponent<ParticleSystem>().Stop();
+		EngineLoop.Step();
+		Assert.Equal(45, fx.Prefab_Storage_FX.Count);
 
 		Assert.True(One<SpeedZoom>().currentZ < 0);
 		Assert.Equal(new[] { -10, -20, -30 }, One<RotateBackground>().GetComponentsInChildren<SpriteRenderer>().Select(r => r.sortingOrder));
