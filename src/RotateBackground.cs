@@ -30,7 +30,7 @@ public class RotateBackground : MonoBehaviour {
 		//CHANGE rotation
 
 		targetRotation 	= Camera.main.transform.position.x * rotationSpeed;
-		newRotation.y 	= targetRotation;
+		newRotation 	= Quaternion.Euler(newRotation.eulerAngles.x, targetRotation, newRotation.eulerAngles.z);
 
 		transform.rotation	= newRotation;
 	}

@@ -108,6 +108,9 @@ public class VisualTests : Play
 
 		Assert.True(One<SpeedZoom>().currentZ < 0);
 		Assert.Equal(new[] { -10, -20, -30 }, One<RotateBackground>().GetComponentsInChildren<SpriteRenderer>().Select(r => r.sortingOrder));
+		Camera.main.transform.position = new Vector3(5, 0, -10);
+		EngineLoop.Step();
+		Assert.Equal(50f, One<RotateBackground>().transform.eulerAngles.y, 1);
 		SpecialChargePanel charge = One<SpecialChargePanel>();
 		charge.AddSlider(0.5f);
 		Assert.Equal(0.5f, charge.chargeSlider.value);
