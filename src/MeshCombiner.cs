@@ -37,9 +37,9 @@ public class MeshCombiner  : MonoBehaviour
             CombineInstance[] combine = new CombineInstance[Filters.Count];
             for (int i = 0; i < Filters.Count; i++){
                 combine[i].mesh = Filters[i].sharedMesh;
-                // With the parent at the origin, each part's world matrix places its vertices in
-                // the combined mesh.
-                combine[i].transform = Filters[i].transform.localToWorldMatrix;
+                // Each part's matrix relative to the parent places its vertices in the combined
+                // mesh, which the parent's own transform then places in the world.
+                combine[i].transform = parent.transform.worldToLocalMatrix * Filters[i].transform.localToWorldMatrix;
                 Filters[i].gameObject.SetActive(false);
             }
             parent.transform.GetComponent<MeshFilter>().mesh = new Mesh();

@@ -11,7 +11,7 @@ public class SpriteSeperator : MonoBehaviour {
         {
             GameObject copiedSprite = new GameObject();
             copiedSprite.transform.position = Vector3.zero;
-            copiedSprite.transform.parent = this.transform;
+            copiedSprite.transform.SetParent(this.transform, false);
             copiedSprite.transform.localScale = new Vector3(Size, Size, Size);
             SpriteRenderer copiedSpriteRender = copiedSprite.AddComponent<SpriteRenderer>();
             copiedSpriteRender.sprite = thisSpriteRenderer.sprite;

@@ -88,6 +88,26 @@ public class VisualTests : Play
 		Assert.Equal(2f, tree.transform.GetChild(0).localScale.x);
 		Assert.Empty(EngineLoop.Exceptions);
 	}
+
+	[Fact]
+	public void MovedTurnedAndScaledObjectsKeepTheirMergedMeshAndSpriteCopy()
+	{
+		Start("StartScene");
+		GameObject pile = new GameObject("Pile");
+		pile.transform.SetPositionAndRotation(new Vector3(5, 1, 0), Quaternion.Euler(0, 0, 90));
+		pile.transform.localScale = Vector3.one * 2;
+		GameObject stone = new GameObject("Stone");
+		stone.transform.SetParent(pile.transform, false);
+		stone.transform.localPosition = new Vector3(2, 0, 0);
+		stone.AddComponent<MeshFilter>().sharedMesh = One<MeshMerger>().transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh;
+		pile.AddComponent<MeshCombiner>();
+		pile.AddComponent<SpriteRenderer>();
+		Transform copy = pile.AddComponent<SpriteSeperator>().transform.GetChild(1);
+		Do("wait 0.1");
+		Assert.Equal(pile.transform.position, copy.position);
+		Assert.Equal(pile.transform.rotation, copy.rotation);
+		Assert.Contains(new Vector3(3, 1, 0), pile.GetComponent<MeshFilter>().mesh.vertices);
+	}
 	[Fact]
 	public void RunnerHelpersPoolEffectsTintTheSkyAndZoom()
 	{

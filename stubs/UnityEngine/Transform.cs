@@ -61,6 +61,8 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) => b == 0 ? 0 : a / b;
 		public Matrix4x4 localToWorldMatrix => (m_Parent == null ? Matrix4x4.identity : m_Parent.localToWorldMatrix) * Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
+		public Matrix4x4 worldToLocalMatrix => Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(Div(1, m_LocalScale.x), Div(1, m_LocalScale.y), Div(1, m_LocalScale.z)))
+			* Matrix4x4.TRS(Quaternion.Inverse(m_LocalRotation) * -m_LocalPosition, Quaternion.Inverse(m_LocalRotation), Vector3.one) * (m_Parent == null ? Matrix4x4.identity : m_Parent.worldToLocalMatrix);
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 		public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
