@@ -49,7 +49,7 @@ public class FlightAnimations : MonoBehaviour
         crash,
 		flyNoPower
     }
-    private FlightAnimation _currentAnimation;
+    private FlightAnimation? _currentAnimation;
 
     private void Awake()
     {

@@ -76,6 +76,7 @@ public class VisualTests : Play
 
 		var wait = typeof(FlightAnimations).GetField("_waitAnimationName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 		Assert.Contains(Object.FindObjectsOfType<FlightAnimations>(), a => a.skeletonAnimation.state.GetCurrent(0)?.Animation.Name == (string)wait.GetValue(a));
+		Assert.Contains(Object.FindObjectsOfType<FlightAnimations>(), a => a.skeletonAnimation.state.GetCurrent(0)?.Animation.Name == "locked");
 
 		Mesh rocks = One<MeshCombiner>().GetComponent<MeshFilter>().mesh;
 		Assert.Equal(8, rocks.vertices.Length);
