@@ -73,7 +73,7 @@ using UnityEngine;
             }
           }
 
-          if (!isOn) { // to ensure angled object has a gap before FX starts playing
+          if (!isOn && activeFX) { // to ensure angled object has a gap before FX starts playing
             Invoke("EnableEffect", 0.1f);
           }
         } else {
@@ -94,6 +94,7 @@ using UnityEngine;
         if (isOn) {
           DisableEffect();
         }
+        activeFX = null;
       }
       else {
         effectType = CollType.Obstacle;

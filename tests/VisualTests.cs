@@ -156,6 +156,9 @@ public class VisualTests : Play
 		Assert.Same(pilot.rayInfoBottom, pilot.rayInfo);
 		Assert.True(pilot.WallHit);
 		Assert.InRange(pilot.GroundDistance, 0.85f, 1f);
+		pilot.rayInfoBottom.hitCollider.tag = "NoEffect";
+		Do("hold 0.3 both");
+		Assert.False(dust.emission.enabled);
 
 		Do("hold 1 both");
 		Do("hold 0.3 right");
