@@ -64,7 +64,7 @@ using Spine;
     private void UpdateHead() {
       relative = transform.eulerAngles;
       parentRot = parentCharacter.transform.eulerAngles;
-      float newRotation = (relative.z + parentRot.z)/2;
+      float newRotation = (Mathf.DeltaAngle(0f, relative.z) + Mathf.DeltaAngle(0f, parentRot.z))/2 + HeadAnimationOffset;
       newRotation = Mathf.Clamp(newRotation, -360f, 0f);
       Head_Bone.Rotation = newRotation;
     }

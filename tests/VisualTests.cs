@@ -170,6 +170,7 @@ public class VisualTests : Play
 		Assert.InRange(armBack, 0f, 39f);
 		Assert.True(skeleton.FindBone("arm_front").Rotation < armBack);
 		Assert.InRange(skeleton.FindBone("leg_back").Rotation, 90f, 124f);
+		Assert.InRange(skeleton.FindBone("head").Rotation, -280f, -190f);
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 }
