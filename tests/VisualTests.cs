@@ -76,6 +76,7 @@ public class VisualTests : Play
 
 		var wait = typeof(FlightAnimations).GetField("_waitAnimationName", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
 		Assert.Contains(Object.FindObjectsOfType<FlightAnimations>(), a => a.skeletonAnimation.state.GetCurrent(0)?.Animation.Name == (string)wait.GetValue(a));
+		Assert.Contains(Object.FindObjectsOfType<FlightAnimations>(), a => a.skeletonAnimation.state.GetCurrent(0)?.Animation.Name == "locked");
 
 		Mesh rocks = One<MeshCombiner>().GetComponent<MeshFilter>().mesh;
 		Assert.Equal(8, rocks.vertices.Length);
@@ -87,6 +88,26 @@ public class VisualTests : Play
 		Assert.False(tree.GetComponent<SpriteRenderer>().enabled);
 		Assert.Equal(2f, tree.transform.GetChild(0).localScale.x);
 		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void MovedTurnedAndScaledObjectsKeepTheirMergedMeshAndSpriteCopy()
+	{
+		Start("StartScene");
+		GameObject pile = new GameObject("Pile");
+		pile.transform.SetPositionAndRotation(new Vector3(5, 1, 0), Quaternion.Euler(0, 0, 90));
+		pile.transform.localScale = Vector3.one * 2;
+		GameObject stone = new GameObject("Stone");
+		stone.transform.SetParent(pile.transform, false);
+		stone.transform.localPosition = new Vector3(2, 0, 0);
+		stone.AddComponent<MeshFilter>().sharedMesh = One<MeshMerger>().transform.GetChild(0).GetComponent<MeshFilter>().sharedMesh;
+		pile.AddComponent<MeshCombiner>();
+		pile.AddComponent<SpriteRenderer>();
+		Transform copy = pile.AddComponent<SpriteSeperator>().transform.GetChild(1);
+		Do("wait 0.1");
+		Assert.Equal(pile.transform.position, copy.position);
+		Assert.Equal(pile.transform.rotation, copy.rotation);
+		Assert.Contains(new Vector3(3, 1, 0), pile.GetComponent<MeshFilter>().mesh.vertices);
 	}
 	[Fact]
 	public void RunnerHelpersPoolEffectsTintTheSkyAndZoom()
@@ -101,9 +122,16 @@ public class VisualTests : Play
 		Assert.True(pickup.activeSelf && pickup.CompareTag("FX_Pickup"));
 		Assert.Equal(new Vector3(4, 5, 0), pickup.transform.position);
 		Assert.Equal(44, fx.Prefab_Storage_FX.Count);
+		GameObject second = fx.FX_Placement("FX_Pickup", Vector3.zero);
+		pickup.GetComponent<ParticleSystem>().Stop(); second.GetComponent<ParticleSystem>().Stop();
+		EngineLoop.Step();
+		Assert.Equal(45, fx.Prefab_Storage_FX.Count);
 
 		Assert.True(One<SpeedZoom>().currentZ < 0);
 		Assert.Equal(new[] { -10, -20, -30 }, One<RotateBackground>().GetComponentsInChildren<SpriteRenderer>().Select(r => r.sortingOrder));
+		Camera.main.transform.position = new Vector3(5, 0, -10);
+		EngineLoop.Step();
+		Assert.Equal(50f, One<RotateBackground>().transform.eulerAngles.y, 1);
 		SpecialChargePanel charge = One<SpecialChargePanel>();
 		charge.AddSlider(0.5f);
 		Assert.Equal(0.5f, charge.chargeSlider.value);
@@ -128,6 +156,9 @@ public class VisualTests : Play
 		Assert.Same(pilot.rayInfoBottom, pilot.rayInfo);
 		Assert.True(pilot.WallHit);
 		Assert.InRange(pilot.GroundDistance, 0.85f, 1f);
+		pilot.rayInfoBottom.hitCollider.tag = "NoEffect";
+		Do("hold 0.3 both");
+		Assert.False(dust.emission.enabled);
 
 		Do("hold 1 both");
 		Do("hold 0.3 right");
@@ -139,6 +170,7 @@ public class VisualTests : Play
 		Assert.InRange(armBack, 0f, 39f);
 		Assert.True(skeleton.FindBone("arm_front").Rotation < armBack);
 		Assert.InRange(skeleton.FindBone("leg_back").Rotation, 90f, 124f);
+		Assert.InRange(skeleton.FindBone("head").Rotation, -280f, -190f);
 		Assert.Empty(EngineLoop.Exceptions);
 	}
 }
