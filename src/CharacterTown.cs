@@ -23,9 +23,9 @@ public class CharacterTown : MonoBehaviour
         characterInfo = _info;
         id = _id;
         characterModel = Instantiate(_info._model);
+        characterModel.transform.parent = this.transform;
         characterModel.transform.localPosition = Vector3.zero;
         characterModel.transform.localScale = Vector3.one * 4f;
-        characterModel.transform.parent = this.transform;
         LoadCharacterLock();
 
         cmt = GetComponentInParent<CharacterManagerTown>();
