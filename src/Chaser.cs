@@ -17,7 +17,7 @@ public class Chaser : MonoBehaviour {
     {
         if (collision.CompareTag("Player"))
         {
-            differenceInPos = transform.position - collision.transform.position;
+            differenceInPos = collision.transform.position - transform.position;
             rb2d.MovePosition((Vector2)transform.position + differenceInPos * moveSpeed * Time.deltaTime);
         }
     }

@@ -61,7 +61,7 @@ public class PropsTests : Play
 		Put(quad + Vector3.right * 1.5f, 0.05f);
 		Assert.NotEqual(0.5f, Prop("Quad0").GetComponent<MeshFilter>().mesh.vertices[1].x);
 		Put(chaser + Vector3.left * 2, 0.3f);
-		Assert.True(Prop("Chaser").position.x > chaser.x + 0.5f);
+		Assert.True(Prop("Chaser").position.x < chaser.x - 0.5f);
 		Assert.InRange(Prop("SplineWalker").position.x, 243.1f, 245.9f);
 		Assert.Empty(EngineLoop.Exceptions);
 	}
