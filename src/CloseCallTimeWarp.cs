@@ -31,7 +31,7 @@ public class CloseCallTimeWarp : MonoBehaviour {
     void Update() {
 
         if (isActive) {
-            distance = Vector3.Distance(transform.position, ActiveObject.transform.position);
+            distance = ActiveObject ? Vector3.Distance(transform.position, ActiveObject.transform.position) : 8f;
             newTimeScale = distance / 8f;
             newTimeScale = Mathf.Clamp(newTimeScale, 0.25f, 1f);
             Time.timeScale = newTimeScale;
