@@ -90,6 +90,8 @@ public class ObjectPool : MonoBehaviour
 
     PoolObject CreateObjectInstance(List<PoolObject> _ListToSelectFrom)
     {
+        TotalChancePool = 0;
+        CountChance(_ListToSelectFrom);
         int randomNr = Random.Range(0, TotalChancePool + 1);
         GameObject newObj = ChooseObject(randomNr, _ListToSelectFrom);
         newObj.transform.parent = this.transform;
@@ -136,11 +138,11 @@ public class ObjectPool : MonoBehaviour
         PoolObject obj = null;
         int _countInt = ActiveList.Count - 1;
         
-        if (UseTypes == true)
+        if (UseTypes == true && _countInt >= 0)
         {
             for (int i = 0; i < 100; i++)
             {
-                choice = UnityEngine.Random.Range(0, _countInt);
+                choice = UnityEngine.Random.Range(0, _countInt + 1);
                 if (ActiveList[choice].levelType == nextLevelType)
                 {
                     obj = ActiveList[choice];
@@ -157,7 +159,7 @@ public class ObjectPool : MonoBehaviour
         
         if (_countInt >= 0)
         {
-            choice = UnityEngine.Random.Range(0, _countInt);
+            choice = UnityEngine.Random.Range(0, _countInt + 1);
             obj = ActiveList[choice];
             ActiveList.RemoveAt(choice);
         }       
