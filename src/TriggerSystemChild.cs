@@ -61,7 +61,7 @@ public class TriggerSystemChild : MonoBehaviour, TriggerChild {
         isFirstActivation = true;
 
         startingPosition = transform.localPosition;
-        startingAngle = transform.localRotation.z;
+        startingAngle = transform.localEulerAngles.z;
         if (graphic != null)
         {
             startingAlpha = graphic.color.a;
@@ -79,7 +79,7 @@ public class TriggerSystemChild : MonoBehaviour, TriggerChild {
 
     private void ActivateChildTransition(bool isOn)
     {
-        if (isOn == StartActive && !CanBeTriggerdMultipleTimes)
+        if (!isFirstActivation && isOn == StartActive && !CanBeTriggerdMultipleTimes)
         {
             return;
         }
@@ -172,12 +172,12 @@ public class TriggerSystemChild : MonoBehaviour, TriggerChild {
 
         if (isOn)
         {
-            Vector3 currRot = new Vector3(transform.localRotation.x, transform.localRotation.y, (startingAngle + targetAngle));
+            Vector3 currRot = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, (startingAngle + targetAngle));
             transform.DOLocalRotate(currRot, transitionTime, RotateMode.FastBeyond360).SetEase(rotationEasing);
         }
         else
         {
-            Vector3 currRot = new Vector3(transform.localRotation.x, transform.localRotation.y, (startingAngle));
+            Vector3 currRot = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, (startingAngle));
             transform.DOLocalRotate(currRot, transitionTime, RotateMode.FastBeyond360).SetEase(rotationEasing);
         }
     }
@@ -215,7 +215,7 @@ public class TriggerSystemChild : MonoBehaviour, TriggerChild {
 
             if (_rotate)
             {
-                transform.localRotation = Quaternion.Euler(transform.localRotation.x, transform.localRotation.y, startingAngle);
+                transform.localRotation = Quaternion.Euler(transform.localEulerAngles.x, transform.localEulerAngles.y, startingAngle);
             }
 
             if (_slide)
@@ -236,7 +236,7 @@ public class TriggerSystemChild : MonoBehaviour, TriggerChild {
         isActive = !StartActive;
 
         startingPosition = transform.localPosition;
-        startingAngle = transform.localRotation.z;
+        startingAngle = transform.localEulerAngles.z;
 
         if (graphic != null)
         {
@@ -254,7 +254,7 @@ public class TriggerSystemChild : MonoBehaviour, TriggerChild {
 
             if (_rotate)
             {
-                transform.localRotation = Quaternion.Euler(transform.localRotation.x, transform.localRotation.y, (startingAngle + targetAngle));
+                transform.localRotation = Quaternion.Euler(transform.localEulerAngles.x, transform.localEulerAngles.y, (startingAngle + targetAngle));
             }
 
             if (_slide)
