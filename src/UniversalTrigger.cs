@@ -98,7 +98,7 @@ public class UniversalTrigger : MonoBehaviour {
 
         if (IsTriggered)
         {
-            SetDisabledState();
+            SetEnabledState();
         }
         else
         {
