@@ -64,6 +64,7 @@ public class Spawn_Hazard : MonoBehaviour, TriggerChild
 			StopSpawning ();
 		} 
 		else {
+			StopSpawning ();
 			_spawner = StartCoroutine (KeepSpawning ());
 		}
 	}
