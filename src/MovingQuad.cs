@@ -46,6 +46,7 @@ public class MovingQuad : MonoBehaviour
     void OnTriggerEnter2D(Collider2D col){
         if (col.CompareTag("Player")){
             _PlayerInRange = true;
+            StopCoroutine("ResetToPotion");
             for(int i =0;i < ChildObjects.Length;i++){
                 ChildQuads[i]._enterOffset = col.transform.position.x - ChildObjects[i].transform.position.x;
             }
