@@ -30,6 +30,7 @@ public class TimeWarp : MonoBehaviour {
 
 				StartCoroutine("TimeWarpCounter");
 
+				CancelInvoke ("TimeReset");
 				Invoke ("TimeReset", duration);
 			}
 		}
