@@ -24,13 +24,13 @@ public class Surroundings : MonoBehaviour {
 	
 	void UpdateNeighbors()
 	{
-		Physics2D.OverlapCircleNonAlloc(transform.position, searchRadius, localsNeighbors);
+		int count = Physics2D.OverlapCircleNonAlloc(transform.position, searchRadius, localsNeighbors);
 		
 		Vector3 directionVector = Vector3.zero;
 		
 		float searchRangeCirlce = 10;
 		
-		for(int i = 0; i < localsNeighbors.Length; i++)
+		for(int i = 0; i < count; i++)
 		{
 			if(localsNeighbors[i])
 			{
