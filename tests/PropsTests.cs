@@ -1,5 +1,6 @@
 // R8: the level props and hazards and the endless run, through example/'s scenes: the pilot takes
 // off with a touch and is then put onto each prop (the tested shortcut for flying there).
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -98,5 +99,125 @@ public class PropsTests : Play
 		Put(rock.position + Vector3.up * 3.5f, 0.1f);
 		Assert.True(Time.timeScale < 1);
 		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	static GameObject At(string name, Transform parent, float x, float y = 300)
+	{
+		GameObject go = Example.Build.Obj(name, parent);
+		go.transform.localPosition = new Vector3(x, y, 0);
+		return go;
+	}
+
+	/// <summary>A door high above the level: a collider and a graphic, as TriggerSystemChild finds them.</summary>
+	static TriggerSystemChild Door(string name, Transform parent, float x)
+	{
+		GameObject door = At(name, parent, x);
+		At("Collider", door.transform, 0, 0).AddComponent<BoxCollider2D>();
+		At("Graphic", door.transform, 0, 0).AddComponent<SpriteRenderer>();
+		return door.AddComponent<TriggerSystemChild>();
+	}
+
+	[Fact]
+	public void DoorsTakeTheirStartStateAndTurnFromTheirOwnAngle()
+	{
+		Fly("Runner_levels", 0);
+		TriggerSystemChild once = Door("Once", null, 0), turn = Door("Turn", null, 10);
+		once.CanBeTriggerdMultipleTimes = false; // starts open, closes once
+		turn._dissapear = false; turn._rotate = true; turn.StartActive = false;
+		turn.transform.localEulerAngles = new Vector3(0, 30, 20);
+		Do("wait 1.2");
+		Assert.False(once.collider.activeSelf);
+		Assert.InRange(Quaternion.Angle(Quaternion.Euler(0, 30, 20), turn.transform.localRotation), 0f, 0.5f);
+		once.Triggered();
+		turn.Triggered();
+		Do("wait 1.2");
+		Assert.True(once.collider.activeSelf);
+		Assert.InRange(Quaternion.Angle(Quaternion.Euler(0, 30, 110), turn.transform.localRotation), 0f, 0.5f);
+	}
+
+	[Fact]
+	public void SwitchesReArmEachOtherAndASecondPressRunsOneSpawner()
+	{
+		Fly("Runner_levels", 0);
+		TriggerSystem system = At("Switches", null, 0).AddComponent<TriggerSystem>();
+		UniversalTrigger[] switches = { At("A", system.transform, 0, 0).AddComponent<UniversalTrigger>(), At("B", system.transform, 10, 0).AddComponent<UniversalTrigger>() };
+		foreach (UniversalTrigger s in switches)
+		{
+			s.gameObject.AddComponent<SpriteRenderer>();
+			s.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
+			s.IsTriggedByOtherTriggers = true;
+		}
+		TriggerSystemChild door = Door("Door", system.transform, 20);
+		Do("wait 0.1");
+		foreach (string name in new[] { "A", "B", "A" }) OnTo(name, 0.2f);
+		Assert.True(door.collider.activeSelf);
+
+		UniversalTrigger first = Prop("Switch").GetComponent<UniversalTrigger>();
+		first.ResetAfterTime = true; first.TimedReset = 0.3f;
+		OnTo("Switch", 0.5f);
+		Put(Prop("Switch").position + Vector3.left * 5, 0.1f);
+		OnTo("Switch", 0.6f);
+		Assert.Equal(2, Object.FindObjectsOfType<DeactivateSelf>().Length);
+	}
+
+	[Fact]
+	public void ReturningPilotKeepsTheQuadBentAndTheTimeWarpWhole()
+	{
+		Fly("Runner_levels", 0);
+		Vector3 quad = Prop("MovingQuad").position;
+		Put(quad + Vector3.left * 2.5f, 0.05f);
+		Put(quad + Vector3.right * 1.5f, 0.05f);
+		Put(quad + Vector3.up * 10, 0.3f);
+		Put(quad + Vector3.left * 2.5f, 0.05f);
+		for (int i = 0; i < 4; i++) Put(quad + Vector3.right * 1.5f, 0.3f);
+		Put(quad + Vector3.right * 0.5f, 0.05f);
+		Assert.Equal(-2f, Prop("Quad0").GetComponent<MeshFilter>().mesh.vertices[1].x, 1);
+
+		OnTo("TimeWarp", 1);
+		Put(Prop("TimeWarp").position + Vector3.up * 10, 1);
+		OnTo("TimeWarp", 0.4f);
+		Assert.True(Time.timeScale < 1);
+
+		Surroundings flock = At("Flock", null, 0).AddComponent<Surroundings>();
+		flock.searchRadius = 3;
+		flock.transform.position = Pilot.transform.position + Vector3.right;
+		Assert.NotEqual(Vector3.zero, flock.CounterVector());
+		flock.transform.position += Vector3.up * 1000;
+		Assert.Equal(Vector3.zero, flock.CounterVector());
+	}
+
+	[Fact]
+	public void PoolPlacesAnyPieceAndCreatesByDropRateAndACloseCallEndsWithItsRock()
+	{
+		Fly("Runner");
+		ObjectPool pool = Object.FindObjectOfType<ObjectPool>();
+		PoolObject Last() => pool.GetComponentsInChildren<PoolObject>().OrderBy(p => p.transform.position.x).Last();
+		bool again = false;
+		for (int i = 0; i < 10; i++)
+		{
+			PoolObject placed = Last();
+			pool.RecycleObject(placed);
+			again |= Last() == placed;
+		}
+		Assert.True(again);
+
+		PoolObject piece = pool.Levels[0].LevelObjects[0], heavy = Object.Instantiate(piece);
+		heavy.gameObject.SetActive(false);
+		heavy.name = "Heavy"; heavy.DropRate = 50;
+		ObjectPool typed = At("TypedPool", null, 0).AddComponent<ObjectPool>();
+		typed.UseTypes = true;
+		typed.Levels = new List<LevelAssets> { new LevelAssets { InitialAmount = 0, AmountOnScreen = 6, LevelObjects = new List<PoolObject> { piece, heavy } } };
+		Do("wait 0.1");
+		Assert.True(typed.GetComponentsInChildren<PoolObject>().Count(p => p.name == "Heavy") > 2);
+
+		GameObject rock = At("Boulder", null, 0, 0);
+		rock.tag = "Obstacle";
+		rock.AddComponent<CircleCollider2D>();
+		rock.transform.position = Pilot.transform.position + Vector3.right * 40;
+		Put(rock.transform.position + Vector3.up * 3.5f, 0.1f);
+		Assert.True(Time.timeScale < 1);
+		Object.Destroy(rock);
+		Put(rock.transform.position + Vector3.up * 3.5f, 0.1f);
+		Assert.Equal(1f, Time.timeScale);
 	}
 }
