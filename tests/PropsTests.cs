@@ -149,11 +149,11 @@ public class PropsTests : Play
 		}
 		TriggerSystemChild door = Door("Door", system.transform, 20);
 		Do("wait 0.1");
-		foreach (string name in new[] { "A", "B", "A" }) OnTo(name, 0.2f);
+		foreach (string name in new[] { "A", "B", "A" }) OnTo(name, 0.2f); // B re-arms A
 		Assert.True(door.collider.activeSelf);
 
 		UniversalTrigger first = Prop("Switch").GetComponent<UniversalTrigger>();
-		first.ResetAfterTime = true; first.TimedReset = 0.3f;
+		first.ResetAfterTime = true; first.TimedReset = 0.3f; // pressed twice: one hazard a second
 		OnTo("Switch", 0.5f);
 		Put(Prop("Switch").position + Vector3.left * 5, 0.1f);
 		OnTo("Switch", 0.6f);
@@ -167,17 +167,18 @@ public class PropsTests : Play
 		Vector3 quad = Prop("MovingQuad").position;
 		Put(quad + Vector3.left * 2.5f, 0.05f);
 		Put(quad + Vector3.right * 1.5f, 0.05f);
-		Put(quad + Vector3.up * 10, 0.3f);
+		Put(quad + Vector3.up * 10, 0.3f); // out, and back before the reset's second is over
 		Put(quad + Vector3.left * 2.5f, 0.05f);
 		for (int i = 0; i < 4; i++) Put(quad + Vector3.right * 1.5f, 0.3f);
 		Put(quad + Vector3.right * 0.5f, 0.05f);
 		Assert.Equal(-2f, Prop("Quad0").GetComponent<MeshFilter>().mesh.vertices[1].x, 1);
 
-		OnTo("TimeWarp", 1);
+		OnTo("TimeWarp", 1); // back before the first warp's 2 s are over
 		Put(Prop("TimeWarp").position + Vector3.up * 10, 1);
 		OnTo("TimeWarp", 0.4f);
 		Assert.True(Time.timeScale < 1);
 
+		// Neighbors: only the colliders of the last query count.
 		Surroundings flock = At("Flock", null, 0).AddComponent<Surroundings>();
 		flock.searchRadius = 3;
 		flock.transform.position = Pilot.transform.position + Vector3.right;
@@ -192,7 +193,7 @@ public class PropsTests : Play
 		Fly("Runner");
 		ObjectPool pool = Object.FindObjectOfType<ObjectPool>();
 		PoolObject Last() => pool.GetComponentsInChildren<PoolObject>().OrderBy(p => p.transform.position.x).Last();
-		bool again = false;
+		bool again = false; // a recycled piece may come straight back
 		for (int i = 0; i < 10; i++)
 		{
 			PoolObject placed = Last();
@@ -205,7 +206,7 @@ public class PropsTests : Play
 		heavy.gameObject.SetActive(false);
 		heavy.name = "Heavy"; heavy.DropRate = 50;
 		ObjectPool typed = At("TypedPool", null, 0).AddComponent<ObjectPool>();
-		typed.UseTypes = true;
+		typed.UseTypes = true; // runs empty at once: creates pieces, mostly the heavy one
 		typed.Levels = new List<LevelAssets> { new LevelAssets { InitialAmount = 0, AmountOnScreen = 6, LevelObjects = new List<PoolObject> { piece, heavy } } };
 		Do("wait 0.1");
 		Assert.True(typed.GetComponentsInChildren<PoolObject>().Count(p => p.name == "Heavy") > 2);
