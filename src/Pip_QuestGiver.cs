@@ -291,10 +291,10 @@ public class Pip_QuestGiver : MonoBehaviour
         {
             StartCoroutine(DeliverItems());
         }
-        // When this giver's quest is ready to finish, none of the dialog branches below run;
-        // finishing was already handled above.
-        if (GameManager.gameManager.pip_questController.HasActiveQuest && _localActiveQuest == GameManager.gameManager.pip_questController.ActiveQuest && 
-            _localActiveQuest.progress == QuestProgress.ReadyToFinish)
+        // When this giver's quest is ready to finish, or was just finished in this visit, none of the
+        // dialog branches below run; finishing was already handled above.
+        if ((GameManager.gameManager.pip_questController.HasActiveQuest && _localActiveQuest == GameManager.gameManager.pip_questController.ActiveQuest && 
+            _localActiveQuest.progress == QuestProgress.ReadyToFinish) || (_localActiveQuest == null && _previousQuest != null))
         {
         }
         else if ( IsTutorialRobot && IsActivated()) 
@@ -330,7 +330,7 @@ public class Pip_QuestGiver : MonoBehaviour
             // Active reminder text for the running quest.
             if (_firstTimeInRange)
             {
-                UI_Dialog.Instance.OpenDialog(questCatalog.QuestGiver_Icon, dialog.GetText(questCatalog.RobotName_ID,_potentialQuest.type, QuestProgress.NotActive), questCatalog.QuestCatalog_Color);
+                UI_Dialog.Instance.OpenDialog(questCatalog.QuestGiver_Icon, dialog.GetText(questCatalog.RobotName_ID,_localActiveQuest.type, QuestProgress.NotActive), questCatalog.QuestCatalog_Color);
                 _firstTimeInRange = false;
             }
             else

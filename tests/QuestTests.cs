@@ -30,6 +30,7 @@ public class QuestTests : Play
 		Assert.Equal(1, Pilot.collectableTrail.questItems_Stored);
 		OnTo("Robot", 3);
 		Assert.Contains("text progressText: 1/1", Look());
+		Assert.DoesNotContain("Quest in progress", Look()); // the hand-in's banner stays
 		Assert.Contains("text hardCurrency_display: 1", Look());
 		Assert.False(Yellow.CanGetQuest());
 
@@ -54,6 +55,7 @@ public class QuestTests : Play
 	{
 		Finished(1);
 		Fly("Runner_levels", 0);
+		Yellow.UnlockNew(); // the overview's Unlock, before the first visit
 		OnTo("Robot", 2);
 		Assert.Contains("Take a photo of my spot!", Look());
 		Do("tap CameraButton");
