@@ -338,7 +338,7 @@ public class Pip_QuestGiver : MonoBehaviour
                 UI_Dialog.Instance.OpenDialog(questCatalog.QuestGiver_Icon, dialog.GetText(questCatalog.RobotName_ID, _localActiveQuest.type, QuestProgress.Active), questCatalog.QuestCatalog_Color);
             }
 
-            if (_EnterAnimation != null)
+            if (_TalkAnimation != null)
             {
                 skeleton.state.SetAnimation(0, _TalkAnimation, true); //here is his retur animation
             }
@@ -728,7 +728,7 @@ public class Pip_QuestGiver : MonoBehaviour
     //Complete the quest and give the pop-up
     public void EnableQuestFinishedTrigger()
     {
-        if (_QuestFinishAnimation != null)
+        if (_QuestReadyToFinishAnimation != null)
         {
             skeleton.state.SetAnimation(0, _QuestReadyToFinishAnimation, true);
         }
