@@ -104,7 +104,7 @@ public class UI_Dialog : Singleton<UI_Dialog> {
     Coroutine _keepOpen;
     IEnumerator KeepOpen()
     {
-        while (!shouldClosePanel && openTime < MinStayDuration)
+        while (!shouldClosePanel || openTime < MinStayDuration)
         {
             if (textReveal.IsDone)
             {
@@ -118,6 +118,7 @@ public class UI_Dialog : Singleton<UI_Dialog> {
             yield return null;
         }
 
+        isOpen = false;
         group.DOKill(false);
         group.DOFade(0, 0.25f);
         yield return new WaitForSeconds(0.25f);

@@ -274,7 +274,7 @@ public class HubTests : Play
 		Assert.Contains("text DialogText: Welcome, pilot!", screen);
 		Assert.Equal(UI_MenuStates.Hidden, Object.FindObjectOfType<UI_ManagerMenu>().state);
 		Assert.DoesNotContain("BuyMore", screen);
-		Do("wait 4");
+		Do("wait 4.5"); // shown in full, then its close time (4 s)
 		Assert.Equal(UI_MenuStates.MainMenu, Object.FindObjectOfType<UI_ManagerMenu>().state);
 		Assert.DoesNotContain("Dialog", Panels());
 		Start();

@@ -80,6 +80,19 @@ public class QuestTests : Play
 	}
 
 	[Fact]
+	public void TheRobotsLineStaysTillItsCloseTimeAndANewLineShowsDuringTheFadeOut()
+	{
+		Fly("Runner_levels", 0);
+		OnTo("Robot", 3.5f);
+		Assert.True(UI_Dialog.Instance.DialogIsActive());
+		CanvasGroup group = UI_Dialog.Instance.group;
+		for (int i = 0; i < 100 && group.alpha == 1; i++) Do("wait 0.05");
+		UI_Dialog.Instance.OpenDialog(null, "Hello again");
+		Do("wait 1");
+		Assert.Equal(1f, group.alpha);
+	}
+
+	[Fact]
 	public void TutorialRobotTakesItsQuestBackPaysAndRaisesTheGate()
 	{
 		Start();
