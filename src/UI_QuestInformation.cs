@@ -101,11 +101,12 @@ public class UI_QuestInformation : MonoBehaviour
         switch (_state)
         {
             case QuestStatusBarStates.QuestStarted:
+                _localQuest.OnQuestStatusProgress -= updateCounter;
                 _localQuest.OnQuestStatusProgress += updateCounter;
                 ui_questInformationsbar.ShowStarted(
                     _questcat.QuestGiver_Icon, 
                     _questcat.QuestCatalog_Color);
-                TextField.text = _localQuest.Description;
+                TextField.text = string.Format(_localQuest.Description, _questcat.RobotName_Fancy);
                 break;
 
             case QuestStatusBarStates.QuestCompleted:
@@ -138,6 +139,7 @@ public class UI_QuestInformation : MonoBehaviour
                 break;
 
             case QuestStatusBarStates.QuestInformation:
+                _localQuest.OnQuestStatusProgress -= updateCounter;
                 _localQuest.OnQuestStatusProgress += updateCounter;
                 ui_questInformationsbar.ShowProgress(
                     _questcat.QuestGiver_Icon, 
@@ -177,7 +179,7 @@ public class UI_QuestInformation : MonoBehaviour
 
         OpenPanel();
 
-        if (_localQuest.Delivered == _localQuest.Target)
+        if (_localQuest != null && _localQuest.Delivered == _localQuest.Target)
         {
             ui_questInformationsbar.SetColors(false);
         }
