@@ -125,6 +125,9 @@ public class Pip_QuestTrigger : MonoBehaviour {
 
     void OnTriggerExit2D(Collider2D collision)
     {
+        if (!collision.CompareTag("Player"))
+            return;
+
         if (type == TriggerType.Exit)
         {
             if(OnTriggered != null)
