@@ -195,7 +195,7 @@ public class UI_QuestStatusBar : MonoBehaviour
         string formattedtime = string.Empty;
 
         if (timeTillNextQuest.TotalHours > 1)
-            formattedtime = string.Format("{0:D2}h:{1:D2}", timeTillNextQuest.Hours, timeTillNextQuest.Minutes);
+            formattedtime = string.Format("{0:D2}h:{1:D2}", (int)timeTillNextQuest.TotalHours, timeTillNextQuest.Minutes);
         else
             formattedtime = string.Format("{0:D2}m:{1:D2}", timeTillNextQuest.Minutes, timeTillNextQuest.Seconds); ;
 
@@ -212,11 +212,15 @@ public class UI_QuestStatusBar : MonoBehaviour
 
     public delegate void StatusNotification();
     /// <summary>
-    /// Every look begins with Unsubscribe. Only Active and Activation re-attach UpdateCounter.
+    /// Every look begins by detaching UpdateCounter. Only Active and Activation re-attach it; the
+    /// status listener that LoadQuest attaches stays, so the row keeps redrawing.
     /// </summary>
     public void SetState(QuestBarState _state)
     {
-        Unsubscribe();
+        if (activeQuest != null)
+        {
+            activeQuest.OnQuestStatusProgress -= UpdateCounter;
+        }
 
         // These shared fields are filled first. Individual looks then override parts of them; for
         // example, Locked replaces the text and tint.
