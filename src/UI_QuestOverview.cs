@@ -198,6 +198,7 @@ public class UI_QuestOverview : MonoBehaviour
         SetWindowState(QuestWindowState.Open_single);
         ui_questbar1.LoadQuest(_quest, _cat);
 
+        ui_questbar1.OnStatusNotification -= PanelUpdated;
         ui_questbar1.OnStatusNotification += PanelUpdated;
 
     }
@@ -213,6 +214,7 @@ public class UI_QuestOverview : MonoBehaviour
         ui_questbar1.LoadQuestData(_cat);
         SetWindowState(QuestWindowState.Open_single);
 
+        ui_questbar1.OnStatusNotification -= PanelUpdated;
         ui_questbar1.OnStatusNotification += PanelUpdated;
 
     }
