@@ -29,5 +29,8 @@ public class CountdownTimer : MonoBehaviour {
 
 	public void updateCountDown(float currentPoint){
 		circularSilder.fillAmount = (1 / totalDuration) * (totalDuration - currentPoint);
+		if(currentPoint >= totalDuration){
+			isCounting = false;
+		}
 	}
 }

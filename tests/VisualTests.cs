@@ -35,6 +35,10 @@ public class VisualTests : Play
 		timer.StartCountdown(10);
 		timer.updateCountDown(2.5f);
 		Assert.Equal(0.75f, timer.GetComponentsInChildren<Image>().First(i => i.name == "Fill").fillAmount, 3);
+		timer.updateCountDown(10); // done: the next countdown runs on its own duration
+		timer.StartCountdown(20);
+		timer.updateCountDown(15);
+		Assert.Equal(0.25f, timer.GetComponentsInChildren<Image>().First(i => i.name == "Fill").fillAmount, 3);
 
 		Slider slider = One<SliderColor>().GetComponent<Slider>();
 		slider.value = 0.5f;
