@@ -291,10 +291,10 @@ public class Pip_QuestGiver : MonoBehaviour
         {
             StartCoroutine(DeliverItems());
         }
-        // When this giver's quest is ready to finish, none of the dialog branches below run;
-        // finishing was already handled above.
-        if (GameManager.gameManager.pip_questController.HasActiveQuest && _localActiveQuest == GameManager.gameManager.pip_questController.ActiveQuest && 
-            _localActiveQuest.progress == QuestProgress.ReadyToFinish)
+        // When this giver's quest is ready to finish, or was just finished in this visit, none of the
+        // dialog branches below run; finishing was already handled above.
+        if ((GameManager.gameManager.pip_questController.HasActiveQuest && _localActiveQuest == GameManager.gameManager.pip_questController.ActiveQuest && 
+            _localActiveQuest.progress == QuestProgress.ReadyToFinish) || (_localActiveQuest == null && _previousQuest != null))
         {
         }
         else if ( IsTutorialRobot && IsActivated()) 
@@ -330,7 +330,7 @@ public class Pip_QuestGiver : MonoBehaviour
             // Active reminder text for the running quest.
             if (_firstTimeInRange)
             {
-                UI_Dialog.Instance.OpenDialog(questCatalog.QuestGiver_Icon, dialog.GetText(questCatalog.RobotName_ID,_potentialQuest.type, QuestProgress.NotActive), questCatalog.QuestCatalog_Color);
+                UI_Dialog.Instance.OpenDialog(questCatalog.QuestGiver_Icon, dialog.GetText(questCatalog.RobotName_ID,_localActiveQuest.type, QuestProgress.NotActive), questCatalog.QuestCatalog_Color);
                 _firstTimeInRange = false;
             }
             else
@@ -338,7 +338,7 @@ public class Pip_QuestGiver : MonoBehaviour
                 UI_Dialog.Instance.OpenDialog(questCatalog.QuestGiver_Icon, dialog.GetText(questCatalog.RobotName_ID, _localActiveQuest.type, QuestProgress.Active), questCatalog.QuestCatalog_Color);
             }
 
-            if (_EnterAnimation != null)
+            if (_TalkAnimation != null)
             {
                 skeleton.state.SetAnimation(0, _TalkAnimation, true); //here is his retur animation
             }
@@ -728,7 +728,7 @@ public class Pip_QuestGiver : MonoBehaviour
     //Complete the quest and give the pop-up
     public void EnableQuestFinishedTrigger()
     {
-        if (_QuestFinishAnimation != null)
+        if (_QuestReadyToFinishAnimation != null)
         {
             skeleton.state.SetAnimation(0, _QuestReadyToFinishAnimation, true);
         }

@@ -30,6 +30,7 @@ public class QuestTests : Play
 		Assert.Equal(1, Pilot.collectableTrail.questItems_Stored);
 		OnTo("Robot", 3);
 		Assert.Contains("text progressText: 1/1", Look());
+		Assert.DoesNotContain("Quest in progress", Look()); // the hand-in's banner stays
 		Assert.Contains("text hardCurrency_display: 1", Look());
 		Assert.False(Yellow.CanGetQuest());
 
@@ -54,6 +55,7 @@ public class QuestTests : Play
 	{
 		Finished(1);
 		Fly("Runner_levels", 0);
+		Yellow.UnlockNew(); // the overview's Unlock, before the first visit
 		OnTo("Robot", 2);
 		Assert.Contains("Take a photo of my spot!", Look());
 		Do("tap CameraButton");
@@ -75,6 +77,19 @@ public class QuestTests : Play
 		Do("tap TabLevels");
 		Do("tap Meadow");
 		Assert.Contains("text timeboxTextField: 09m:5", Look());
+	}
+
+	[Fact]
+	public void TheRobotsLineStaysTillItsCloseTimeAndANewLineShowsDuringTheFadeOut()
+	{
+		Fly("Runner_levels", 0);
+		OnTo("Robot", 3.5f);
+		Assert.True(UI_Dialog.Instance.DialogIsActive());
+		CanvasGroup group = UI_Dialog.Instance.group;
+		for (int i = 0; i < 100 && group.alpha == 1; i++) Do("wait 0.05");
+		UI_Dialog.Instance.OpenDialog(null, "Hello again");
+		Do("wait 1");
+		Assert.Equal(1f, group.alpha);
 	}
 
 	[Fact]
