@@ -37,17 +37,13 @@ namespace Example
 			menu.cameraRooms = rooms;
 
 			// Popups: confirm, unlock, yes/no, creator dialog, shop.
-			var confirm = HubKit.New<UI_Confirm>("Confirm", popups.transform);
-			confirm.ui_manager = menu; confirm.ui_Animation = anim;
-			Transform panel = HubKit.Panel("Confirm", canvas, out confirm.MainPanel);
-			(confirm.ConfirmBtn, confirm.ConfirmText) = HubKit.Labelled("ConfirmBtn", panel);
-			(confirm.CancelBtn, confirm.CancelText) = HubKit.Labelled("CancelBtn", panel);
-			HubKit.Into(confirm, panel);
+			UI_Confirm confirm = HubKit.Confirm(popups.transform, canvas, anim);
+			confirm.ui_manager = menu;
 
 			var unlock = HubKit.New<UI_UnlockPanel>("UnlockPanel", null);
 			unlock.gameObject.AddComponent<CanvasGroup>();
 			unlock.uiAnimation = anim;
-			panel = HubKit.Panel("Unlock", canvas, out unlock.MainPanel);
+			Transform panel = HubKit.Panel("Unlock", canvas, out unlock.MainPanel);
 			unlock.Btn_Pay = HubKit.Button("Btn_Pay", panel); unlock.Btn_WatchAd = HubKit.Button("Btn_WatchAd", panel); unlock.Btn_Return = HubKit.Button("Btn_Return", panel);
 			HubKit.Into(unlock, panel);
 
@@ -234,6 +230,17 @@ namespace Example
 			quests.ui_questbar2 = B.Add<UI_QuestStatusBar>("Quest2", quests.transform);
 			quests.ui_questbar3 = B.Add<UI_QuestStatusBar>("Quest3", quests.transform);
 			return quests;
+		}
+
+		/// <summary>The confirmation (UI_Confirm) with its panel and two labelled buttons.</summary>
+		public static UI_Confirm Confirm(Transform parent, Transform canvas, UIAnimation anim)
+		{
+			var confirm = New<UI_Confirm>("Confirm", parent);
+			confirm.ui_Animation = anim;
+			Transform panel = Panel("Confirm", canvas, out confirm.MainPanel);
+			(confirm.ConfirmBtn, confirm.ConfirmText) = Labelled("ConfirmBtn", panel);
+			(confirm.CancelBtn, confirm.CancelText) = Labelled("CancelBtn", panel);
+			return Into(confirm, panel);
 		}
 
 		/// <summary>A canvas child that opens and closes.</summary>

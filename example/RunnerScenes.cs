@@ -142,13 +142,10 @@ namespace Example
 			Tap("Home", ui.PausePanel.transform, gm.BackToTown);
 			B.Fill(ui.CurrencyPanel.AddComponent<Currency>());
 
-			// The in-game quest overview: its toggle opens the active quest's bar, whose Abort cancels it.
-			var quests = HubKit.New<UI_QuestOverview>("QuestPanel", canvas);
-			quests.QuestPanel = (RectTransform)quests.transform;
-			quests.ui_animation = gm.uiAnimation;
-			quests.ui_questbar1 = B.Add<UI_QuestStatusBar>("Quest1", quests.transform);
-			quests.ui_questbar2 = B.Add<UI_QuestStatusBar>("Quest2", quests.transform);
-			quests.ui_questbar3 = B.Add<UI_QuestStatusBar>("Quest3", quests.transform);
+			// The in-game quest overview: its toggle opens the active quest's bar, whose Abort cancels it;
+			// a locked quest's Unlock asks through the confirmation.
+			var quests = HubKit.QuestOverview(canvas, gm.uiAnimation);
+			HubKit.Confirm(canvas, canvas, gm.uiAnimation).MainPanel.SetActive(false);
 			quests.PanelButton = HubKit.Button("QuestToggle", canvas).gameObject;
 			quests.PanelButton.GetComponent<Button>().onClick.AddListener(quests.ActivatePanelButton);
 			B.Fill(quests);

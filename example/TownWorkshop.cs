@@ -13,12 +13,7 @@ namespace Example
 		static void OlderPilotPanel(Transform canvas, Transform ui, Globals globals)
 		{
 			UIAnimation anim = globals.uiAnimation;
-			var confirm = HubKit.New<UI_Confirm>("Confirm", ui);
-			confirm.ui_Animation = anim;
-			Transform panel = HubKit.Panel("Confirm", canvas, out confirm.MainPanel);
-			(confirm.ConfirmBtn, confirm.ConfirmText) = HubKit.Labelled("ConfirmBtn", panel);
-			(confirm.CancelBtn, confirm.CancelText) = HubKit.Labelled("CancelBtn", panel);
-			HubKit.Into(confirm, panel).MainPanel.SetActive(false);
+			HubKit.Confirm(ui, canvas, anim).MainPanel.SetActive(false);
 
 			UI_QuestOverview quests = HubKit.QuestOverview(canvas, anim);
 			B.Fill(quests).gameObject.SetActive(false);

@@ -197,16 +197,18 @@ public class HubTests : Play
 	}
 
 	[Fact]
-	public void TheActiveQuestIsAbortedFromTheQuestOverview()
+	public void TheActiveQuestIsUnlockedAndAbortedFromTheRunnersQuestOverview()
 	{
-		Start();
-		Yellow.save = new QuestCatalogSave { LastFinishedQuest = 0, TimeFinished = System.DateTime.Now.AddHours(-1) };
-		Yellow.SaveData();
+		YellowOnTimer();
+		SaveLoad.HardCurrency = 1; SaveLoad.SaveCurrency();
 		PropsTests.Fly("Runner_levels", 0);
-		PipQuest quest = GameManager.gameManager.pip_questController.ActiveQuest;
-		Assert.Equal(QuestProgress.Active, quest.progress);
 		Do("tap QuestToggle");
 		Do("wait 0.6");
+		Do("tap Quest1/UnlockButton");
+		Do("tap ConfirmBtn");
+		PipQuest quest = GameManager.gameManager.pip_questController.ActiveQuest;
+		Assert.Equal(QuestProgress.Active, quest.progress);
+		Assert.Contains("text hardCurrency_display: 0", Look());
 		Do("tap Quest1/AbortButton");
 		Assert.Null(GameManager.gameManager.pip_questController.ActiveQuest);
 		Assert.Equal(QuestProgress.NotActive, quest.progress);
