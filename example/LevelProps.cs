@@ -113,6 +113,11 @@ namespace Example
 			SplineWalker walker = Example.Build.Obj("SplineWalker").AddComponent<SplineWalker>();
 			walker.spline = spline; walker.duration = 4; walker.mode = SplineWalkerMode.PingPong;
 
+			// A bubble without trigger or explode particles.
+			GP_ToxicBubble bare = Zone<GP_ToxicBubble>("BareBubble", row, 204);
+			bare._currentState = GP_ToxicBubble.States.Waiting;
+			bare.ParticlesToTrigger = bare.ParticlesToExplode = null;
+
 			BuildRobot(name, levelRoot);
 		}
 

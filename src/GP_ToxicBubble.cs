@@ -112,6 +112,8 @@ public class GP_ToxicBubble : MonoBehaviour
         {
             case States.Enable:
                 ResetBubbles();
+                sp.transform.localScale = Vector3.zero;
+                sp.color = new Color(1f, 1f, 1f, 0f);
                 sp.transform.DOScale(startScale.x, ReactivationTime).SetEase(Ease.InCirc).OnComplete(() => { SwitchState(States.Waiting); });
                 sp.DOFade(1f, ReactivationTime);
                 DeathCenter.SetActive(false);
@@ -165,7 +167,9 @@ public class GP_ToxicBubble : MonoBehaviour
                 {
                     ObjectToEnableOnTrigger.SetActive(true);
                 }
-                sp.DOFade(0, ParticlesToExplode.main.duration / 4);
+                // Without an explode system there is no burst to wait for: the timers run at once.
+                float burstDuration = ParticlesToExplode != null ? ParticlesToExplode.main.duration : 0f;
+                sp.DOFade(0, burstDuration / 4);
                 if (ParticlesToExplode != null)
                 {
                     ParticlesToExplode.Emit(100);
@@ -173,10 +177,10 @@ public class GP_ToxicBubble : MonoBehaviour
 
                 // With a burst duration of 2 s, the hazard goes off at 0.5 s, matching the sprite
                 // fade above, and DisableObject runs at 2 s.
-                float timeToDisable = ParticlesToExplode.main.duration * .25f;
+                float timeToDisable = burstDuration * .25f;
                 Invoke("DisableDanger", timeToDisable);
 
-                Invoke("DisableObject", ParticlesToExplode.main.duration);
+                Invoke("DisableObject", burstDuration);
                 break;
             case States.Disable:
                 DeathCenter.SetActive(false);
@@ -228,7 +232,10 @@ public class GP_ToxicBubble : MonoBehaviour
             yield return null;
         }
 
-        _emission.enabled = false;
+        if (ParticlesToTrigger != null)
+        {
+            _emission.enabled = false;
+        }
 
     }
 
@@ -277,7 +284,10 @@ public class GP_ToxicBubble : MonoBehaviour
         {
             StopCoroutine(_keepactive);
         }
-        _emission.enabled = false;
+        if (ParticlesToTrigger != null)
+        {
+            _emission.enabled = false;
+        }
         transform.DOKill();
         sp.DOKill();
         sp.transform.DOKill();

@@ -99,4 +99,20 @@ public class PropsTests : Play
 		Assert.True(Time.timeScale < 1);
 		Assert.Empty(EngineLoop.Exceptions);
 	}
+
+	[Fact]
+	public void BubbleWithoutParticlesExplodesAndRegrowsFromNothing()
+	{
+		Fly("Runner_levels", 0);
+		OnTo("BareBubble", 1.5f);
+		GP_ToxicBubble bubble = Prop("BareBubble").GetComponent<GP_ToxicBubble>();
+		Assert.Equal(GP_ToxicBubble.States.Exploded, bubble._currentState);
+		Assert.False(bubble.DeathCenter.activeSelf);
+		Do("wait 10");
+		Assert.Equal(GP_ToxicBubble.States.Enable, bubble._currentState);
+		Assert.True(bubble.sp.transform.localScale.x < 0.5f && bubble.sp.color.a < 0.5f);
+		Do("wait 2");
+		Assert.Equal(GP_ToxicBubble.States.Waiting, bubble._currentState);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
 }
