@@ -107,16 +107,17 @@ namespace Example
 
 			SwitchGameObject_Trigger cover = Zone<SwitchGameObject_Trigger>("CoverTrigger", row, 180);
 			cover.CoverObjects = new[] { Art("Cover", cover.transform, 0, 3).gameObject };
-			cover.Active = Color.white; cover.Inactive = new Color(1, 1, 1, 0); cover.SwitchTime = 0.5f;
+			cover.Active = new Color(1, 1, 1, 0.8f); cover.Inactive = new Color(1, 1, 1, 0); cover.SwitchTime = 0.5f;
 
 			BezierSpline spline = At("Spline", row, 192).AddComponent<BezierSpline>();
 			SplineWalker walker = Example.Build.Obj("SplineWalker").AddComponent<SplineWalker>();
 			walker.spline = spline; walker.duration = 4; walker.mode = SplineWalkerMode.PingPong;
 
-			// A bubble without trigger or explode particles.
+			// A bubble without trigger or explode particles, and a bounce block at the scene's root with no art.
 			GP_ToxicBubble bare = Zone<GP_ToxicBubble>("BareBubble", row, 204);
 			bare._currentState = GP_ToxicBubble.States.Waiting;
 			bare.ParticlesToTrigger = bare.ParticlesToExplode = null;
+			Zone<Trigger_Bounce>("BounceBlock", null, PropsRow.x + 216, PropsRow.y, 4, 1, false);
 
 			BuildRobot(name, levelRoot);
 		}

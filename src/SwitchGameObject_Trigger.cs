@@ -76,7 +76,7 @@ public class SwitchGameObject_Trigger : MonoBehaviour {
             for (int i = 0; i < CoverObjects_Renderers.Length; i++)
             {
                 CoverObjects_Renderers[i].DOKill();
-                CoverObjects_Renderers[i].DOFade(1f, SwitchTime);
+                CoverObjects_Renderers[i].DOFade(Active.a, SwitchTime);
             }
 
             InsideActive = false;

@@ -57,7 +57,7 @@ public class Trigger_Bounce : MonoBehaviour {
             return true;
         }
 
-        SR = transform.parent.GetComponentInChildren<SpriteRenderer>();
+        if (transform.parent != null) { SR = transform.parent.GetComponentInChildren<SpriteRenderer>(); }
 
         if (SR != null)
         {

@@ -115,4 +115,16 @@ public class PropsTests : Play
 		Assert.Equal(GP_ToxicBubble.States.Waiting, bubble._currentState);
 		Assert.Empty(EngineLoop.Exceptions);
 	}
+
+	[Fact]
+	public void CoverFadesBackToItsActiveColourAndABlockAtTheSceneRootBounces()
+	{
+		Fly("Runner_levels", 0);
+		OnTo("CoverTrigger", 0.6f);
+		Put(Prop("CoverTrigger").position + Vector3.up * 10, 0.6f);
+		Assert.Equal(0.8f, Prop("Cover").GetComponent<SpriteRenderer>().color.a, 2);
+		Put(Prop("BounceBlock").position + Vector3.up, 0.1f);
+		Assert.True(Pilot.GetComponent<Rigidbody2D>().velocity.magnitude > 10);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
 }
