@@ -9,7 +9,7 @@ public class Trigger_FallingPillar : MonoBehaviour {
     public float RotateAmount = -35;
 
 	void OnEnable() {
-		PillarToFall.transform.localRotation = new Quaternion(0,0,0,0);
+		PillarToFall.transform.localRotation = Quaternion.identity;
 	}
 
     void OnTriggerEnter2D(Collider2D coll)
