@@ -93,7 +93,7 @@ using DG.Tweening;
     private void SetAnimation() {
       endRot = new Vector3(0, 0, 360f); 
       childGraphic.transform.DOKill(true);
-      childGraphic.transform.rotation = new Quaternion(0, 0, 0, 0);
+      childGraphic.transform.rotation = Quaternion.identity;
       childGraphic.transform.DOLocalRotate(endRot, Random.Range(3, 10), RotateMode.FastBeyond360)
       .SetEase(Ease.InOutBack)
       .SetLoops(-1);
@@ -224,8 +224,8 @@ using DG.Tweening;
       if (childGraphic != null)  {
         childGraphic.transform.DOComplete(false);
         childGraphic.transform.DOKill(false);
-        childGraphic.transform.rotation = new Quaternion(0,0,0,0);
-        childGraphic.transform.localRotation = new Quaternion(0,0,0,0);
+        childGraphic.transform.rotation = Quaternion.identity;
+        childGraphic.transform.localRotation = Quaternion.identity;
       }
       isCollected = true;
       targetReached = false;
@@ -256,7 +256,7 @@ using DG.Tweening;
       } 
       if (childGraphic != null)  {
         childGraphic.transform.Rotate(Vector3.zero);
-        childGraphic.transform.localRotation = new Quaternion(0,0,0,0);
+        childGraphic.transform.localRotation = Quaternion.identity;
       }
       yield break;
     }
