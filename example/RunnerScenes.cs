@@ -239,6 +239,13 @@ namespace Example
 			Collectable start = chain.AddComponent<Collectable>();
 			start.IsCollectionTrigger = true;
 			start.sp_child = chainArt;
+			// A chain of one plain (not currency) link without a graphic child, left of the finish.
+			Collectable plain = Pickup("PlainLink", null, -50, 48);
+			plain.type = Collectable.CollectableType.Purple;
+			Collectable plainStart = Pickup("PlainChain", coins.transform, -50, 40);
+			plain.transform.SetParent(plainStart.transform, true);
+			plainStart.IsCollectionTrigger = true;
+			plainStart.sp_child = plainStart.GetComponent<SpriteRenderer>();
 
 			Tutorial tutorial = B.Fill(B.Obj("Tutorial", root).AddComponent<Tutorial>());
 			// The prompts are on screen: a canvas of the level's own, where `look` lists them when shown.

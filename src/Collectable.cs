@@ -306,7 +306,7 @@ using DG.Tweening;
       transform.localScale = startScale;
       rb2d.simulated = false;
       this.gameObject.SetActive(false);
-      sp_child.gameObject.SetActive(false);
+      if (sp_child != null) { sp_child.gameObject.SetActive(false); }
     }
 
     private void DisableCollection() { // Set children inactive
@@ -331,6 +331,7 @@ using DG.Tweening;
     private void EnableNext() { // Set correct logic
       if (childToEnable < collectableChildren.Count) {
         collectableChildren[childToEnable].thisObject.SetActive(true);
+        if (collectableChildren[childToEnable].sp_child != null) { collectableChildren[childToEnable].sp_child.gameObject.SetActive(true); }
         if (collectableChildren[childToEnable].childGraphic != null) {
           collectableChildren[childToEnable].childGraphic.transform.localScale = new Vector3(1f, 1f, 1f);
         }
@@ -380,7 +381,7 @@ using DG.Tweening;
       transform.localScale = startScale;
       transform.localRotation = Quaternion.Euler(0, 0, 0);
       originalColor.a = 1f;
-	    sp_child.color = originalColor;
+	    if (sp_child != null) { sp_child.color = originalColor; }
       timeSincePickup = 0f;
       if (childGraphic != null) { SetAnimation(); }
       EnableDisableCollectable(true);

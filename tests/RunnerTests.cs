@@ -135,6 +135,22 @@ public class RunnerTests : Play
 	}
 
 	[Fact]
+	public void ChainLinksShowWithTheirArtAndAPlainLinkShowsAndIsPutBackOnRestart()
+	{
+		PropsTests.Fly("Runner_levels", 0);
+		PropsTests.Put(Find("Chain").transform.position, 0.2f);
+		Assert.True(Find("Link3").GetComponent<Collectable>().sp_child.gameObject.activeInHierarchy);
+		PropsTests.Put(Find("PlainChain").transform.position, 0.2f);
+		Assert.True(Find("PlainLink").activeSelf);
+		Do("tap PauseButton");
+		Do("tap Restart");
+		Do("tap button1");
+		Do("wait 0.5");
+		Assert.False(Find("PlainLink").activeSelf);
+		Clean();
+	}
+
+	[Fact]
 	public void CrashThenContinueByPayingThenByWatchingAnAdWhenTooPoor()
 	{
 		Start();
