@@ -93,7 +93,7 @@ using DG.Tweening;
     private void SetAnimation() {
       endRot = new Vector3(0, 0, 360f); 
       childGraphic.transform.DOKill(true);
-      childGraphic.transform.rotation = new Quaternion(0, 0, 0, 0);
+      childGraphic.transform.rotation = Quaternion.identity;
       childGraphic.transform.DOLocalRotate(endRot, Random.Range(3, 10), RotateMode.FastBeyond360)
       .SetEase(Ease.InOutBack)
       .SetLoops(-1);
@@ -224,8 +224,8 @@ using DG.Tweening;
       if (childGraphic != null)  {
         childGraphic.transform.DOComplete(false);
         childGraphic.transform.DOKill(false);
-        childGraphic.transform.rotation = new Quaternion(0,0,0,0);
-        childGraphic.transform.localRotation = new Quaternion(0,0,0,0);
+        childGraphic.transform.rotation = Quaternion.identity;
+        childGraphic.transform.localRotation = Quaternion.identity;
       }
       isCollected = true;
       targetReached = false;
@@ -256,7 +256,7 @@ using DG.Tweening;
       } 
       if (childGraphic != null)  {
         childGraphic.transform.Rotate(Vector3.zero);
-        childGraphic.transform.localRotation = new Quaternion(0,0,0,0);
+        childGraphic.transform.localRotation = Quaternion.identity;
       }
       yield break;
     }
@@ -306,7 +306,7 @@ using DG.Tweening;
       transform.localScale = startScale;
       rb2d.simulated = false;
       this.gameObject.SetActive(false);
-      sp_child.gameObject.SetActive(false);
+      if (sp_child != null) { sp_child.gameObject.SetActive(false); }
     }
 
     private void DisableCollection() { // Set children inactive
@@ -331,6 +331,7 @@ using DG.Tweening;
     private void EnableNext() { // Set correct logic
       if (childToEnable < collectableChildren.Count) {
         collectableChildren[childToEnable].thisObject.SetActive(true);
+        if (collectableChildren[childToEnable].sp_child != null) { collectableChildren[childToEnable].sp_child.gameObject.SetActive(true); }
         if (collectableChildren[childToEnable].childGraphic != null) {
           collectableChildren[childToEnable].childGraphic.transform.localScale = new Vector3(1f, 1f, 1f);
         }
@@ -380,7 +381,7 @@ using DG.Tweening;
       transform.localScale = startScale;
       transform.localRotation = Quaternion.Euler(0, 0, 0);
       originalColor.a = 1f;
-	    sp_child.color = originalColor;
+	    if (sp_child != null) { sp_child.color = originalColor; }
       timeSincePickup = 0f;
       if (childGraphic != null) { SetAnimation(); }
       EnableDisableCollectable(true);

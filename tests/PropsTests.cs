@@ -221,4 +221,32 @@ public class PropsTests : Play
 		Put(rock.transform.position + Vector3.up * 3.5f, 0.1f);
 		Assert.Equal(1f, Time.timeScale);
 	}
+
+	[Fact]
+	public void BubbleWithoutParticlesExplodesAndRegrowsFromNothing()
+	{
+		Fly("Runner_levels", 0);
+		OnTo("BareBubble", 1.5f);
+		GP_ToxicBubble bubble = Prop("BareBubble").GetComponent<GP_ToxicBubble>();
+		Assert.Equal(GP_ToxicBubble.States.Exploded, bubble._currentState);
+		Assert.False(bubble.DeathCenter.activeSelf);
+		Do("wait 10");
+		Assert.Equal(GP_ToxicBubble.States.Enable, bubble._currentState);
+		Assert.True(bubble.sp.transform.localScale.x < 0.5f && bubble.sp.color.a < 0.5f);
+		Do("wait 2");
+		Assert.Equal(GP_ToxicBubble.States.Waiting, bubble._currentState);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void CoverFadesBackToItsActiveColourAndABlockAtTheSceneRootBounces()
+	{
+		Fly("Runner_levels", 0);
+		OnTo("CoverTrigger", 0.6f);
+		Put(Prop("CoverTrigger").position + Vector3.up * 10, 0.6f);
+		Assert.Equal(0.8f, Prop("Cover").GetComponent<SpriteRenderer>().color.a, 2);
+		Put(Prop("BounceBlock").position + Vector3.up, 0.1f);
+		Assert.True(Pilot.GetComponent<Rigidbody2D>().velocity.magnitude > 10);
+		Assert.Empty(EngineLoop.Exceptions);
+	}
 }
