@@ -92,7 +92,7 @@ public class TownGameManager : MonoBehaviour {
 
         if(diff > 0)
         {
-            for(int i = 0; i < diff; i++)
+            for(int i = 0; i < diff && unlockedLevel + i + 1 < LevelParts.Count; i++)
             {
                 UnlockItem(LevelParts[unlockedLevel + i + 1]);
             }

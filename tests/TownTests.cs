@@ -36,6 +36,17 @@ public class TownTests : Play
 	}
 
 	[Fact]
+	public void T1_ProgressPastTheLastPartShowsEveryPartAndIsSaved()
+	{
+		Start("StartScene");
+		SaveLoad.SaveLevelProgress(2); SaveLoad.SaveFinishedLevel(5);
+		Start("StartScene");
+		Do("wait 1.5");
+		Assert.True(Shown("Part 3"));
+		Assert.Equal(5, SaveLoad.LoadUnlockedLevels());
+	}
+
+	[Fact]
 	public void AnExceptionInAMapButtonIsPrintedAndTheGameGoesOn()
 	{
 		OpenMap();
