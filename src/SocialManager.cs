@@ -125,7 +125,7 @@ public class SocialManager : Ferr.Singleton<SocialManager>
 
     public void SubmitScore(int lvl , float time)
     {
-        if (SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.CONNECTED || (SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ConnectionSate != UM_ConnectionState.CONNECTED && TriedtoConnect == true))
+        if (SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ConnectionSate == UM_ConnectionState.CONNECTED || (SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ConnectionSate != UM_ConnectionState.CONNECTED && TriedtoConnect == false))
         {
             TimeSpan timeSpan = new TimeSpan();
             switch (Application.platform)
@@ -210,6 +210,7 @@ public class SocialManager : Ferr.Singleton<SocialManager>
             //show we probably didnt connect to internet so we shouldnt display the popup
             IsFinishedShowingAd = true;
             SomethingWentWrongPopup("Could not load an ad : Is Initialized : " + Advertisement.isInitialized);
+            OnAdvertisementFinished = null;
         }
     }
     

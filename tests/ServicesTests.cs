@@ -55,6 +55,14 @@ public class ServicesTests : Play
 	}
 
 	[Fact]
+	public void AScoreSubmittedBeforeSignInConnectsAndIsSent()
+	{
+		Start();
+		SocialManager.Instance.SubmitScore(0, 30f);
+		Assert.Equal(new long[] { 30000 }, Services.Scores["Time: Level 1"]);
+	}
+
+	[Fact]
 	public void RewardedAdRewardsOnlyWhenFinished()
 	{
 		Start();
