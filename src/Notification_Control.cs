@@ -22,13 +22,13 @@ public class Notification_Control : MonoBehaviour {
 
     void SetupNextNotification()
     {
-        TimeSpan earliest = TimeSpan.MinValue;
+        TimeSpan earliest = TimeSpan.MaxValue;
 
         for (int i = 0; i < levelCat.GetLevelDataList().Count; i++)
         {
             TimeSpan tempTime = levelCat.GetLevelDataList()[i].LevelQuestCatalogs[0].TimeBeforeActive();
 
-            if (tempTime.TotalSeconds > earliest.TotalSeconds)
+            if (tempTime.TotalSeconds < earliest.TotalSeconds)
             {
                 earliest = tempTime;
             }

@@ -101,6 +101,16 @@ public class ServicesTests : Play
 	}
 
 	[Fact]
+	public void ReminderComesWhenTheFirstRobotNeedsHelpAgain()
+	{
+		Start();
+		var catalogs = Data.Levels.GetLevelDataList().Select(l => l.LevelQuestCatalogs[0]).ToArray();
+		for (int i = 0; i < catalogs.Length; i++) { catalogs[i].TimeBetweenQuests_Minutes = 120 * (i + 1); catalogs[i].FinishPipQuest(catalogs[i].pipQuests[0]); }
+		EngineLoop.SendToAll("OnApplicationFocus", false);
+		Assert.InRange(Assert.Single(SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.Scheduled).seconds, 7190, 7200);
+	}
+
+	[Fact]
 	public void SessionAndLevelEventsReachAnalytics()
 	{
 		Start();
