@@ -108,7 +108,7 @@ public class MusicManager : MonoBehaviour
         _musicDuration = musicSource.clip.length;
         _playMusic = true;
         normalVolumeMix.TransitionTo(musicTransitionTime);
-        musicSource.Play((ulong)delay);
+        musicSource.PlayDelayed(delay);
         StartCoroutine(CheckAudioLoop());
     }
 
@@ -137,7 +137,7 @@ public class MusicManager : MonoBehaviour
         if (!ambientSource)
             return;
 
-        ambientSource.Play((ulong)delay);
+        ambientSource.PlayDelayed(delay);
     }
 
     WaitForSeconds waitTime1s = new WaitForSeconds(1);

@@ -141,6 +141,9 @@ public class ServicesTests : Play
 		Assert.Equal("Music_Town", music.musicSource.clip.name);
 		Assert.True(music.musicSource.isPlaying && music.ambientSource.isPlaying);
 		Assert.Equal("normalVolumeMix", Prefabs.Mixer.currentSnapshot.name);
+		music.SetMusicType(MusicManager.MusicType.Forest, true, 3f);
+		music.PlayAmbient(2f);
+		Assert.Equal((3f, 2f), (music.musicSource.PlayedDelay, music.ambientSource.PlayedDelay));
 		music.StopMusic();
 		Assert.Equal("quietMusicMix", Prefabs.Mixer.currentSnapshot.name);
 

@@ -26,9 +26,13 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public bool isPlaying => !m_Paused && ((m_Playing && (loop || Time.realtimeSinceStartup < m_End)) || Time.realtimeSinceStartup < m_OneShotEnd);
 
+		/// <summary>The delay in seconds of the last Play or PlayDelayed (Play's delay counts samples at 44100 Hz).</summary>
+		public float PlayedDelay { get; private set; }
 		public void Play() => Play(0UL);
+		public void PlayDelayed(float delay) { Play(); PlayedDelay = delay; }
 		public void Play(ulong delay)
 		{
+			PlayedDelay = delay / 44100f;
 			m_Playing = clip != null; m_Paused = false;
 			m_End = Time.realtimeSinceStartup + (clip != null ? clip.length / System.Math.Max(0.01f, System.Math.Abs(pitch)) : 0);
 		}
