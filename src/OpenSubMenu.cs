@@ -26,6 +26,7 @@ public class OpenSubMenu : MonoBehaviour
         }
         else
         {
+            CancelInvoke("SetNonActive");
             subMenu.transform.DOScale(1, .5f);
             IsOpen = true;
             subMenu.SetActive(true);

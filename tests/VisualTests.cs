@@ -24,6 +24,10 @@ public class VisualTests : Play
 		Do("wait 0.6");
 		Assert.True(subMenu.activeSelf);
 		Assert.Equal(1f, subMenu.transform.localScale.x, 3);
+		One<OpenSubMenu>().CloseSubMenu();
+		One<OpenSubMenu>().openSubMenu(); // reopened before the close's delayed hide
+		Do("wait 0.6");
+		Assert.True(subMenu.activeSelf);
 
 		GameObject star = One<FX_UI_Manager>().FX_GetObject("FX_UI_Star");
 		Assert.True(star.activeSelf);
