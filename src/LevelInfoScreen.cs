@@ -81,6 +81,9 @@ public class LevelInfoScreen : MonoBehaviour {
         if(active_LevelData.IsDisabled) {
             PlayButton.interactable = false;
         }
+        else {
+            PlayButton.interactable = true;
+        }
         LoadLevelInfo();
     }
 
@@ -114,6 +117,7 @@ public class LevelInfoScreen : MonoBehaviour {
             NextPageButton.gameObject.SetActive(false);
         }
         else {
+            NextButton.interactable = true;
             NextPageButton.gameObject.SetActive(true);
         }
 

@@ -107,6 +107,21 @@ public class TownTests : Play
 	}
 
 	[Fact]
+	public void T3_InfoPageButtonsFollowThePageShown()
+	{
+		Start("StartScene");
+		SaveLoad.SaveFinishedLevel(1);
+		OpenMap();
+		Example.Data.Levels.GetLevelData(1).IsDisabled = true;
+		var info = Object.FindObjectOfType<LevelMapController>().levelInfo;
+		Do("tap Level 1");
+		Do("tap NextPageButton");
+		Assert.False(info.PlayButton.interactable || info.NextButton.interactable);
+		Do("tap PreviousPageButton");
+		Assert.True(info.PlayButton.interactable && info.NextButton.interactable);
+	}
+
+	[Fact]
 	public void T3_MapEndlessAndTutorialButtonsAndInfoPageHome()
 	{
 		OpenMap();
