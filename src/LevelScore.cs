@@ -125,7 +125,7 @@ public class LevelScore : MonoBehaviour
 
 	public void UnlockNewLevel(){
 		if(LevelButtons.Count > newLevelUnlocked){
-			if(!levelDataList[newLevelUnlocked].IsDisabled){
+			if(levelDataList.Count > newLevelUnlocked && !levelDataList[newLevelUnlocked].IsDisabled){
 				LevelButtons[newLevelUnlocked].interactable = true;
 				LevelButtons[newLevelUnlocked].GetComponentInChildren<TextMeshProUGUI>().color = TextColorActive;
 				
