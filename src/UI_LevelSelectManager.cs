@@ -199,6 +199,8 @@ public class UI_LevelSelectManager : MonoBehaviour
 
         ui_unlockPanel.ClosePanel();
 
+        if (activeLevel == -1)
+            return;
 
         if (activeLevel != -1)
             LevelButtons[activeLevel].DeSelect();
