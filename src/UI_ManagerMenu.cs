@@ -227,6 +227,7 @@ public class UI_ManagerMenu : MonoBehaviour {
                 ui_backText.text = "Characters";
 
                 ui_Animation.OpenButton(ui_Settings.gameObject);
+                ui_Settings.onClick.RemoveAllListeners();
                 ui_Settings.onClick.AddListener(() => {
                     SetUIState(UI_MenuStates.Settings);
                 });
