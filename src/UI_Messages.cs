@@ -65,6 +65,9 @@ public class UI_Messages : MonoBehaviour
                 }
                 _keepUpdated = StartCoroutine(KeepUpdated());
                 uiMenu.SetUIState(UI_MenuStates.Hidden);
+            } else
+            {
+                _IsDialogActive = false;
             }
         }
     }
