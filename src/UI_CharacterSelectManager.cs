@@ -70,7 +70,7 @@ public class UI_CharacterSelectManager : MonoBehaviour
             }
 
 
-            if (_tempId != activeCharacter)
+            if (activeCharacter > -1 && _tempId != activeCharacter)
             {
                 activeSkin = 0;
             }
