@@ -311,7 +311,7 @@ public class UI_CharacterSelect : MonoBehaviour {
         };
 
         string _message = string.Format(msg, CharacterCatalog.CharacterInfos[activeButton].skins[activeSkinButton].cost);
-        string _textString = string.Format(UnlockCharacterTitle, CharacterCatalog.CharacterInfos[activeButton].skins[activeSkinButton].skin);
+        string _textString = string.Format(UnlockSkinTitle, CharacterCatalog.CharacterInfos[activeButton].skins[activeSkinButton].skin);
 
         UI_Confirm.Instance.Confirm(_message, eventButton, null, _textString);
     }
