@@ -55,6 +55,14 @@ public class ServicesTests : Play
 	}
 
 	[Fact]
+	public void AScoreSubmittedBeforeSignInConnectsAndIsSent()
+	{
+		Start();
+		SocialManager.Instance.SubmitScore(0, 30f);
+		Assert.Equal(new long[] { 30000 }, Services.Scores["Time: Level 1"]);
+	}
+
+	[Fact]
 	public void RewardedAdRewardsOnlyWhenFinished()
 	{
 		Start();
@@ -93,6 +101,16 @@ public class ServicesTests : Play
 	}
 
 	[Fact]
+	public void ReminderComesWhenTheFirstRobotNeedsHelpAgain()
+	{
+		Start();
+		var catalogs = Data.Levels.GetLevelDataList().Select(l => l.LevelQuestCatalogs[0]).ToArray();
+		for (int i = 0; i < catalogs.Length; i++) { catalogs[i].TimeBetweenQuests_Minutes = 120 * (i + 1); catalogs[i].FinishPipQuest(catalogs[i].pipQuests[0]); }
+		EngineLoop.SendToAll("OnApplicationFocus", false);
+		Assert.InRange(Assert.Single(SA.Common.Pattern.Singleton<UM_NotificationController>.Instance.Scheduled).seconds, 7190, 7200);
+	}
+
+	[Fact]
 	public void SessionAndLevelEventsReachAnalytics()
 	{
 		Start();
@@ -123,6 +141,9 @@ public class ServicesTests : Play
 		Assert.Equal("Music_Town", music.musicSource.clip.name);
 		Assert.True(music.musicSource.isPlaying && music.ambientSource.isPlaying);
 		Assert.Equal("normalVolumeMix", Prefabs.Mixer.currentSnapshot.name);
+		music.SetMusicType(MusicManager.MusicType.Forest, true, 3f);
+		music.PlayAmbient(2f);
+		Assert.Equal((3f, 2f), (music.musicSource.PlayedDelay, music.ambientSource.PlayedDelay));
 		music.StopMusic();
 		Assert.Equal("quietMusicMix", Prefabs.Mixer.currentSnapshot.name);
 

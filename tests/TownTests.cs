@@ -36,6 +36,17 @@ public class TownTests : Play
 	}
 
 	[Fact]
+	public void T1_ProgressPastTheLastPartShowsEveryPartAndIsSaved()
+	{
+		Start("StartScene");
+		SaveLoad.SaveLevelProgress(2); SaveLoad.SaveFinishedLevel(5);
+		Start("StartScene");
+		Do("wait 1.5");
+		Assert.True(Shown("Part 3"));
+		Assert.Equal(5, SaveLoad.LoadUnlockedLevels());
+	}
+
+	[Fact]
 	public void AnExceptionInAMapButtonIsPrintedAndTheGameGoesOn()
 	{
 		OpenMap();
@@ -93,6 +104,21 @@ public class TownTests : Play
 		Assert.Equal(GameManager.GameStates.Ready, GameManager.gameManager.getGameState);
 		Assert.Equal("Green", GameManager.gameManager.localCharacter.characterInfo.CharacterName);
 		Assert.Empty(EngineLoop.Exceptions);
+	}
+
+	[Fact]
+	public void T3_InfoPageButtonsFollowThePageShown()
+	{
+		Start("StartScene");
+		SaveLoad.SaveFinishedLevel(1);
+		OpenMap();
+		Example.Data.Levels.GetLevelData(1).IsDisabled = true;
+		var info = Object.FindObjectOfType<LevelMapController>().levelInfo;
+		Do("tap Level 1");
+		Do("tap NextPageButton");
+		Assert.False(info.PlayButton.interactable || info.NextButton.interactable);
+		Do("tap PreviousPageButton");
+		Assert.True(info.PlayButton.interactable && info.NextButton.interactable);
 	}
 
 	[Fact]
