@@ -196,7 +196,8 @@ public class Pip_QuestGiver : MonoBehaviour
         
         if (questCatalog != null)
         {
-            //bind delegate for environment updating
+            //bind delegate for environment updating, once however often the quest is reset
+            questCatalog.OnCatalogStatusChanged -= CatalogStatusUpdate;
             questCatalog.OnCatalogStatusChanged += CatalogStatusUpdate;
         }
     }
