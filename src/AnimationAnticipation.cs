@@ -143,7 +143,7 @@ public class AnimationAnticipation : MonoBehaviour
 		this.GetClosest();
 		if (this.ClosestDistance < 1f)
 		{
-			this.flightControl.WallAngle = (Mathf.Atan2(this.DirectionVector.y, this.DirectionVector.x) * 57.29578f - 90f + 180f) / 360f;
+			this.flightControl.WallAngle = (Mathf.Atan2(this.DirectionVector.y, this.DirectionVector.x) * Mathf.Rad2Deg - 90f + 180f) / 360f;
 			this.flightControl.WallHit = true;
 			this.flightControl.InTunnel = this.InTunnel;
 			this.flightControl.WallDistance = Mathf.Clamp(this.ClosestDistance + 0.7f, 0f, 1f);
