@@ -80,13 +80,13 @@ public class AnimationAnticipation : MonoBehaviour
 			this.flightControl.WallHitVector.x = 1f;
 		}
 	}
-	private int closestRayInfoDistance = -1;
+	private int closestRayInfoIndex = -1;
 	private Vector2 DirectionVector = Vector2.zero;
 	private float ClosestDistance = 1f;
 	private void GetClosest()
 	{
-		this.closestRayInfoDistance = -1;
-		float num = 999f;
+		this.closestRayInfoIndex = -1;
+		float nearestHitDistance = 999f;
 		for (int i = 0; i < this.rayInformation.Count; i++)
 		{
 			if (this.rayInformation[i].direction == Vector2.down)
@@ -95,10 +95,10 @@ public class AnimationAnticipation : MonoBehaviour
 			}
 			if (this.rayInformation[i].HasImpact())
 			{
-				if (this.rayInformation[i].raycastHit.distance < num)
+				if (this.rayInformation[i].raycastHit.distance < nearestHitDistance)
 				{
-					num = this.rayInformation[i].raycastHit.distance;
-					this.closestRayInfoDistance = i;
+					nearestHitDistance = this.rayInformation[i].raycastHit.distance;
+					this.closestRayInfoIndex = i;
 				}
 			}
 		}
@@ -154,9 +154,9 @@ public class AnimationAnticipation : MonoBehaviour
 			this.flightControl.WallHit = false;
 			this.flightControl.GroundDistance = 0f;
 		}
-		if (this.closestRayInfoDistance > -1)
+		if (this.closestRayInfoIndex > -1)
 		{
-			this.flightControl.rayInfo = this.rayInformation[this.closestRayInfoDistance];
+			this.flightControl.rayInfo = this.rayInformation[this.closestRayInfoIndex];
 		}
 		else
 		{
