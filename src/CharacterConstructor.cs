@@ -38,7 +38,7 @@ public class CharacterConstructor : MonoBehaviour
 
 	void SetupCharacter(int _id, int _skinID)
 	{
-		GameObject newCharacterSkeleton = (GameObject)Instantiate(characterCatalog.CharacterInfos[_id]._model);
+		GameObject newCharacterSkeleton = Instantiate(characterCatalog.CharacterInfos[_id]._model);
 		newCharacterSkeleton.transform.parent = characterBase.transform;
 		newCharacterSkeleton.transform.localPosition = Vector3.zero;
 		newCharacterSkeleton.transform.localScale = Vector3.one;

@@ -52,7 +52,7 @@ using System.Collections.Generic;
 
       for (int i = 0; i < Prefab_List_FX.Count; i++) {
         if (Prefab_List_FX[i].CompareTag(tag)) {
-          GameObject returnObject = (GameObject)Instantiate(Prefab_List_FX[i].gameObject) as GameObject;
+          GameObject returnObject = Instantiate(Prefab_List_FX[i].gameObject);
           if (returnObject) { return returnObject; }
           return null;
         }

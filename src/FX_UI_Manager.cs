@@ -47,7 +47,7 @@ public class FX_UI_Manager : MonoBehaviour {
 			for (int i = 0; i < Prefab_List_FX.Count; i++)
 			{
 				if(Prefab_List_FX[i].CompareTag(tag)){
-					element = (GameObject) Instantiate(Prefab_List_FX[i].gameObject);
+					element = Instantiate(Prefab_List_FX[i].gameObject);
 					if(element){
 						return element;
 					}else{

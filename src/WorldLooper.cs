@@ -48,7 +48,7 @@ public class WorldLooper : MonoBehaviour {
         {
             int number = Random.Range(0, list.Count);
             // instantiate 
-            Transform go = Instantiate(list[number]) as Transform;
+            Transform go = Instantiate(list[number]);
             go.transform.parent = this.transform;
             PositionObj(go);
             objQueue.Enqueue(go);
