@@ -47,18 +47,18 @@ public class CharacterSkinLoader : MonoBehaviour {
 		if (!loadLastUsedSetup)
 			return;
         
-        string tag = SaveLoad.GetPath() + "?tag=CharacterLastUsed";
+        string characterPath = SaveLoad.GetPath() + "?tag=CharacterLastUsed";
         
-        if (ES2.Exists(tag))
+        if (ES2.Exists(characterPath))
         {
-            _character = ES2.Load<int>(tag); 
+            _character = ES2.Load<int>(characterPath); 
         }
         
-        string tag2 = SaveLoad.GetPath() + "?tag=CharacterSkinLastUsed";
+        string skinPath = SaveLoad.GetPath() + "?tag=CharacterSkinLastUsed";
 
-        if (ES2.Exists(tag2))
+        if (ES2.Exists(skinPath))
         {
-           _skin = ES2.Load<int>(tag2);   
+           _skin = ES2.Load<int>(skinPath);   
         }
 
         SetModel(characterCatalog.CharacterInfos[_character], _skin);
