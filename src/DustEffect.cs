@@ -45,9 +45,9 @@ using UnityEngine;
         Vector2 cast = new Vector2(.4f, UpDown); // Slight angle
         Vector2 directCast = new Vector2(0f, UpDown);
         RaycastHit2D hit = Physics2D.Raycast(transform.position, cast, FX_Distance, mask);
-        RaycastHit2D hit2 = Physics2D.Raycast(transform.position, directCast, FX_Distance, mask);
+        RaycastHit2D directHit = Physics2D.Raycast(transform.position, directCast, FX_Distance, mask);
 
-        if (hit.collider != null || hit2.collider != null) {
+        if (hit.collider != null || directHit.collider != null) {
           float angle = 0f;
           if (hit.collider != null) {
             angle = Vector2.Angle(hit.normal, cast);
@@ -61,15 +61,15 @@ using UnityEngine;
               parentObject.CounterForce_Bottom = hit.point - (Vector2)parentObject.transform.position;
             }
           } else {
-            angle = Vector2.Angle(hit2.normal, directCast);
-            SetType(hit2.collider);
+            angle = Vector2.Angle(directHit.normal, directCast);
+            SetType(directHit.collider);
             if (activeFX) { // Place effect where hit
-              activeFX.transform.position = hit2.point;
+              activeFX.transform.position = directHit.point;
             }
             if (UpDown > 0) {
-              parentObject.CounterForce_Top = hit2.point - (Vector2)parentObject.transform.position;
+              parentObject.CounterForce_Top = directHit.point - (Vector2)parentObject.transform.position;
             } else {
-              parentObject.CounterForce_Bottom = hit2.point - (Vector2)parentObject.transform.position;
+              parentObject.CounterForce_Bottom = directHit.point - (Vector2)parentObject.transform.position;
             }
           }
 
