@@ -46,12 +46,12 @@ public class WorldLooper : MonoBehaviour {
     {
         for (int i = 0; i < pool; i++)
         {
-            int number = Random.Range(0, list.Count);
+            int randomIndex = Random.Range(0, list.Count);
             // instantiate 
-            Transform go = Instantiate(list[number]);
-            go.transform.parent = this.transform;
-            PositionObj(go);
-            objQueue.Enqueue(go);
+            Transform objTransform = Instantiate(list[randomIndex]);
+            objTransform.transform.parent = this.transform;
+            PositionObj(objTransform);
+            objQueue.Enqueue(objTransform);
         }
     }
 
