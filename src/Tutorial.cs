@@ -27,7 +27,7 @@ public class Tutorial : MonoBehaviour
     public GameObject SwitchDirectionGraphic;
     bool SwitchDirectionFinished;
 
-    CanvasGroup gr;
+    CanvasGroup fadingGroup;
 
     private void Awake()
     {
@@ -128,9 +128,9 @@ public class Tutorial : MonoBehaviour
         NormalTime();
         activeColl = TutorialColl.None;
 
-        gr = graphic.GetComponent<CanvasGroup>();
+        fadingGroup = graphic.GetComponent<CanvasGroup>();
 
-        if (gr)
+        if (fadingGroup)
         {
             StartCoroutine("FadeOutCanvas");
         }
@@ -143,12 +143,12 @@ public class Tutorial : MonoBehaviour
 
     IEnumerator FadeOutCanvas()
     {
-        while (gr.alpha > 0)
+        while (fadingGroup.alpha > 0)
         {
-            gr.alpha -= Time.deltaTime * 5;
+            fadingGroup.alpha -= Time.deltaTime * 5;
             yield return 0;
         }
-        gr.gameObject.SetActive(false);
+        fadingGroup.gameObject.SetActive(false);
     }
 
     void EnableGraphic(GameObject graphic)
