@@ -17,7 +17,6 @@ public class FPS_Custom : MonoBehaviour
 
         float msec = deltaTime * 1000.0f;
         float fps = 1.0f / deltaTime;
-        string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
-        FPSText.text = text;
+        FPSText.text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
     }
 }

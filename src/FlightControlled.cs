@@ -881,8 +881,7 @@ public class FlightControlled : MonoBehaviour
 	//controlling the steering smoothly
     float SmoothCurve(float _x)
     {
-        float factor = Mathf.Tan(_x / 1.5f);
-        return factor;
+        return Mathf.Tan(_x / 1.5f);
     }
 
 	

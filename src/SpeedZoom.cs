@@ -23,8 +23,7 @@ public class SpeedZoom : MonoBehaviour
         float velocity = GameManager.gameManager.localCharacter.RB2d.velocity.sqrMagnitude;
         float velocityPercent = Mathf.Clamp(velocity / maxSpeed, 0, 1) ;
         float zoomOutPoint = Mathf.Lerp(startZ- maxZoomOut, startZ + maxZoomIn, velocityPercent);
-        float newCam = Mathf.SmoothDamp(currentZ, zoomOutPoint, ref refVelocity, smoothTime);
-        currentZ = newCam;
+        currentZ = Mathf.SmoothDamp(currentZ, zoomOutPoint, ref refVelocity, smoothTime);
 
         Camera.main.transform.transform.position = new Vector3(Camera.main.transform.transform.position.x , Camera.main.transform.transform.position.y , currentZ);
 
