@@ -102,9 +102,9 @@ public class SkyBoxColor : MonoBehaviour
         skybox.SetColor("_SkyColor1", CurrentColor_top);
     }
 
-    void SetColor_bottom(Color oldColor_top, Color newColor_top, float percentage)
+    void SetColor_bottom(Color oldColor_bottom, Color newColor_bottom, float percentage)
     {
-        CurrentColor_bottom = Color.Lerp(oldColor_top, newColor_top, percentage);
+        CurrentColor_bottom = Color.Lerp(oldColor_bottom, newColor_bottom, percentage);
         skybox.SetColor("_SkyColor2", CurrentColor_bottom);
     }
 
