@@ -37,7 +37,7 @@ public class CharacterManagerTown : MonoBehaviour {
 
     void SpawnCharacter(int _id)
     {
-        tempObject = Instantiate(characterTown.gameObject) as GameObject;
+        tempObject = Instantiate(characterTown.gameObject);
         tempChar = tempObject.GetComponent<CharacterTown>();
         tempChar.transform.parent = transform;
 

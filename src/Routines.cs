@@ -130,8 +130,7 @@ public class Routines
 			composite.Add(Hide(_character , false));
 			composite.Add(moveTo(_character, new Vector3( 0f, 0f, 0f)));
 
-			BehaviorSequence result = (BehaviorSequence)sequence(_character , composite);
-			return result;
+			return sequence(_character , composite);
 		}
 
 		public static Routine WanderAndIdle(Character _character , float Idletime)
@@ -140,8 +139,7 @@ public class Routines
 			composite.Add(idle(Idletime));
 			composite.Add(wander(_character));
 
-			BehaviorSequence result = (BehaviorSequence)sequence(_character , composite);
-			return result;
+			return sequence(_character , composite);
 
 		}
 
@@ -160,7 +158,7 @@ public class Routines
 			composite.Add(moveTo(_character));
 			composite.Add(sit(_character , sitTime));
 			composite.Add(LeaveBuilding(_character , _character.pipData.pipTownData.targetObject));
-			BehaviorSequence result = (BehaviorSequence)sequence(_character , composite);
+			Routine result = sequence(_character , composite);
 
 			// COMPOSITE 2
 			composite2.Add(sit(_character , sitTime));

@@ -160,7 +160,7 @@ public class SocialManager : Ferr.Singleton<SocialManager>
 
     public void SubmitTestScore()
     {
-        SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore(leaderboard.ToString(), timeScore);
+        SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore(leaderboard, timeScore);
         UM_GameServiceManager.OnPlayerConnected -= SubmitTestScore;
     }
 
