@@ -68,7 +68,6 @@ public class CharacterManagerTown : MonoBehaviour {
 
         int value = Random.Range(0, UnlockCharacters.Count);
 
-        CharacterTown CT = characterList[UnlockCharacters[value]];
-        SelectCharacter(CT);
+        SelectCharacter(characterList[UnlockCharacters[value]]);
     }
 }

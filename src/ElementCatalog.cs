@@ -42,13 +42,11 @@ public class ElementCatalog : ScriptableObject
 
     public ElementCollection CreateElement(int _index , int _amount)
     {
-        ElementCollection element = new ElementCollection
+        return new ElementCollection
         {
             Amount = _amount ,
             Index = _index
         };
-
-        return element;
     }
 
     public List<ElementCollection> ConvertCostsToElements(List<ElementCosts> toConvert)
@@ -66,8 +64,6 @@ public class ElementCatalog : ScriptableObject
     public ElementCollection ConvertCostsToElements(ElementCosts toConvert)
     {
 
-        ElementCollection result = CreateElement(toConvert.element.Name, toConvert.Amount);
-
-        return result;
+        return CreateElement(toConvert.element.Name, toConvert.Amount);
     }
 }

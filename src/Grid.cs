@@ -10,8 +10,6 @@ public class Grid{
     public List<S_Hex> Hex;
 
     public Grid(List<S_Hex> _Hex){
-        List<S_Hex> hexes = new List<S_Hex>();
-        hexes = _Hex;
-        Hex = hexes;
+        Hex = _Hex;
     }
 }

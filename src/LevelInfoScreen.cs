@@ -171,11 +171,10 @@ public class LevelInfoScreen : MonoBehaviour {
             }
             else {
                 yellowTimeLeft = Mathf.Abs((float) timeLeft.TotalSeconds);
-                string s = string.Format("{0:D2}h {1:D2}m {2:D2}s",
+                YellowCountdownText.text = string.Format("{0:D2}h {1:D2}m {2:D2}s",
                                           timeLeft.Hours,
                                            timeLeft.Minutes,
                                            timeLeft.Seconds);
-                YellowCountdownText.text = s;
                 if(YellowHead.startingAnimation != "Talk") {
                     YellowHead.startingAnimation = "Talk";
                     YellowHead.startingLoop = true;
@@ -194,11 +193,10 @@ public class LevelInfoScreen : MonoBehaviour {
             }
             else {
                 blueTimeLeft = (float) timeLeft.TotalSeconds;
-                string s = string.Format("{0:D2}h {1:D2}m {2:D2}s",
+                BlueCountdownText.text = string.Format("{0:D2}h {1:D2}m {2:D2}s",
                                           timeLeft.Hours,
                                            timeLeft.Minutes,
                                            timeLeft.Seconds);
-                BlueCountdownText.text = s;
                 if(BlueHead.startingAnimation != "Talk") {
                     BlueHead.startingAnimation = "Talk";
                     BlueHead.startingLoop = true;
@@ -216,11 +214,10 @@ public class LevelInfoScreen : MonoBehaviour {
             }
             else {
                 purpleTimeLeft = (float) timeLeft.TotalSeconds;
-                string s = string.Format("{0:D2}h {1:D2}m {2:D2}s",
+                PurpleCountdownText.text = string.Format("{0:D2}h {1:D2}m {2:D2}s",
                                           timeLeft.Hours,
                                            timeLeft.Minutes,
                                            timeLeft.Seconds);
-                PurpleCountdownText.text = s;
                 if(PurpleHead.startingAnimation != "Talk") {
                     PurpleHead.startingAnimation = "Talk";
                     PurpleHead.startingLoop = true;
@@ -244,8 +241,7 @@ public class LevelInfoScreen : MonoBehaviour {
 
     private void LoadLevelDetails() {
         Level_Nr.text = "Level " + (active_LevelDataSave.Level + 1);
-        string s = string.Format("{0:#00}:{1:00}.{2:000}", Mathf.Floor(active_LevelDataSave.LevelTime / 60), Mathf.Floor(active_LevelDataSave.LevelTime) % 60, Mathf.Floor(active_LevelDataSave.LevelTime * 1000 % 1000));
-        Level_Time.text = s;
+        Level_Time.text = string.Format("{0:#00}:{1:00}.{2:000}", Mathf.Floor(active_LevelDataSave.LevelTime / 60), Mathf.Floor(active_LevelDataSave.LevelTime) % 60, Mathf.Floor(active_LevelDataSave.LevelTime * 1000 % 1000));
     }
 
     public void LoadNextPage() {
@@ -288,8 +284,7 @@ public class LevelInfoScreen : MonoBehaviour {
     }
 
     public void ShowLeaderboard() {
-        string s = "Time: Level " + (active_LevelData.Level + 1);
-        SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ShowLeaderBoardUI(s);
+        SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ShowLeaderBoardUI("Time: Level " + (active_LevelData.Level + 1));
     }
 
     private void SaveLevelData() {

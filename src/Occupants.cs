@@ -29,8 +29,7 @@ public class Occupants : MonoBehaviour {
 
     public GameObject WhereToGo(Character _character) {
 
-        int index = -1;
-        index = occupants.IndexOf(_character);
+        int index = occupants.IndexOf(_character);
         if (index != -1) {
             return places[index];
         }

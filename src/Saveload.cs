@@ -266,8 +266,7 @@ public class SaveLoad : MonoBehaviour
 
     public static void SAVE_DATA_Level() {
         if (data_level != null) {
-            string _name = "DATA_Level" + data_level.LevelName;
-            string _event = _name;
+            string _event = "DATA_Level" + data_level.LevelName;
 
             var _parameters = new Dictionary<string, object>();
             _parameters.Add("Level StartTime", data_level.LevelStartTime);
