@@ -132,9 +132,9 @@ public class LevelInfoScreen : MonoBehaviour {
     }
 
     private void LoadHeadsTimeLeft() {
-        var path = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Yellow";
-        var path1 = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Blue";
-        var path2 = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Purple";
+        var yellowPath = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Yellow";
+        var bluePath = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Blue";
+        var purplePath = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Purple";
 
         yellowResetTime = DateTime.MinValue;
         blueResetTime = DateTime.MinValue;
@@ -142,16 +142,16 @@ public class LevelInfoScreen : MonoBehaviour {
         yellowTimeLeft = 0;
         blueTimeLeft = 0;
         purpleTimeLeft = 0;
-        if(ES2.Exists(path)) {
-            yellowResetTime = ES2.Load<DateTime>(path);
+        if(ES2.Exists(yellowPath)) {
+            yellowResetTime = ES2.Load<DateTime>(yellowPath);
             yellowResetTime = yellowResetTime.AddHours(3);
         }
-        if(ES2.Exists(path1)) {
-            blueResetTime = ES2.Load<DateTime>(path1);
+        if(ES2.Exists(bluePath)) {
+            blueResetTime = ES2.Load<DateTime>(bluePath);
             blueResetTime = blueResetTime.AddHours(6);
         }
-        if(ES2.Exists(path2)) {
-            purpleResetTime = ES2.Load<DateTime>(path2);
+        if(ES2.Exists(purplePath)) {
+            purpleResetTime = ES2.Load<DateTime>(purplePath);
             purpleResetTime = purpleResetTime.AddHours(9);
         }
 
