@@ -125,16 +125,16 @@ public class SaveLoad : MonoBehaviour
     // tag = Settings_Reversedcontrols
     public static void LoadReverseControls()
     {
-        string _string = GetPath() + "?tag=Settings_Reversedcontrols";
-        if (ES2.Exists(_string))
+        string path = GetPath() + "?tag=Settings_Reversedcontrols";
+        if (ES2.Exists(path))
         {
-            reversedControls = ES2.Load<bool>(_string);
+            reversedControls = ES2.Load<bool>(path);
         }
     }
     public static void SaveReversedControls()
     {
-        string _string = GetPath() + "?tag=Settings_Reversedcontrols";
-        ES2.Save<bool>(reversedControls, _string);   
+        string path = GetPath() + "?tag=Settings_Reversedcontrols";
+        ES2.Save<bool>(reversedControls, path);   
     }
 
     public static void SaveLevelProgress(int level)
@@ -224,13 +224,13 @@ public class SaveLoad : MonoBehaviour
 
 	static void RemoveCurrency()
     {
-			string _string = GetPath() + "?tag=SoftCurrency";
-    		if (ES2.Exists(_string))
-                ES2.Delete(_string);
+			string path = GetPath() + "?tag=SoftCurrency";
+    		if (ES2.Exists(path))
+                ES2.Delete(path);
 
-            _string = GetPath() + "?tag=HardCurrency";
-    		if (ES2.Exists(_string))
-                ES2.Delete(_string);
+            path = GetPath() + "?tag=HardCurrency";
+    		if (ES2.Exists(path))
+                ES2.Delete(path);
 	}
 
     void OnApplicationPause(){
