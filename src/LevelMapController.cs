@@ -202,21 +202,21 @@ public class LevelMapController : MonoBehaviour {
 	public void StartEndlessRunner(){
 		ModalConfirmPanel confirm = ModalConfirmPanel.Instance();
 
-		EventButtonDetails details1 = new EventButtonDetails{
+		EventButtonDetails flyButton = new EventButtonDetails{
 			action = () => {
 				StartRunner_Endless();
 			}
 		};
-		EventButtonDetails details2 = new EventButtonDetails{
+		EventButtonDetails backButton = new EventButtonDetails{
 			action = () => {
 				confirm.ClosePanel();
 			}
 		};
 
-		details1.buttonTitle = "Fly!";
-		details2.buttonTitle = "Back";
+		flyButton.buttonTitle = "Fly!";
+		backButton.buttonTitle = "Back";
 
-		confirm.NewChoice(details1 , details2 , "Fly in the Endless lands?");
+		confirm.NewChoice(flyButton , backButton , "Fly in the Endless lands?");
 	}
 
 	public void StartTutorial(){
