@@ -55,8 +55,8 @@ public class HexGridInteraction : MonoBehaviour {
         }
     }
     
-    public void SelectChar(GameObject obj){
-        SelectCharacter(obj);
+    public void SelectChar(GameObject character){
+        SelectCharacter(character);
     }
     public static void SelectCharacter(GameObject characterToSelect){
         // The previous character is deselected only when it differs from the new one. Passing null
@@ -72,11 +72,11 @@ public class HexGridInteraction : MonoBehaviour {
         }
         // The Character component is searched for under the picked object's parent, so the
         // selected object must have a parent holding a Character somewhere below it.
-        Character charInfo = currentCharacter.transform.parent.GetComponentInChildren<Character>();
-        charInfo.SelectCharacter();
+        Character character = currentCharacter.transform.parent.GetComponentInChildren<Character>();
+        character.SelectCharacter();
         
-        PersistantData.selectedPipID = charInfo.ID;
-        PersistantData.selectedPip = charInfo.pipData;
+        PersistantData.selectedPipID = character.ID;
+        PersistantData.selectedPip = character.pipData;
         Follow_Character();
         CameraTargetReceiver.CameraTarget.MoveToCharacter(currentCharacter);
         CameraTargetReceiver.CameraTarget.ZoomTocharacter();
