@@ -66,8 +66,8 @@ public class CharacterManagerTown : MonoBehaviour {
             }
         }
 
-        int value = Random.Range(0, UnlockCharacters.Count);
+        int randomIndex = Random.Range(0, UnlockCharacters.Count);
 
-        SelectCharacter(characterList[UnlockCharacters[value]]);
+        SelectCharacter(characterList[UnlockCharacters[randomIndex]]);
     }
 }
