@@ -26,11 +26,11 @@ public class Notification_Control : MonoBehaviour {
 
         for (int i = 0; i < levelCat.GetLevelDataList().Count; i++)
         {
-            TimeSpan tempTime = levelCat.GetLevelDataList()[i].LevelQuestCatalogs[0].TimeBeforeActive();
+            TimeSpan timeBeforeActive = levelCat.GetLevelDataList()[i].LevelQuestCatalogs[0].TimeBeforeActive();
 
-            if (tempTime.TotalSeconds < earliest.TotalSeconds)
+            if (timeBeforeActive.TotalSeconds < earliest.TotalSeconds)
             {
-                earliest = tempTime;
+                earliest = timeBeforeActive;
             }
         }
 
