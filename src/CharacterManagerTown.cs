@@ -37,7 +37,7 @@ public class CharacterManagerTown : MonoBehaviour {
 
     void SpawnCharacter(int _id)
     {
-        tempObject = Instantiate(characterTown.gameObject) as GameObject;
+        tempObject = Instantiate(characterTown.gameObject);
         tempChar = tempObject.GetComponent<CharacterTown>();
         tempChar.transform.parent = transform;
 
@@ -66,9 +66,8 @@ public class CharacterManagerTown : MonoBehaviour {
             }
         }
 
-        int value = Random.Range(0, UnlockCharacters.Count);
+        int randomIndex = Random.Range(0, UnlockCharacters.Count);
 
-        CharacterTown CT = characterList[UnlockCharacters[value]];
-        SelectCharacter(CT);
+        SelectCharacter(characterList[UnlockCharacters[randomIndex]]);
     }
 }

@@ -132,9 +132,9 @@ public class LevelInfoScreen : MonoBehaviour {
     }
 
     private void LoadHeadsTimeLeft() {
-        var path = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Yellow";
-        var path1 = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Blue";
-        var path2 = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Purple";
+        var yellowPath = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Yellow";
+        var bluePath = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Blue";
+        var purplePath = SaveLoad.GetPath() + "?tag=" + "RobotHead_" + active_LevelData.Level.ToString() + "_" + "Purple";
 
         yellowResetTime = DateTime.MinValue;
         blueResetTime = DateTime.MinValue;
@@ -142,16 +142,16 @@ public class LevelInfoScreen : MonoBehaviour {
         yellowTimeLeft = 0;
         blueTimeLeft = 0;
         purpleTimeLeft = 0;
-        if(ES2.Exists(path)) {
-            yellowResetTime = ES2.Load<DateTime>(path);
+        if(ES2.Exists(yellowPath)) {
+            yellowResetTime = ES2.Load<DateTime>(yellowPath);
             yellowResetTime = yellowResetTime.AddHours(3);
         }
-        if(ES2.Exists(path1)) {
-            blueResetTime = ES2.Load<DateTime>(path1);
+        if(ES2.Exists(bluePath)) {
+            blueResetTime = ES2.Load<DateTime>(bluePath);
             blueResetTime = blueResetTime.AddHours(6);
         }
-        if(ES2.Exists(path2)) {
-            purpleResetTime = ES2.Load<DateTime>(path2);
+        if(ES2.Exists(purplePath)) {
+            purpleResetTime = ES2.Load<DateTime>(purplePath);
             purpleResetTime = purpleResetTime.AddHours(9);
         }
 
@@ -171,11 +171,10 @@ public class LevelInfoScreen : MonoBehaviour {
             }
             else {
                 yellowTimeLeft = Mathf.Abs((float) timeLeft.TotalSeconds);
-                string s = string.Format("{0:D2}h {1:D2}m {2:D2}s",
+                YellowCountdownText.text = string.Format("{0:D2}h {1:D2}m {2:D2}s",
                                           timeLeft.Hours,
                                            timeLeft.Minutes,
                                            timeLeft.Seconds);
-                YellowCountdownText.text = s;
                 if(YellowHead.startingAnimation != "Talk") {
                     YellowHead.startingAnimation = "Talk";
                     YellowHead.startingLoop = true;
@@ -194,11 +193,10 @@ public class LevelInfoScreen : MonoBehaviour {
             }
             else {
                 blueTimeLeft = (float) timeLeft.TotalSeconds;
-                string s = string.Format("{0:D2}h {1:D2}m {2:D2}s",
+                BlueCountdownText.text = string.Format("{0:D2}h {1:D2}m {2:D2}s",
                                           timeLeft.Hours,
                                            timeLeft.Minutes,
                                            timeLeft.Seconds);
-                BlueCountdownText.text = s;
                 if(BlueHead.startingAnimation != "Talk") {
                     BlueHead.startingAnimation = "Talk";
                     BlueHead.startingLoop = true;
@@ -216,11 +214,10 @@ public class LevelInfoScreen : MonoBehaviour {
             }
             else {
                 purpleTimeLeft = (float) timeLeft.TotalSeconds;
-                string s = string.Format("{0:D2}h {1:D2}m {2:D2}s",
+                PurpleCountdownText.text = string.Format("{0:D2}h {1:D2}m {2:D2}s",
                                           timeLeft.Hours,
                                            timeLeft.Minutes,
                                            timeLeft.Seconds);
-                PurpleCountdownText.text = s;
                 if(PurpleHead.startingAnimation != "Talk") {
                     PurpleHead.startingAnimation = "Talk";
                     PurpleHead.startingLoop = true;
@@ -244,8 +241,7 @@ public class LevelInfoScreen : MonoBehaviour {
 
     private void LoadLevelDetails() {
         Level_Nr.text = "Level " + (active_LevelDataSave.Level + 1);
-        string s = string.Format("{0:#00}:{1:00}.{2:000}", Mathf.Floor(active_LevelDataSave.LevelTime / 60), Mathf.Floor(active_LevelDataSave.LevelTime) % 60, Mathf.Floor(active_LevelDataSave.LevelTime * 1000 % 1000));
-        Level_Time.text = s;
+        Level_Time.text = string.Format("{0:#00}:{1:00}.{2:000}", Mathf.Floor(active_LevelDataSave.LevelTime / 60), Mathf.Floor(active_LevelDataSave.LevelTime) % 60, Mathf.Floor(active_LevelDataSave.LevelTime * 1000 % 1000));
     }
 
     public void LoadNextPage() {
@@ -288,8 +284,7 @@ public class LevelInfoScreen : MonoBehaviour {
     }
 
     public void ShowLeaderboard() {
-        string s = "Time: Level " + (active_LevelData.Level + 1);
-        SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ShowLeaderBoardUI(s);
+        SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ShowLeaderBoardUI("Time: Level " + (active_LevelData.Level + 1));
     }
 
     private void SaveLevelData() {
