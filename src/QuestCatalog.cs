@@ -78,8 +78,7 @@ public class QuestCatalog : ScriptableObject
         }
         else
         {
-            TimeSpan timebefore = save.TimeFinished.AddMinutes(TimeBetweenQuests_Minutes) - DateTime.Now;
-            return timebefore;
+            return save.TimeFinished.AddMinutes(TimeBetweenQuests_Minutes) - DateTime.Now;
         }
     }
     // return the next PipQuest for this catalog
