@@ -42,15 +42,13 @@ public class UI_Dialog : Singleton<UI_Dialog> {
     // STEP 1
     public void OpenDialog_old(Sprite _icon, string _msg, Color _color)
     {
-        string _p1 = string.Format(_msg, colorToHex(_color));
-        OpenDialog(_icon, _p1);
+        OpenDialog(_icon, string.Format(_msg, colorToHex(_color)));
     }
 
     // STEP 2
     public void OpenDialog(Sprite _icon, string _msg, Color _colorText, Color _colorIcon)
     {
-        string _p1 = string.Format(_msg, colorToHex(_colorText), colorToHex(_colorIcon));
-        OpenDialog(_icon, _p1);
+        OpenDialog(_icon, string.Format(_msg, colorToHex(_colorText), colorToHex(_colorIcon)));
     }
 
     // Step 3
@@ -97,8 +95,7 @@ public class UI_Dialog : Singleton<UI_Dialog> {
 
     public string colorToHex(Color32 color)
     {
-        string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
-        return hex;
+        return color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2");
     }
 
     Coroutine _keepOpen;
