@@ -92,8 +92,7 @@ public class UI_QuestInformation : MonoBehaviour
 
         if (_questcat != null)
         {
-            string _des = string.Format(_localQuest.Description, _questcat.RobotName_Fancy);
-            ui_questInformationsbar.SetText(_des);
+            ui_questInformationsbar.SetText(string.Format(_localQuest.Description, _questcat.RobotName_Fancy));
             updateCounter();
         }
 
@@ -187,8 +186,7 @@ public class UI_QuestInformation : MonoBehaviour
 
     public void updateCounter()
     {
-        string tempText = string.Format("{0}/{1}", _localQuest.Delivered, _localQuest.Target);
-        ui_questInformationsbar.SetCount(tempText);
+        ui_questInformationsbar.SetCount(string.Format("{0}/{1}", _localQuest.Delivered, _localQuest.Target));
 
         if (_localQuest.Delivered == _localQuest.Target)
         {
