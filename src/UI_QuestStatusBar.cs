@@ -230,8 +230,7 @@ public class UI_QuestStatusBar : MonoBehaviour
 
             // Description is a format string whose {0} receives the robot name. A stray brace in
             // it makes string.Format throw.
-            string s = string.Format(activeQuest.Description, questCatalog.RobotName_Fancy);
-            textField.text = s;
+            textField.text = string.Format(activeQuest.Description, questCatalog.RobotName_Fancy);
 
             RewardText.text = activeQuest.Reward.ToString(); 
         }
@@ -395,8 +394,7 @@ public class UI_QuestStatusBar : MonoBehaviour
                 {
                     OnStatusNotification();
                 }
-                string s = string.Format(activeQuest.Description, questCatalog.RobotName_Fancy);
-                textField.text = s;
+                textField.text = string.Format(activeQuest.Description, questCatalog.RobotName_Fancy);
                 UpdateCounter();
 
                 break;
