@@ -129,7 +129,7 @@ public class UI_QuestOverview : MonoBehaviour
         levelData = _leveldata;
         // Set when any of the three catalogs can hand out a quest right now, which drives the
         // new-quest icon.
-        bool noti = false;
+        bool questAvailable = false;
         // LevelQuestCatalogs needs at least three entries. A null entry is skipped and leaves that
         // bar showing whatever it had before.
         if (_leveldata.LevelQuestCatalogs[0] != null)
@@ -137,27 +137,27 @@ public class UI_QuestOverview : MonoBehaviour
             ui_questbar1.LoadQuestData(_leveldata.LevelQuestCatalogs[0]);
 
             if (_leveldata.LevelQuestCatalogs[0].CanGetQuest())
-                noti = true;
+                questAvailable = true;
         }
         if (_leveldata.LevelQuestCatalogs[1] != null)
         {
             ui_questbar2.LoadQuestData(_leveldata.LevelQuestCatalogs[1]);
 
             if (_leveldata.LevelQuestCatalogs[1].CanGetQuest())
-                noti = true;
+                questAvailable = true;
         }
         if (_leveldata.LevelQuestCatalogs[2] != null)
         {
             ui_questbar3.LoadQuestData(_leveldata.LevelQuestCatalogs[2]);
 
             if (_leveldata.LevelQuestCatalogs[2].CanGetQuest())
-                noti = true;
+                questAvailable = true;
         }
 
 
         if (NewQuestIcon!=null)
         {
-            if (noti)
+            if (questAvailable)
             {
                 NewQuestIcon.gameObject.SetActive(true);
                 // Completing the previous punch returns the icon to its resting scale before the
