@@ -18,14 +18,14 @@ public class PipQuest : ScriptableObject
     public int Delivered;
     public int Reward;
 
-    public void SetQuestProgress(QuestProgress _p)
+    public void SetQuestProgress(QuestProgress _progress)
     {
-        if (_p == QuestProgress.NotActive)
+        if (_progress == QuestProgress.NotActive)
         {
             Delivered = 0;
         }
 
-        progress = _p;
+        progress = _progress;
         
         if (OnQuestStatusChanged != null)
         {
