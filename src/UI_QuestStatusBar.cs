@@ -490,10 +490,10 @@ public class UI_QuestStatusBar : MonoBehaviour
     /// </summary>
     public void UpdateCounter()
     {
-        string s = string.Format("{0}/{1}", activeQuest.Delivered, activeQuest.Target);
+        string count = string.Format("{0}/{1}", activeQuest.Delivered, activeQuest.Target);
 
-        ProgressText.text = s;
-        ProgressTextActivation.text = s;
+        ProgressText.text = count;
+        ProgressTextActivation.text = count;
         if (OnStatusNotification != null)
         {
             OnStatusNotification();
