@@ -197,7 +197,7 @@ public class UI_QuestStatusBar : MonoBehaviour
         if (timeTillNextQuest.TotalHours > 1)
             formattedtime = string.Format("{0:D2}h:{1:D2}", (int)timeTillNextQuest.TotalHours, timeTillNextQuest.Minutes);
         else
-            formattedtime = string.Format("{0:D2}m:{1:D2}", timeTillNextQuest.Minutes, timeTillNextQuest.Seconds); ;
+            formattedtime = string.Format("{0:D2}m:{1:D2}", timeTillNextQuest.Minutes, timeTillNextQuest.Seconds);
 
         return formattedtime;
 
