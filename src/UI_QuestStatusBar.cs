@@ -197,7 +197,7 @@ public class UI_QuestStatusBar : MonoBehaviour
         if (timeTillNextQuest.TotalHours > 1)
             formattedtime = string.Format("{0:D2}h:{1:D2}", (int)timeTillNextQuest.TotalHours, timeTillNextQuest.Minutes);
         else
-            formattedtime = string.Format("{0:D2}m:{1:D2}", timeTillNextQuest.Minutes, timeTillNextQuest.Seconds); ;
+            formattedtime = string.Format("{0:D2}m:{1:D2}", timeTillNextQuest.Minutes, timeTillNextQuest.Seconds);
 
         return formattedtime;
 
@@ -230,8 +230,7 @@ public class UI_QuestStatusBar : MonoBehaviour
 
             // Description is a format string whose {0} receives the robot name. A stray brace in
             // it makes string.Format throw.
-            string s = string.Format(activeQuest.Description, questCatalog.RobotName_Fancy);
-            textField.text = s;
+            textField.text = string.Format(activeQuest.Description, questCatalog.RobotName_Fancy);
 
             RewardText.text = activeQuest.Reward.ToString(); 
         }
@@ -395,8 +394,7 @@ public class UI_QuestStatusBar : MonoBehaviour
                 {
                     OnStatusNotification();
                 }
-                string s = string.Format(activeQuest.Description, questCatalog.RobotName_Fancy);
-                textField.text = s;
+                textField.text = string.Format(activeQuest.Description, questCatalog.RobotName_Fancy);
                 UpdateCounter();
 
                 break;
@@ -492,10 +490,10 @@ public class UI_QuestStatusBar : MonoBehaviour
     /// </summary>
     public void UpdateCounter()
     {
-        string s = string.Format("{0}/{1}", activeQuest.Delivered, activeQuest.Target);
+        string count = string.Format("{0}/{1}", activeQuest.Delivered, activeQuest.Target);
 
-        ProgressText.text = s;
-        ProgressTextActivation.text = s;
+        ProgressText.text = count;
+        ProgressTextActivation.text = count;
         if (OnStatusNotification != null)
         {
             OnStatusNotification();
