@@ -319,12 +319,12 @@ public class GP_ToxicBubble : MonoBehaviour
         DrawArrow.ForGizmo(transform.position, end, .25f, 20);
     }
 
-    void hi()
+    void SwitchToWaiting()
     {
         SwitchState(States.Waiting);
     }
 
-    void hj()
+    void SwitchToExploded()
     {
         SwitchState(States.Exploded);
     }
