@@ -35,7 +35,7 @@ public class GP_ToxicBubble : MonoBehaviour
     /// ParticlesToTrigger itself.
     /// </summary>
     ParticleSystem.EmissionModule _emission;
-    ParticleSystem.MainModule _particles;
+    ParticleSystem.MainModule _main;
     [Header("Activation Settings")]
     public float BloatScale = 1.5f;
     public float TimeToBloat = 1;
@@ -79,7 +79,7 @@ public class GP_ToxicBubble : MonoBehaviour
             _emission = ParticlesToTrigger.emission;
             _emission.enabled = false;
 
-            _particles = ParticlesToTrigger.main;
+            _main = ParticlesToTrigger.main;
         }
         if (sp == null)
         {
@@ -227,7 +227,7 @@ public class GP_ToxicBubble : MonoBehaviour
             _t += Time.deltaTime;
             if (ParticlesToTrigger != null)
             {
-                _particles.simulationSpeed = _t * 5;
+                _main.simulationSpeed = _t * 5;
             }
             yield return null;
         }
