@@ -82,9 +82,9 @@ public class ObjectPool : MonoBehaviour
 
         for (int i = 0; i < amountToCreateAvailable; i++)
         {
-            PoolObject poo = CreateRandomObjectInstance(_ListToSelectFrom, _level);
-            _ListToPutInto.Add(poo);
-            poo.gameObject.SetActive(false);
+            PoolObject po = CreateRandomObjectInstance(_ListToSelectFrom, _level);
+            _ListToPutInto.Add(po);
+            po.gameObject.SetActive(false);
         }
     }
 
@@ -136,13 +136,13 @@ public class ObjectPool : MonoBehaviour
     PoolObject GetAvailableObject()
     {
         PoolObject obj = null;
-        int _countInt = ActiveList.Count - 1;
+        int lastIndex = ActiveList.Count - 1;
         
-        if (UseTypes == true && _countInt >= 0)
+        if (UseTypes == true && lastIndex >= 0)
         {
             for (int i = 0; i < 100; i++)
             {
-                choice = UnityEngine.Random.Range(0, _countInt + 1);
+                choice = UnityEngine.Random.Range(0, lastIndex + 1);
                 if (ActiveList[choice].levelType == nextLevelType)
                 {
                     obj = ActiveList[choice];
@@ -152,14 +152,14 @@ public class ObjectPool : MonoBehaviour
             }
 
             // unable to find proper type, just return the last object
-            obj = ActiveList[_countInt];
-            ActiveList.RemoveAt(_countInt);
+            obj = ActiveList[lastIndex];
+            ActiveList.RemoveAt(lastIndex);
             return obj;
         }
         
-        if (_countInt >= 0)
+        if (lastIndex >= 0)
         {
-            choice = UnityEngine.Random.Range(0, _countInt + 1);
+            choice = UnityEngine.Random.Range(0, lastIndex + 1);
             obj = ActiveList[choice];
             ActiveList.RemoveAt(choice);
         }       
