@@ -208,8 +208,7 @@ public class ObjectPool : MonoBehaviour
              
         else
         {
-            float result = StartingOffset.x;
-            obj.transform.position = new Vector3(result, StartingOffset.y, DepthOffset);
+            obj.transform.position = new Vector3(StartingOffset.x, StartingOffset.y, DepthOffset);
         }
 
         lastPlacedObject = obj;
