@@ -166,7 +166,7 @@ public class Trigger_Bounce : MonoBehaviour {
 
             float strength = Mathf.Clamp(BounceStrenght / ScaleFactor, 0, .25f);
 
-            Vector3 val = new Vector3(-strength, strength, 1);
+            Vector3 punch = new Vector3(-strength, strength, 1);
 
             Invoke("EnableCharacterBounce", .25f);
 
@@ -179,7 +179,7 @@ public class Trigger_Bounce : MonoBehaviour {
             else
             {
                 graphic.transform.localScale = Vector3.one;
-                graphic.transform.DOPunchScale(val, 1f, 6, 0.5f).OnComplete(SetTrigger);
+                graphic.transform.DOPunchScale(punch, 1f, 6, 0.5f).OnComplete(SetTrigger);
                 CanBounce = false;
             }
 
@@ -201,13 +201,13 @@ public class Trigger_Bounce : MonoBehaviour {
     {
         graphic.transform.DOKill(true);
         rotationValue = new Vector3(0, 0, 25);
-        Vector3 val = new Vector3(-0.2f, 0.2f, 1);
+        Vector3 punch = new Vector3(-0.2f, 0.2f, 1);
 
-        float rand = UnityEngine.Random.Range(2f, 5f);
+        float punchDuration = UnityEngine.Random.Range(2f, 5f);
 
         graphic.transform.localScale = Vector3.one;
 
-        graphic.transform.DOPunchScale(val, rand, 1, 0.1f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutCirc);
+        graphic.transform.DOPunchScale(punch, punchDuration, 1, 0.1f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutCirc);
 
     }
 }
