@@ -172,13 +172,13 @@ public class TriggerSystemChild : MonoBehaviour, TriggerChild {
 
         if (isOn)
         {
-            Vector3 currRot = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, (startingAngle + targetAngle));
-            transform.DOLocalRotate(currRot, transitionTime, RotateMode.FastBeyond360).SetEase(rotationEasing);
+            Vector3 targetRot = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, (startingAngle + targetAngle));
+            transform.DOLocalRotate(targetRot, transitionTime, RotateMode.FastBeyond360).SetEase(rotationEasing);
         }
         else
         {
-            Vector3 currRot = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, (startingAngle));
-            transform.DOLocalRotate(currRot, transitionTime, RotateMode.FastBeyond360).SetEase(rotationEasing);
+            Vector3 targetRot = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, (startingAngle));
+            transform.DOLocalRotate(targetRot, transitionTime, RotateMode.FastBeyond360).SetEase(rotationEasing);
         }
     }
 
