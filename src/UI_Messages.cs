@@ -79,10 +79,7 @@ public class UI_Messages : MonoBehaviour
 
     private int GetCurrentLevelMessage()
     {
-        int index = 0;
-        int unlockedLevels = SaveLoad.LoadNewUnlockedLevels();
-        index = unlockedLevels;
-        return index;
+        return SaveLoad.LoadNewUnlockedLevels();
     }
 
     private IEnumerator KeepUpdated()
