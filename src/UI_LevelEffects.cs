@@ -4,8 +4,8 @@ public class UI_LevelEffects : MonoBehaviour
 {
     public GameObject _toxicEffects_1;
 
-    public void SetToxic(bool _true)
+    public void SetToxic(bool _on)
     {
-        _toxicEffects_1.SetActive(_true);
+        _toxicEffects_1.SetActive(_on);
     }
 }
