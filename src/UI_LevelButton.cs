@@ -36,7 +36,7 @@ public class UI_LevelButton : MonoBehaviour {
     public Color BaseColor;
     public Color SelectedColor;
 
-    LevelData lvld;
+    LevelData levelData;
     int lastFinishedLevel;
     int level;
 
@@ -61,7 +61,7 @@ public class UI_LevelButton : MonoBehaviour {
         lastFinishedLevel = SaveLoad.LoadNewUnlockedLevels();
 
         level = _level;
-        lvld = _levelData;
+        levelData = _levelData;
         SetState();
     }
 
@@ -70,7 +70,7 @@ public class UI_LevelButton : MonoBehaviour {
         if (level <= lastFinishedLevel)
         {
             //Unlocked 
-            if (lvld.LevelQuestCatalogs[0].CanGetQuest())
+            if (levelData.LevelQuestCatalogs[0].CanGetQuest())
                 SwitchState(LevelButtonState.Unlocked);
             else
                 SwitchState(LevelButtonState.Unlocked_Timer);
@@ -172,7 +172,7 @@ public class UI_LevelButton : MonoBehaviour {
         _CircleMainObject.transform.DOScale(_circle_startScale.x * 1.35f, 0.25f);
         _isSelected = true;
 
-        mainText.text = lvld.Name;
+        mainText.text = levelData.Name;
     }
 
     public void DeSelect()
@@ -247,9 +247,9 @@ public class UI_LevelButton : MonoBehaviour {
     IEnumerator KeepTimerActive()
     {
         _1s = new WaitForSeconds(1f);
-        while (lvld.LevelQuestCatalogs[0].TimeBeforeActive().TotalSeconds > 0)
+        while (levelData.LevelQuestCatalogs[0].TimeBeforeActive().TotalSeconds > 0)
         {
-            mainText.text = GetFormattedTime(lvld.LevelQuestCatalogs[0].TimeBeforeActive());
+            mainText.text = GetFormattedTime(levelData.LevelQuestCatalogs[0].TimeBeforeActive());
             yield return _1s;
         }
         UnlockButton();
