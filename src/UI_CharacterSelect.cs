@@ -51,8 +51,8 @@ public class UI_CharacterSelect : MonoBehaviour {
         for (int i = 0; i < CharacterCatalog.CharacterInfos.Count; i++)
         {
             _tempObject = Instantiate(UI_PipSelectbutton, PipSelectButtonsPanel.transform, false);
-            UI_PipSelectButton _tempClass = _tempObject.GetComponent<UI_PipSelectButton>();
-            ui_pipSelectButtons.Add(_tempClass);
+            UI_PipSelectButton _pipButton = _tempObject.GetComponent<UI_PipSelectButton>();
+            ui_pipSelectButtons.Add(_pipButton);
         }
     }
 
@@ -61,8 +61,8 @@ public class UI_CharacterSelect : MonoBehaviour {
         for (int i = 0; i < 10; i++)
         {
             _tempObject = Instantiate(UI_PipSelectSkinbutton, PipSelectSkinsButtonsPanel.transform, false);
-            UI_PipSelectButton _tempClass = _tempObject.GetComponent<UI_PipSelectButton>();
-            ui_pipSkinSelectButtons.Add(_tempClass);
+            UI_PipSelectButton _pipButton = _tempObject.GetComponent<UI_PipSelectButton>();
+            ui_pipSkinSelectButtons.Add(_pipButton);
         }
         DisableSkinButtons();
     }
@@ -218,20 +218,20 @@ public class UI_CharacterSelect : MonoBehaviour {
 
     void SetUnlockButton(bool _disable = false)
     {
-        bool unlocked = true;
+        bool showUnlockButton = true;
 
         if (ui_pipSelectButtons[activeButton].IsUnlocked && ui_pipSkinSelectButtons[activeSkinButton].IsUnlocked)
         {
-            unlocked = false;
+            showUnlockButton = false;
         }
         if (_disable)
         {
-            unlocked = false;
+            showUnlockButton = false;
         }
 
         Btn_UnlockNow.transform.DOKill(true);
 
-        if (unlocked)
+        if (showUnlockButton)
         {
             //Set Unlock Button Active
             Btn_UnlockNow.gameObject.SetActive(true);
@@ -297,8 +297,8 @@ public class UI_CharacterSelect : MonoBehaviour {
        };
 
         string _message = string.Format(msg, CharacterCatalog.CharacterInfos[activeButton].Cost);
-        string _textString = string.Format(UnlockCharacterTitle, CharacterCatalog.CharacterInfos[activeButton].CharacterName);
-        UI_Confirm.Instance.Confirm(_message, eventButton, null, _textString);
+        string _title = string.Format(UnlockCharacterTitle, CharacterCatalog.CharacterInfos[activeButton].CharacterName);
+        UI_Confirm.Instance.Confirm(_message, eventButton, null, _title);
     }
 
     public void UnlockStep_Skin(string msg)
@@ -311,9 +311,9 @@ public class UI_CharacterSelect : MonoBehaviour {
         };
 
         string _message = string.Format(msg, CharacterCatalog.CharacterInfos[activeButton].skins[activeSkinButton].cost);
-        string _textString = string.Format(UnlockSkinTitle, CharacterCatalog.CharacterInfos[activeButton].skins[activeSkinButton].skin);
+        string _title = string.Format(UnlockSkinTitle, CharacterCatalog.CharacterInfos[activeButton].skins[activeSkinButton].skin);
 
-        UI_Confirm.Instance.Confirm(_message, eventButton, null, _textString);
+        UI_Confirm.Instance.Confirm(_message, eventButton, null, _title);
     }
 
 
