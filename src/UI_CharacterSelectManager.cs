@@ -56,11 +56,11 @@ public class UI_CharacterSelectManager : MonoBehaviour
         {
             
             //DEFAULT
-            int _tempId = -1;
+            int _lastUsedId = -1;
             string path = SaveLoad.GetPath() + "?tag=CharacterLastUsed";
             if (ES2.Exists(path))
             {
-                _tempId = ES2.Load<int>(path);
+                _lastUsedId = ES2.Load<int>(path);
             }
             //SKIN
             path = SaveLoad.GetPath() + "?tag=CharacterSkinLastUsed";
@@ -70,13 +70,13 @@ public class UI_CharacterSelectManager : MonoBehaviour
             }
 
 
-            if (activeCharacter > -1 && _tempId != activeCharacter)
+            if (activeCharacter > -1 && _lastUsedId != activeCharacter)
             {
                 activeSkin = 0;
             }
 
             PersistantData.selectedPipSkinID = activeSkin;
-            SelectCharacter(_tempId);
+            SelectCharacter(_lastUsedId);
         }
     }
 
@@ -109,9 +109,9 @@ public class UI_CharacterSelectManager : MonoBehaviour
     public void SetCameraToActiveCharacter()
     {
         SetHighlight();
-        Vector3 temp = pan.PanTarget.transform.position;
-        temp.x = LevelCharacter_buttons[activeCharacter].gameObject.transform.position.x + CharacterSelectOffset;
-        pan.PanTarget.transform.position = temp;
+        Vector3 panTargetPosition = pan.PanTarget.transform.position;
+        panTargetPosition.x = LevelCharacter_buttons[activeCharacter].gameObject.transform.position.x + CharacterSelectOffset;
+        pan.PanTarget.transform.position = panTargetPosition;
     }
 
     public bool HaveValidCharacterSelected()
