@@ -340,9 +340,9 @@ public class UI_ManagerMenu : MonoBehaviour {
 
     public void PlayLevel() {
         if (ui_characterSelectManager.HaveValidCharacterSelected()) {
-            string _line1 = ui_levelSelectManager.GetLevelData().Name;
-            string _line2 = ui_levelSelectManager.GetLevelData().SubText;
-            GenericSingletonClass<SceneLoader>.Instance.LoadNewScene("Runner_levels", _line1, _line2);
+            string _levelHeader = ui_levelSelectManager.GetLevelData().Name;
+            string _subText = ui_levelSelectManager.GetLevelData().SubText;
+            GenericSingletonClass<SceneLoader>.Instance.LoadNewScene("Runner_levels", _levelHeader, _subText);
         }
         else
             print("no valid character selected!");
