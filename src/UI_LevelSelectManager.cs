@@ -67,25 +67,25 @@ public class UI_LevelSelectManager : MonoBehaviour
                         break;
                     case UI_LevelButton.LevelButtonState.Unlocked_Timer:
 
-                        EventButton eventButtonA = new EventButton();
-                        eventButtonA.action = () =>
+                        EventButton buyButton = new EventButton();
+                        buyButton.action = () =>
                         {
                             Currency.Instance.PayHardCurrency(1);
                             this.UnlockTimer();
                         };
 
-                        EventButton eventButtonB = new EventButton();
-                        eventButtonB.action = () =>
+                        EventButton watchAdButton = new EventButton();
+                        watchAdButton.action = () =>
                         {
                             this.UnlockTimerWithAd();
                         };
-                        EventButton eventButtonC = new EventButton();
-                        eventButtonC.action = () =>
+                        EventButton cancelButton = new EventButton();
+                        cancelButton.action = () =>
                         {
                             this.DeselectAll();
                         };
 
-                        ui_unlockPanel.OpenPanel(1, eventButtonA, eventButtonB, eventButtonC);
+                        ui_unlockPanel.OpenPanel(1, buyButton, watchAdButton, cancelButton);
                         print("Selected for a second time! :: UNLOCK TIMER");
                         break;
                     default:
@@ -111,25 +111,25 @@ public class UI_LevelSelectManager : MonoBehaviour
                         break;
                     case UI_LevelButton.LevelButtonState.Unlocked_Timer:
 
-                        EventButton eventButtonA = new EventButton();
-                        eventButtonA.action = () =>
+                        EventButton buyButton = new EventButton();
+                        buyButton.action = () =>
                         {
                             Currency.Instance.PayHardCurrency(1);
                             this.UnlockTimer();
                         };
 
-                        EventButton eventButtonB = new EventButton();
-                        eventButtonB.action = () =>
+                        EventButton watchAdButton = new EventButton();
+                        watchAdButton.action = () =>
                         {
                             this.UnlockTimerWithAd();
                         };
-                        EventButton eventButtonC = new EventButton();
-                        eventButtonC.action = () =>
+                        EventButton cancelButton = new EventButton();
+                        cancelButton.action = () =>
                         {
                             this.DeselectAll();
                         };
 
-                        ui_unlockPanel.OpenPanel(1, eventButtonA, eventButtonB, eventButtonC);
+                        ui_unlockPanel.OpenPanel(1, buyButton, watchAdButton, cancelButton);
                         print("Selected for a second time! :: UNLOCK TIMER");
                         break;
                     default:
@@ -234,24 +234,24 @@ public class UI_LevelSelectManager : MonoBehaviour
    
         else
         {
-            EventButton eventButtonA = new EventButton();
-            eventButtonA.buttonTitle = "Go to shop";
-            eventButtonA.action = () =>
+            EventButton shopButton = new EventButton();
+            shopButton.buttonTitle = "Go to shop";
+            shopButton.action = () =>
             {
                  ui_managerMenu.SetUIState(UI_MenuStates.Shop);
                  Singleton<UI_Confirm>.Instance.ClosePanel();
             };
 
-            EventButton eventButtonB = new EventButton();
-            eventButtonB.buttonTitle = "Close";
-            eventButtonB.action = () =>
+            EventButton closeButton = new EventButton();
+            closeButton.buttonTitle = "Close";
+            closeButton.action = () =>
             {
                 SetLastActiveLevel();
                 Singleton<UI_Confirm>.Instance.ClosePanel();
             };
 
             string text = "You are missing : 1 \n \n Visit the shop to get more!";
-            Singleton<UI_Confirm>.Instance.Confirm(text, eventButtonA, eventButtonB, "Not enough!");
+            Singleton<UI_Confirm>.Instance.Confirm(text, shopButton, closeButton, "Not enough!");
 
             ui_managerMenu.ui_Animation.CloseButton(ui_managerMenu.ui_Unlock.gameObject);
             ui_managerMenu.ui_Animation.CloseButton(ui_managerMenu.ui_Play.gameObject);
@@ -278,17 +278,17 @@ public class UI_LevelSelectManager : MonoBehaviour
         }
         else
         {
-            EventButton eventButtonA = new EventButton();
-            eventButtonA.buttonTitle = "Go to shop";
-            eventButtonA.action = () =>
+            EventButton shopButton = new EventButton();
+            shopButton.buttonTitle = "Go to shop";
+            shopButton.action = () =>
             {
                 ui_managerMenu.SetUIState(UI_MenuStates.Shop);
                 Singleton<UI_Confirm>.Instance.ClosePanel();
             };
 
-            EventButton eventButtonB = new EventButton();
-            eventButtonB.buttonTitle = "Close";
-            eventButtonB.action = () =>
+            EventButton closeButton = new EventButton();
+            closeButton.buttonTitle = "Close";
+            closeButton.action = () =>
             {
                 SetLastActiveLevel();
                 Singleton<UI_Confirm>.Instance.ClosePanel();
@@ -296,7 +296,7 @@ public class UI_LevelSelectManager : MonoBehaviour
 
             string text = "You are missing :" + (GetLevelData().Costs - Currency.Instance.Hardcurreny_Amount) + " \n \n Visit the shop to get more!";
 
-            Singleton<UI_Confirm>.Instance.Confirm(text, eventButtonA, eventButtonB, "Not enough!");
+            Singleton<UI_Confirm>.Instance.Confirm(text, shopButton, closeButton, "Not enough!");
 
         }
     }
