@@ -84,13 +84,13 @@ public class IconManager : MonoBehaviour
 
 		tinyBubble.transform.DOScale(1,0.1f);
 
-		Sequence mySequence = DOTween.Sequence();
-		mySequence.PrependInterval(0.5f);
-		mySequence.Append(midBubble.transform.DOScale(1,0.5f));
+		Sequence midBubbleSequence = DOTween.Sequence();
+		midBubbleSequence.PrependInterval(0.5f);
+		midBubbleSequence.Append(midBubble.transform.DOScale(1,0.5f));
 
-		Sequence mySequence2 = DOTween.Sequence();
-		mySequence2.PrependInterval(1f);
-		mySequence2.Append(thoughtBubbleBG.transform.DOScale(1,0.5f));
+		Sequence bubbleBGSequence = DOTween.Sequence();
+		bubbleBGSequence.PrependInterval(1f);
+		bubbleBGSequence.Append(thoughtBubbleBG.transform.DOScale(1,0.5f));
 
 		Invoke("SetActive" , 1.5f);
 	}
